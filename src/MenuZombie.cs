@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class MenuZombie : MonoBehaviour
+{
+	private bool destinationSet;
+
+	private float destinationX;
+
+	private Transform myTransform;
+
+	[SerializeField]
+	private float maxSpeed = 4.5f;
+
+	[SerializeField]
+	private float minSpeed = 3.5f;
+
+	private Vector2 vector;
+
+	private float walkingSpeed;
+
+	private bool walkLeft;
+
+	public bool WalkLeft
+	{
+		get
+		{
+			return walkLeft;
+		}
+		set
+		{
+			walkLeft = value;
+			vector = ((!WalkLeft) ? (-Vector2.left) : Vector2.left);
+			// Each true assignment negates scale.x, so the sign toggles on every such call.
+			if (walkLeft)
+			{
+				// myTransform is set in Awake, so this setter must not run before Awake.
+				Vector3 localScale = myTransform.localScale;
+				localScale.x = 0f - localScale.x;
+				myTransform.localScale = localScale;
+			}
+		}
+	}
+
+	public float DestinationX
+	{
+		get
+		{
+			return destinationX;
+		}
+		set
+		{
+			destinationX = value;
+			destinationSet = true;
+		}
+	}
+
+	private void Awake()
+	{
+		myTransform = base.transform;
+	}
+
+	private void Start()
+	{
+		walkingSpeed = UnityEngine.Random.Range(minSpeed, maxSpeed);
+	}
+
+	private void Update()
+	{
+		myTransform.Translate(vector * walkingSpeed * Time.deltaTime);
+		// Despawns once past the destination in the walking direction; without DestinationX it
+		// walks forever.
+		if (destinationSet && ((walkLeft && myTransform.position.x < destinationX) || (!walkLeft && myTransform.position.x > destinationX)))
+		{
+			GameObjectSingleton<DDPoolFactory>.Instance.Pool.ReturnInstance(myTransform);
+		}
+	}
+}

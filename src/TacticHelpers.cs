@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TacticHelpers {
+
+    /// <summary>
+    /// Makes every living spawned survivor pick its target again; this needs a SurvivorSpawner in
+    /// the scene.
+    /// </summary>
+    public static void ForceTargetReEvaluationOfCharacters() {
+        SurvivorSpawner spawner = GameObject.FindObjectOfType<SurvivorSpawner>();
+        foreach (var s in spawner.SpawnedSurvivors) {
+            if(s != null && !s.Character.Stats.IsDead) {
+                s.ReEvaluateTarget();
+            }
+        }
+    }
+    
+}
