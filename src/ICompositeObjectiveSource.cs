@@ -1,0 +1,5 @@
+public interface ICompositeObjectiveSource
+{
+    IGameObjectiveSource[] Sources { get; }
+    IGameObjectiveSource LastSource { get; }
+}

@@ -1,0 +1,7 @@
+public interface IGameObjectiveSource
+{
+    IGameObjective GetNextObjective();
+    IGameObjective FindObjective(string Id);
+    void Ignore(string[] objectives);
+    void Initialize();
+}

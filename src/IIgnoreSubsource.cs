@@ -1,0 +1,4 @@
+public interface IIgnoreSubsource
+{
+    void IgnoreOnNextDraw(IGameObjectiveSource source);
+}

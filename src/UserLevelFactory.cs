@@ -1,0 +1,4 @@
+public static class UserLevelFactory
+{
+    public static readonly UserLevel Instance = new UserLevel();
+}
