@@ -80,6 +80,13 @@ public class ObjectiveSystem : MonoBehaviour
             var next = objectiveSource.GetNextObjective();
             if (next == null)
             {
+                // Only the source left out of this draw has missions left: draw from all.
+                objectiveSource.IgnoreOnNextDraw(null);
+                next = objectiveSource.GetNextObjective();
+            }
+
+            if (next == null)
+            {
                 return;
             }
 
