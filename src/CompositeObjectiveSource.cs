@@ -18,7 +18,7 @@ public class CompositeObjectiveSource : ScriptableObject, ICompositeObjectiveSou
         // when its result is not chosen.
         var drawn = subsources.Select(s => new { source = s, obj = s.GetNextObjective() });
         // OrderBy is stable, so on equal difficulty the earlier entry in subSources wins.
-        var weighted = drawn.OrderBy(o => o.obj.Difficulty);
+        var weighted = drawn.Where(o => o.obj != null).OrderBy(o => o.obj.Difficulty);
         var fitting = weighted.FirstOrDefault();
         if (fitting == null)
             return null;
