@@ -1,6 +1,6 @@
 using UnityEngine;
 using GameAnalyticsSDK;
-using GameBalance;
+using static GameBalance;
 
 /// <summary>
 /// Pays scrap at the start of a wave, at most once per component instance, and only from level 2
@@ -42,6 +42,6 @@ public class BaseUpgradeEffect : MonoBehaviour {
         bonusProvided = true;
         GameAnalyticsHelper.Resource(GAResourceFlowType.Source,
             "scrap", scrapIncome, "upgrade_effect", "base");
-        GameBalance.GameBalance.Instance.ScrapBalance.AddAmount(scrapIncome);
+        GameBalance.Instance.ScrapBalance.AddAmount(scrapIncome);
     }
 }

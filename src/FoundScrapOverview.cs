@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using I2.Loc;
-using RA.Utilities;
 
 /// <summary>
 /// Text showing scrap found against scrap available this round.

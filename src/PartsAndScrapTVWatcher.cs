@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using GameAnalyticsSDK;
-using GameBalance;
+using static GameBalance;
 using PS.Games.RA.Game.RewardSystem;
 using UnityEngine;
 

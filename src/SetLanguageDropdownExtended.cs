@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ZENRIVAN.Loca;
 using I2.Loc;
 
 // This scripts manages the Target Language Dropdown list.

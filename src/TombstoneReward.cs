@@ -1,4 +1,4 @@
-using GameBalance;
+using static GameBalance;
 using GameAnalyticsSDK;
 using UnityEngine;
 

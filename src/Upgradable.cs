@@ -105,7 +105,7 @@ public class Upgradable : MonoBehaviour {
             return false;
         }
 
-        if(GameBalance.GameBalance.Instance.PartsBalance.Amount < NextLevelCost) {
+        if(GameBalance.Instance.PartsBalance.Amount < NextLevelCost) {
             return false;
         }
 
@@ -113,7 +113,7 @@ public class Upgradable : MonoBehaviour {
         // these two calls.
         GameAnalyticsHelper.Resource(GAResourceFlowType.Sink, "parts", NextLevelCost, "upgradeable", id);
 
-        GameBalance.GameBalance.Instance.PartsBalance.AddAmount(-NextLevelCost);
+        GameBalance.Instance.PartsBalance.AddAmount(-NextLevelCost);
 
         Upgrade();
 
