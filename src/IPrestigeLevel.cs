@@ -1,0 +1,7 @@
+using System;
+
+public interface IPrestigeLevel
+{
+    int CurrentPrestigeLevel { get; }
+    event Action<int> PrestigeLevelChanged;
+}
