@@ -1,0 +1,7 @@
+namespace ZENRIVAN.Social
+{
+    public interface IArchivementUnlocker
+    {
+        void UnlockArchivement(string identifier, float progress = 1);
+    }
+}
