@@ -1,0 +1,8 @@
+using Pathfinding;
+
+/// <summary>
+/// The game's own path follower for survivors.
+/// </summary>
+public class AIPathDD : AIPath
+{
+}

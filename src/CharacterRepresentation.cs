@@ -1,0 +1,4 @@
+public class CharacterRepresentation
+{
+    public string Name { get; set; }
+}

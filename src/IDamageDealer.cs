@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks whatever deals damage: survivors, zombies and explosions.
+/// </summary>
+public interface IDamageDealer
+{
+}

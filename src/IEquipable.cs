@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IEquipable
+{
+    Sprite Icon { get; }
+    void Equip(CharacterBehaviour character);
+}
