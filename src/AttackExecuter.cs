@@ -80,7 +80,7 @@ public class AttackExecuter : MonoBehaviour
 
         for (int i = 1; i < mEnemyArray.Length; i++)
         {
-            targetEnemy.DealDamage(new Damage { damage = 0 }, myCharacterBehaviour);
+            mEnemyArray[i].DealDamage(new Damage { damage = 0 }, myCharacterBehaviour);
         }
     }
     void playVariableSound(VariableSound varSound)

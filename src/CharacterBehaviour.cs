@@ -90,7 +90,7 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 	{
 		get
 		{
-			return this.Character.Stats.CurrentHealth / this.Character.Stats.MaxHealth;
+			return (float)this.Character.Stats.CurrentHealth / this.Character.Stats.MaxHealth;
 		}
 	}
 

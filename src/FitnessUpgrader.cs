@@ -28,7 +28,7 @@ public class FitnessUpgrader : MonoBehaviour {
             // Level 4: 150 + 42 = 192.
             stats.MaxStamina = 150 + (int)((level / 10f) * 105);
             if (stats.MaxStamina != oldMaxStamina) {
-                stats.CurrentStamina = stats.CurrentStamina;
+                stats.CurrentStamina = stats.MaxStamina;
             }
 
             var oldMaxHealth = stats.MaxHealth;
