@@ -5,132 +5,132 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>Sits at its object's position; a plain Collider2D is a point.</summary>
-    public class Collider2D : Behaviour
-    {
-        public bool isTrigger { get; set; }
-        internal virtual float WorldRadius => 0f;
-    }
+	/// <summary>Sits at its object's position; a plain Collider2D is a point.</summary>
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger { get; set; }
+		internal virtual float WorldRadius => 0f;
+	}
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius { get; set; } = 0.5f;
 
-        internal override float WorldRadius
-        {
-            get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); }
-        }
-    }
+		internal override float WorldRadius
+		{
+			get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); }
+		}
+	}
 
-    public class Collision2D
-    {
-        /// <summary>The other object's collider.</summary>
-        public Collider2D collider { get; internal set; }
-    }
+	public class Collision2D
+	{
+		/// <summary>The other object's collider.</summary>
+		public Collider2D collider { get; internal set; }
+	}
 
-    public struct RaycastHit2D
-    {
-        public Collider2D collider { get; internal set; }
-    }
+	public struct RaycastHit2D
+	{
+		public Collider2D collider { get; internal set; }
+	}
 
-    public static class Physics2D
-    {
-        /// <summary>Every layer but 2 ("Ignore Raycast").</summary>
-        public const int DefaultRaycastLayers = ~(1 << 2);
+	public static class Physics2D
+	{
+		/// <summary>Every layer but 2 ("Ignore Raycast").</summary>
+		public const int DefaultRaycastLayers = ~(1 << 2);
 
-        public static bool queriesHitTriggers { get; set; } = true;
-        private static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
-        private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		public static bool queriesHitTriggers { get; set; } = true;
+		private static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
+		private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
-        {
-            if (ignore) ignored.Add(Pair(collider1, collider2));
-            else ignored.Remove(Pair(collider1, collider2));
-        }
+		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+		{
+			if (ignore) ignored.Add(Pair(collider1, collider2));
+			else ignored.Remove(Pair(collider1, collider2));
+		}
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
-            Sweep(point, Vector2.zero, 0f, radius, layerMask).Select(h => h.collider).ToArray();
+		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
+			Sweep(point, Vector2.zero, 0f, radius, layerMask).Select(h => h.collider).ToArray();
 
-        /// <summary>Fills at most results.Length colliders; returns how many.</summary>
-        public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers)
-        {
-            int count = 0;
-            foreach (var hit in Sweep(point, Vector2.zero, 0f, radius, layerMask))
-            {
-                if (count == results.Length) break;
-                results[count++] = hit.collider;
-            }
-            return count;
-        }
+		/// <summary>Fills at most results.Length colliders; returns how many.</summary>
+		public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			int count = 0;
+			foreach (var hit in Sweep(point, Vector2.zero, 0f, radius, layerMask))
+			{
+				if (count == results.Length) break;
+				results[count++] = hit.collider;
+			}
+			return count;
+		}
 
-        /// <summary>With a zero direction this is an overlap query.</summary>
-        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction,
-            float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            Sweep(origin, direction, distance, radius, layerMask).OrderBy(h => h.along)
-                .Select(h => new RaycastHit2D { collider = h.collider }).ToArray();
+		/// <summary>With a zero direction this is an overlap query.</summary>
+		public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction,
+			float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Sweep(origin, direction, distance, radius, layerMask).OrderBy(h => h.along)
+				.Select(h => new RaycastHit2D { collider = h.collider }).ToArray();
 
-        /// <summary>The nearest collider on the ray; with a zero direction, one containing the point.</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction,
-            float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-            new RaycastHit2D { collider = Sweep(origin, direction, distance, 0f, layerMask).OrderBy(h => h.along).FirstOrDefault().collider };
+		/// <summary>The nearest collider on the ray; with a zero direction, one containing the point.</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction,
+			float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			new RaycastHit2D { collider = Sweep(origin, direction, distance, 0f, layerMask).OrderBy(h => h.along).FirstOrDefault().collider };
 
-        private static IEnumerable<Collider2D> Colliders() =>
-            Host.behaviours.OfType<Collider2D>().Where(c => c.isLive).ToArray();
+		private static IEnumerable<Collider2D> Colliders() =>
+			Host.behaviours.OfType<Collider2D>().Where(c => c.isLive).ToArray();
 
-        /// <summary>Colliders within radius of the segment from origin along direction (length 0 if no direction),
-        /// with how far along it they are nearest.</summary>
-        private static IEnumerable<(Collider2D collider, float along)> Sweep(Vector2 origin, Vector2 direction, float distance, float radius, int layerMask)
-        {
-            Vector2 d = direction.normalized;
-            float length = d == Vector2.zero ? 0f : Mathf.Min(distance, 1e6f);
-            foreach (Collider2D c in Colliders())
-            {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
-                Vector2 p = c.transform.position;
-                float along = Mathf.Clamp(Vector2.Dot(p - origin, d), 0f, length);
-                float reach = radius + c.WorldRadius;
-                if ((origin + d * along - p).sqrMagnitude <= reach * reach) yield return (c, along);
-            }
-        }
+		/// <summary>Colliders within radius of the segment from origin along direction (length 0 if no direction),
+		/// with how far along it they are nearest.</summary>
+		private static IEnumerable<(Collider2D collider, float along)> Sweep(Vector2 origin, Vector2 direction, float distance, float radius, int layerMask)
+		{
+			Vector2 d = direction.normalized;
+			float length = d == Vector2.zero ? 0f : Mathf.Min(distance, 1e6f);
+			foreach (Collider2D c in Colliders())
+			{
+				if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+				Vector2 p = c.transform.position;
+				float along = Mathf.Clamp(Vector2.Dot(p - origin, d), 0f, length);
+				float reach = radius + c.WorldRadius;
+				if ((origin + d * along - p).sqrMagnitude <= reach * reach) yield return (c, along);
+			}
+		}
 
-        private static (Collider2D, Collider2D) Pair(Collider2D a, Collider2D b) => a.instanceId < b.instanceId ? (a, b) : (b, a);
+		private static (Collider2D, Collider2D) Pair(Collider2D a, Collider2D b) => a.instanceId < b.instanceId ? (a, b) : (b, a);
 
-        /// <summary>One fixed step: pairs of solid colliders that overlap now but did not before collide.</summary>
-        internal static void Step()
-        {
-            Collider2D[] solid = Colliders().Where(c => !c.isTrigger).ToArray();
-            Vector2[] position = solid.Select(c => (Vector2)c.transform.position).ToArray();
-            float[] radius = solid.Select(c => c.WorldRadius).ToArray();
-            var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < solid.Length; i++)
-                for (int j = i + 1; j < solid.Length; j++)
-                {
-                    float reach = radius[i] + radius[j];
-                    if ((position[i] - position[j]).sqrMagnitude <= reach * reach && solid[i].gameObject != solid[j].gameObject
-                        && !ignored.Contains(Pair(solid[i], solid[j])))
-                        now.Add(Pair(solid[i], solid[j]));
-                }
-            foreach (var (a, b) in now)
-            {
-                if (touching.Contains((a, b))) continue;
-                Collide(a, b);
-                Collide(b, a);
-            }
-            touching = now;
-        }
+		/// <summary>One fixed step: pairs of solid colliders that overlap now but did not before collide.</summary>
+		internal static void Step()
+		{
+			Collider2D[] solid = Colliders().Where(c => !c.isTrigger).ToArray();
+			Vector2[] position = solid.Select(c => (Vector2)c.transform.position).ToArray();
+			float[] radius = solid.Select(c => c.WorldRadius).ToArray();
+			var now = new HashSet<(Collider2D, Collider2D)>();
+			for (int i = 0; i < solid.Length; i++)
+				for (int j = i + 1; j < solid.Length; j++)
+				{
+					float reach = radius[i] + radius[j];
+					if ((position[i] - position[j]).sqrMagnitude <= reach * reach && solid[i].gameObject != solid[j].gameObject
+						&& !ignored.Contains(Pair(solid[i], solid[j])))
+						now.Add(Pair(solid[i], solid[j]));
+				}
+			foreach (var (a, b) in now)
+			{
+				if (touching.Contains((a, b))) continue;
+				Collide(a, b);
+				Collide(b, a);
+			}
+			touching = now;
+		}
 
-        private static void Collide(Collider2D self, Collider2D other)
-        {
-            var collision = new Collision2D { collider = other };
-            foreach (Component c in self.gameObject.components.ToArray())
-                if (c is MonoBehaviour m && m.awoken && !m.isDestroyed) Host.Send(m, "OnCollisionEnter2D", collision);
-        }
+		private static void Collide(Collider2D self, Collider2D other)
+		{
+			var collision = new Collision2D { collider = other };
+			foreach (Component c in self.gameObject.components.ToArray())
+				if (c is MonoBehaviour m && m.awoken && !m.isDestroyed) Host.Send(m, "OnCollisionEnter2D", collision);
+		}
 
-        internal static void Clear()
-        {
-            queriesHitTriggers = true;
-            ignored.Clear();
-            touching.Clear();
-        }
-    }
+		internal static void Clear()
+		{
+			queriesHitTriggers = true;
+			ignored.Clear();
+			touching.Clear();
+		}
+	}
 }
