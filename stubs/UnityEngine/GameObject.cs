@@ -58,7 +58,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => InChildren<T>(includeInactive).ToArray();

@@ -21,8 +21,6 @@ namespace UnityEngine
 			set { if (this is Component c) c.gameObject.name = value; else objectName = value; }
 		}
 
-		public int GetInstanceID() => instanceId;
-
 		private static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.isDestroyed;
 		public static implicit operator bool(Object o) => Alive(o);
 		public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!Alive(a) && !Alive(b));
@@ -190,8 +188,6 @@ namespace UnityEngine
 			get => behaviourEnabled;
 			set { if (behaviourEnabled == value) return; behaviourEnabled = value; if (awoken) Refresh(); }
 		}
-
-		public bool isActiveAndEnabled => isLive;
 
 		/// <summary>Brings the lifecycle in line with the object's state: Awake once its object is active
 		/// in the scene, then OnEnable/OnDisable as it goes live or not; coroutines stop when inactive.</summary>

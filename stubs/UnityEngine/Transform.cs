@@ -74,8 +74,6 @@ namespace UnityEngine
 			gameObject.Refresh();
 		}
 
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		internal void Attach(Transform p)

@@ -12,18 +12,13 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
 		public static Vector2 up => new Vector2(0, 1);
-		public static Vector2 down => new Vector2(0, -1);
 		public static Vector2 left => new Vector2(-1, 0);
-		public static Vector2 right => new Vector2(1, 0);
 
 		public float sqrMagnitude => x * x + y * y;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-		public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) => a + (b - a) * t;
 		/// <summary>Unsigned angle in degrees, 0 to 180.</summary>
 		public static float Angle(Vector2 from, Vector2 to)
 		{
@@ -55,17 +50,14 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
-		public static Vector3 back => new Vector3(0, 0, -1);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
-		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -158,10 +150,8 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white => new Color(1, 1, 1);
-		public static Color black => new Color(0, 0, 0);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color clear => new Color(0, 0, 0, 0);
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -200,13 +190,9 @@ namespace UnityEngine
 
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
-		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Ceil(float f) => (float)Math.Ceiling(f);
-		public static float Floor(float f) => (float)Math.Floor(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
