@@ -79,13 +79,13 @@ namespace UnityEngine
 			foreach (var pair in map.ToArray())
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
 			root.name = source.name + "(Clone)";
-			bool prefab = parent != null && parent.gameObject.isPrefab;
-			foreach (Object o in map.Values)
-				if (o is GameObject g) g.isPrefab = prefab;
 			if (parent != null) root.transform.SetParent(parent, false);
 			else if (position == null)
 				root.transform.SetPositionAndRotation(source.transform.position, source.transform.rotation);
 			if (position != null) root.transform.SetPositionAndRotation(position.Value, rotation.Value);
+			bool prefab = parent != null && parent.gameObject.isPrefab;
+			foreach (Object o in map.Values)
+				if (o is GameObject g) g.isPrefab = prefab;
 			root.Refresh();
 			return map[original];
 		}
