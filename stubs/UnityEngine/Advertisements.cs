@@ -1,0 +1,42 @@
+// Stand-in for UnityEngine.Advertisements (Unity Ads): no ads are fetched or shown. After Initialize every
+// placement is ready and a shown ad reports ShowResult.Finished; before it, a show reports Failed.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult
+	{
+		Failed,
+		Skipped,
+		Finished
+	}
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+
+	public static class Advertisement
+	{
+		static Advertisement() { Host.Resetting += () => isInitialized = false; }
+
+		public static bool isInitialized { get; private set; }
+
+		public static bool testMode { get; private set; }
+
+		public static void Initialize(string gameId, bool testMode)
+		{
+			Advertisement.testMode = testMode;
+			isInitialized = true;
+		}
+
+		public static bool IsReady() { return isInitialized; }
+
+		public static void Show() { Show(null, null); }
+
+		public static void Show(string placementId, ShowOptions showOptions)
+		{
+			showOptions?.resultCallback?.Invoke(isInitialized ? ShowResult.Finished : ShowResult.Failed);
+		}
+	}
+}
