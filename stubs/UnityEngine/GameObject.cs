@@ -47,6 +47,7 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			if (type.Assembly != typeof(Object).Assembly) Object.FillSaved(c, 0);
 			if (c is Transform t)
 			{
 				t.TakeOver(transform);

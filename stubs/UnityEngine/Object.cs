@@ -134,6 +134,23 @@ namespace UnityEngine
 			: t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.Assembly == engine
 			  || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
 
+		/// <summary>As the serializer does for a new component: saved fields left null get an empty
+		/// string, array, list or [Serializable] object (e.g. a UnityEvent).</summary>
+		internal static void FillSaved(object o, int depth)
+		{
+			if (depth > 7) return;
+			foreach (FieldInfo f in SavedFields(o.GetType()))
+			{
+				Type t = f.FieldType;
+				if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(t) || t.IsValueType || t.IsAbstract) continue;
+				object v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+					: t.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(t) : null;
+				if (v == null) continue;
+				f.SetValue(o, v);
+				if (!t.IsArray && !t.IsGenericType && t.Assembly != engine && t != typeof(string)) FillSaved(v, depth + 1);
+			}
+		}
+
 		private static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in SavedFields(from.GetType()))
