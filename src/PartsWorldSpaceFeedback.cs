@@ -1,0 +1,6 @@
+/// <summary>
+/// Parts gained on the map.
+/// </summary>
+public class PartsWorldSpaceFeedback : WorldSpaceFeedback<PartsWorldSpaceFeedback>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Scrap gained on the map.
+/// </summary>
+public class ScrapWorldSpaceFeedback : WorldSpaceFeedback<ScrapWorldSpaceFeedback>
+{
+}
