@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine): JsonUtility, reading public fields (of nested [Serializable]
+// Stand-in for UnityEngine (Unity engine): JsonUtility, reading and writing public fields (of nested [Serializable]
 // classes and arrays too) with System.Text.Json.
 using System.Text.Json;
 
@@ -9,5 +9,7 @@ namespace UnityEngine
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
 
 		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
+
+		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	}
 }
