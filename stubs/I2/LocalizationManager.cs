@@ -35,7 +35,7 @@ namespace I2.Loc
 		public string GetTranslation(string term, string language)
 		{
 			int i = Languages.IndexOf(language);
-			return Terms.TryGetValue(term, out var texts) && i >= 0 && i < texts.Length && texts[i].Length > 0 ? texts[i] : null;
+			return term != null && Terms.TryGetValue(term, out var texts) && i >= 0 && i < texts.Length && texts[i].Length > 0 ? texts[i] : null;
 		}
 	}
 
