@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const int SurvivorLayer = 8, ZombieLayer = 9, LootLayer = 10, BaseLayer = 11;
+	const int SurvivorLayer = 8, ZombieLayer = 9, LootLayer = 10, BaseLayer = 11, BulletLayer = 12;
 	static GameObject scene;
 
 	static void Main()
@@ -21,7 +21,7 @@ public static class Program
 		scene.SetActive(false);
 
 		// Prefabs.
-		var bullet = Host.CreatePrefab("Bullet");
+		var bullet = Prefab("Bullet", BulletLayer);
 		bullet.AddComponent<CircleCollider2D>().radius = 0.1f;
 		bullet.AddComponent<Bullet>();
 		var pistol = ScriptableObject.CreateInstance<WeaponItem>();
