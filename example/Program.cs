@@ -76,6 +76,8 @@ public static class Program
 		var upgradable = building.AddComponent<Upgradable>();
 		Set(Set(upgradable, "id", "base"), "maxLevel", 10);
 		Set(Set(building.AddComponent<BaseUpgradeEffect>(), "upgradable", upgradable), "scrapPerLevel", 5f);
+		// The project's layer collision matrix: bullets pass each other.
+		Physics2D.IgnoreLayerCollision(BulletLayer, BulletLayer);
 		scene.SetActive(true);
 
 		// What the player sees.

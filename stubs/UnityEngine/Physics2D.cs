@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine (Unity engine): 2D physics as circles on layers - the queries the scripts make
 // and OnCollisionEnter2D when two solid colliders start to overlap in a fixed step. No forces or bodies.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -40,12 +41,21 @@ namespace UnityEngine
 
 		public static bool queriesHitTriggers { get; set; } = true;
 		private static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
+		private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
 		private static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
 		{
 			if (ignore) ignored.Add(Pair(collider1, collider2));
 			else ignored.Remove(Pair(collider1, collider2));
+		}
+
+		/// <summary>The project's layer collision matrix, which the host sets up: solid colliders on these two
+		/// layers do not collide (queries still see them).</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) ignoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+			else ignoredLayers.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 		}
 
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
@@ -107,7 +117,7 @@ namespace UnityEngine
 				{
 					float reach = radius[i] + radius[j];
 					if ((position[i] - position[j]).sqrMagnitude <= reach * reach && solid[i].gameObject != solid[j].gameObject
-						&& !ignored.Contains(Pair(solid[i], solid[j])))
+						&& !ignored.Contains(Pair(solid[i], solid[j])) && !LayersIgnored(solid[i].gameObject.layer, solid[j].gameObject.layer))
 						now.Add(Pair(solid[i], solid[j]));
 				}
 			foreach (var (a, b) in now)
@@ -118,6 +128,8 @@ namespace UnityEngine
 			}
 			touching = now;
 		}
+
+		private static bool LayersIgnored(int a, int b) => ignoredLayers.Contains((Math.Min(a, b), Math.Max(a, b)));
 
 		private static void Collide(Collider2D self, Collider2D other)
 		{
@@ -130,6 +142,7 @@ namespace UnityEngine
 		{
 			queriesHitTriggers = true;
 			ignored.Clear();
+			ignoredLayers.Clear();
 			touching.Clear();
 		}
 	}
