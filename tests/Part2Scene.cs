@@ -12,8 +12,17 @@ using Xunit;
 /// <summary>
 /// Scene builders of the tests for jobs 16-29.
 /// </summary>
-public abstract class Part2Scene : SceneTest
+public abstract class Part2Scene : SceneTest, IDisposable
 {
+	/// <summary>Puts back the process-wide settings some tests change: prestige level, language, tween time scale.</summary>
+	public new void Dispose()
+	{
+		ZENRIVAN.SaveX.SaveFactory.SaveFile.SetInt("prestige_level", 1);
+		I2.Loc.LocalizationManager.CurrentLanguage = "English";
+		DG.Tweening.DOTween.defaultTimeScaleIndependent = false;
+		base.Dispose();
+	}
+
 	/// <summary>An inactive object with the components, so fields can be wired before its Awake/OnEnable.</summary>
 	protected static GameObject Off(string name, params Type[] components)
 	{

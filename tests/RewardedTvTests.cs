@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using PS.Games.RA.Game.RewardSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZENRIVAN.Ads;
+using ZENRIVAN.Ads.AdPlatforms;
+using ZENRIVAN.SaveX;
+
+/// <summary>Job 18: rewarded TV, ad buttons that pay scrap and parts.</summary>
+public class RewardedTvTests : Part2Scene
+{
+	const string cooldownKey = "last_timed_watcher_button_time";
+
+	static float Scrap => GameBalance.Instance.ScrapBalance.Amount;
+	static float Parts => GameBalance.Instance.PartsBalance.Amount;
+
+	/// <summary>Ads over Unity Ads, the reward display, and the TV (an upgradable at the level) with its watcher.</summary>
+	static void Tv(int level)
+	{
+		GameObject ads = Off("Ads", typeof(AdController));
+		With(ads.GetComponent<AdController>(), "availablePlatforms", new List<AbstractAdPlatform> { ScriptableObject.CreateInstance<UnityAdPlatform>() });
+		ads.SetActive(true);
+		GameObject display = Off("Reward display", typeof(RewardDisplayManager));
+		With(display.GetComponent<RewardDisplayManager>(), "panel", new GameObject("Panel"),
+			"rewardIcon", Make("Icon", typeof(Image)).GetComponent<Image>(), "rewardAmountText", Make("Reward amount", typeof(Text)).GetComponent<Text>());
+		display.SetActive(true);
+		var tv = With(Make("TV", typeof(Upgradable)).GetComponent<Upgradable>(), "maxLevel", 10);
+		tv.SetUpgradeLevel(level);
+		GameObject watcher = Make("Watcher", typeof(TVWatcher), typeof(PartsAndScrapTvWatcher));
+		With(watcher.GetComponent<PartsAndScrapTvWatcher>(), "partsRewardType", Asset<PartsRewardType>(),
+			"scrapRewardType", Asset<ScrapRewardType>(), "tvUpgradable", tv, "tvWatcher", watcher.GetComponent<TVWatcher>());
+	}
+
+	static T TvButton<T>(params object[] fields) where T : AbstractTvWatcherButton
+	{
+		GameObject go = Off(typeof(T).Name, typeof(Button), typeof(T));
+		var button = With(go.GetComponent<T>(), "amountText", Make("Amount", typeof(Text)).GetComponent<Text>(),
+			"partsIcon", Make("Parts icon", typeof(Image)).GetComponent<Image>(), "scrapIcon", Make("Scrap icon", typeof(Image)).GetComponent<Image>(),
+			"representationToActivate", new GameObject("Representation"));
+		With(button, fields);
+		go.SetActive(true);
+		return button;
+	}
+
+	static TimeBasedWatcherButton TimeButton(string id, GameObject shownWhenAvailable) => TvButton<TimeBasedWatcherButton>("buttonId", id,
+		"coolDownTime", Make("Cooldown", typeof(Text)).GetComponent<Text>(), "timeSpan", Asset<ScriptableDuration>("durationInSeconds", 600L),
+		"additionalObjectsToActivateWhenAvailable", new[] { shownWhenAvailable });
+
+	static void Watch(Component button) => button.GetComponent<Button>().onClick.Invoke();
+
+	[Fact]
+	public void WatchingPaysScrapAndPartsByPrestigeThenTheButtonCoolsDown()
+	{
+		SaveFactory.SaveFile.SetInt("prestige_level", 3);
+		SaveFactory.SaveFile.SetLong(cooldownKey, 0);
+		Tv(3);
+		var extra = new GameObject("Extra");
+		TimeBasedWatcherButton button = TimeButton("a", extra);
+		Host.Frame();
+		Assert.True(extra.activeSelf);
+		float scrap = Scrap, parts = Parts;
+
+		Watch(button);
+		Host.Frame();
+		// Level 3 pays 15 scrap and 1 part, doubled at prestige level 3.
+		Assert.Equal(scrap + 30, Scrap);
+		Assert.Equal(parts + 2, Parts);
+		Assert.False(extra.activeSelf);
+		Assert.False(button.GetComponent<Button>().enabled);
+		Assert.Equal("09:59", GameObject.Find("Cooldown").GetComponent<Text>().text);
+		Assert.InRange(ScriptableDuration.NowTicks - SaveFactory.SaveFile.GetLong(cooldownKey), 0, System.TimeSpan.TicksPerSecond);
+	}
+
+	[Fact]
+	public void TimedButtonsShareOneCooldownThatEndsAfterItsDuration()
+	{
+		SaveFactory.SaveFile.SetLong(cooldownKey, 0);
+		Tv(1);
+		TimeBasedWatcherButton first = TimeButton("first", new GameObject()), second = TimeButton("second", new GameObject());
+		Host.Frame();
+		Watch(first);
+		Host.Frame();
+		Assert.False(second.GetComponent<Button>().enabled);
+
+		SaveFactory.SaveFile.SetLong(cooldownKey, ScriptableDuration.NowTicks - 601 * System.TimeSpan.TicksPerSecond);
+		Host.Frame();
+		Assert.True(first.GetComponent<Button>().enabled);
+		Assert.True(second.GetComponent<Button>().enabled);
+	}
+
+	[Fact]
+	public void WaveButtonPaysOnceAWaveAndScrapOnlyBelowLevelTwo()
+	{
+		Make("Game", typeof(RAGameManager));
+		Tv(1);
+		var button = TvButton<WaveBasedTVWatcherButton>();
+		GameObject representation = GameObject.Find("Representation");
+		Host.Frame();
+		float scrap = Scrap, parts = Parts;
+		Watch(button);
+		Host.Frame();
+		Assert.Equal(scrap + 5, Scrap);
+		Assert.Equal(parts, Parts);
+		Assert.False(representation.activeSelf);
+
+		RAGameManager.FindInstance().StartNextWave();
+		Host.Frame();
+		Assert.True(representation.activeSelf);
+	}
+
+	[Fact]
+	public void ButtonAlternatesScrapAndPartsEveryTwoSecondsWhenPartsArePaid()
+	{
+		Make("Game", typeof(RAGameManager));
+		Tv(3);
+		TvButton<WaveBasedTVWatcherButton>();
+		Text amount = GameObject.Find("Amount").GetComponent<Text>();
+		Image partsIcon = GameObject.Find("Parts icon").GetComponent<Image>();
+		Host.Frame();
+		Assert.Equal("+15", amount.text);
+		Assert.False(partsIcon.enabled);
+		Host.RunFor(2.1f);
+		Assert.Equal("+1", amount.text);
+		Assert.True(partsIcon.enabled);
+		Assert.False(GameObject.Find("Scrap icon").GetComponent<Image>().enabled);
+	}
+}
