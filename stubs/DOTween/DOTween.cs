@@ -131,7 +131,8 @@ namespace DG.Tweening
 		internal void Update(float deltaTime)
 		{
 			if ((elapsed += deltaTime) < 0) return;
-			Startup();
+			// Safe mode: a tween whose target is missing when it starts is killed, as DOTween does.
+			try { Startup(); } catch (NullReferenceException) when (DOTween.useSafeMode) { Kill(); return; }
 			Goto(Math.Min(elapsed, FullDuration));
 			if (elapsed >= FullDuration) Finish();
 		}
