@@ -53,6 +53,8 @@ public sealed class RemainingTimeDisplay : MonoBehaviour
         WaitForSeconds second = new WaitForSeconds(1f);
         while (true)
         {
+            // The wave number stays up for the first second.
+            yield return second;
             text.text = RemainingTimeString;
             // Tints the text once a third or less of the round remains, e.g. at 30 seconds or less
             // of a 90-second round.
@@ -60,7 +62,6 @@ public sealed class RemainingTimeDisplay : MonoBehaviour
             {
                 text.DOColor(Color3, .5f);
             }
-            yield return second;
         }
     }
 }
