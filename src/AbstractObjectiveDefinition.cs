@@ -34,9 +34,10 @@ public abstract class AbstractObjectiveDefinition : ScriptableObject, IGameObjec
     public bool Active { get; private set; }
 
     /// <summary>
-    /// Progress of 1 completes the objective, even before InjectCompleted is called.
+    /// Set by InjectCompleted; the ObjectiveSystem also completes an objective whose progress
+    /// reached 1.
     /// </summary>
-    public bool Completed { get { return completed || Progress >= 1f; } }
+    public bool Completed { get { return completed; } }
 
     public float Progress { get { return Mathf.Clamp01(TrackedProgress); } }
 

@@ -107,7 +107,7 @@ public class ObjectiveSystem : MonoBehaviour
 
     private void onProgress(IGameObjective objective)
     {
-        if (!objective.Completed || !running.Remove(objective))
+        if (!(objective.Completed || objective.Progress >= 1f) || !running.Remove(objective))
         {
             return;
         }
