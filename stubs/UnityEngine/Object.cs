@@ -108,7 +108,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		private static readonly Assembly engine = typeof(Object).Assembly;
+		internal static readonly Assembly engine = typeof(Object).Assembly;
 		private static readonly Dictionary<Type, FieldInfo[]> savedFields = new Dictionary<Type, FieldInfo[]>();
 
 		/// <summary>
@@ -271,6 +271,7 @@ namespace UnityEngine
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
 			so.name = "";
+			if (type.Assembly != engine) FillSaved(so, 0);
 			return so;
 		}
 	}
