@@ -161,4 +161,11 @@ public abstract class Part1Scene : SceneTest
 	}
 
 	protected static Text Label() => Comp<Text>();
+
+	/// <summary>Frames until the condition holds or the seconds are over; whether it holds.</summary>
+	protected static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += 1f / 60f) Host.Frame();
+		return condition();
+	}
 }

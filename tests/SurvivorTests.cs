@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 2: survivors spawned for the game's characters.</summary>
+public class SurvivorTests : Part1Scene
+{
+	[Fact]
+	public void WaveStartSpawnsMissingSurvivorsOnSpawnPointsAndTheCountFollows()
+	{
+		RAGameManager gm = Game(0.5f);
+		Transform[] points = { Make("P1").transform, Make("P2").transform };
+		points[0].position = new Vector3(5, 0);
+		points[1].position = new Vector3(-5, 0);
+		GameObject spawnerGo = Off("Spawner", typeof(SurvivorSpawner));
+		var spawner = Set(Set(spawnerGo.GetComponent<SurvivorSpawner>(), "characterPrefab", SurvivorPrefab()), "spawnpoints", points);
+		spawnerGo.SetActive(true);
+		Comp<SurvivorManager>();
+		Text text = Label();
+		GameObject info = Off("Info", typeof(SurvivorCapacityInfoText));
+		Set(info.GetComponent<SurvivorCapacityInfoText>(), "text", text);
+		info.SetActive(true);
+		// A survivor already in the scene with its own character (CustomCharacterInitializer) is kept.
+		GameObject custom = Off("Custom");
+		Object.Instantiate(SurvivorPrefab(), custom.transform).gameObject.AddComponent<CustomCharacterInitializer>();
+		custom.SetActive(true);
+		var finished = new List<CharacterBehaviour[]>();
+		spawner.FinishedSpawning += s => finished.Add(s.ToArray());
+		Host.Frame();
+		Assert.Equal("4 / 4", text.text);
+
+		gm.StartNextWave();
+		CharacterBehaviour[] survivors = Object.FindObjectsOfType<CharacterBehaviour>();
+		Assert.Equal(5, survivors.Length);
+		Assert.Equal(1000000, survivors.Single(s => s.transform.parent != null).Character.Stats.MaxHealth);
+		List<Character> characters = GameSettingsFactory.Instance.Characters;
+		Assert.Equal(characters.ToHashSet(), survivors.Where(s => s.transform.parent == null).Select(s => s.Character).ToHashSet());
+		Assert.Equal(survivors.ToHashSet(), finished.Single().ToHashSet());
+		Assert.All(survivors, s => Assert.Contains(s.transform.position, points.Select(p => p.position)));
+
+		CharacterBehaviour dying = survivors.First(s => s.Character == characters[0]);
+		characters[0].Stats.CurrentHealth = 0;
+		Host.Frame();
+		Assert.False(dying);
+		Assert.Equal("3 / 4", text.text);
+
+		Host.RunFor(0.6f);
+		foreach (CharacterBehaviour s in survivors.Where(s => s)) s.transform.position = new Vector3(0, 9);
+		gm.StartNextWave();
+		Host.Frame();
+		CharacterBehaviour[] now = Object.FindObjectsOfType<CharacterBehaviour>();
+		Assert.Equal(survivors.Where(s => s != dying).ToHashSet(), now.ToHashSet());
+		Assert.All(now, s => Assert.Contains(s.transform.position, points.Select(p => p.position)));
+		Assert.Equal(2, finished.Count);
+	}
+}
