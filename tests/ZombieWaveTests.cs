@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 4: zombie waves.</summary>
+public class ZombieWaveTests : Part1Scene
+{
+	static WaveBasedZombieSpawner Spawner(Vector3 at, params System.Type[] more)
+	{
+		GameObject go = Off("Spawner", new[] { typeof(WaveBasedZombieSpawner) }.Concat(more).ToArray());
+		go.transform.position = at;
+		GameObject zombie = Prefab("Zombie", ZombieLayer, typeof(CircleCollider2D), typeof(StupidEnemy));
+		Set(go.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { zombie.GetComponent<StupidEnemy>() });
+		return go.GetComponent<WaveBasedZombieSpawner>();
+	}
+
+	[Fact]
+	public void WaveSpawnsZombiesThatHurtSurvivorsKillsAreReportedAndAWinClearsThem()
+	{
+		RAGameManager gm = Game(8f);
+		WaveBasedZombieSpawner spawner = Spawner(new Vector3(4, 0));
+		spawner.gameObject.SetActive(true);
+		var observer = Comp<KillObserver>();
+		CharacterBehaviour s = Survivor(Vector3.zero);
+		var spawned = new List<IDamagable>();
+		var killed = new List<IDamagable>();
+		spawner.SpawnedDamagable += spawned.Add;
+		observer.DestroyedDamagable += killed.Add;
+		Host.Frame();
+
+		gm.StartNextWave();
+		Assert.Single(spawned);
+		Host.RunFor(4.5f);
+		Assert.Equal(5, spawned.Count);
+		Assert.True(s.Character.Stats.CurrentHealth < 150);
+		var zombie = (StupidEnemy)spawned[0];
+		zombie.DealDamage(new Damage { damage = 60 }, s);
+		Assert.Empty(killed);
+		zombie.DealDamage(new Damage { damage = 40 }, s);
+		zombie.DealDamage(new Damage { damage = 40 }, s);
+		Assert.Equal(new IDamagable[] { zombie }, killed);
+		Host.Frame();
+		Assert.False(zombie);
+
+		Host.RunFor(4f);
+		Assert.Equal(5, spawned.Count);
+		Assert.Empty(Object.FindObjectsOfType<StupidEnemy>());
+	}
+
+	/// <summary>Without a game manager (credits) the spawner runs the given wave: wave 3 brings 5 + 3 * 2.</summary>
+	[Fact]
+	public void CreditsSpawnTheirWave()
+	{
+		WaveBasedZombieSpawner spawner = Spawner(Vector3.zero, typeof(CreditsStartSpawningOnStart));
+		Set(spawner.GetComponent<CreditsStartSpawningOnStart>(), "wave", 3);
+		spawner.gameObject.SetActive(true);
+		Host.RunFor(15f);
+		Assert.Equal(11, Object.FindObjectsOfType<StupidEnemy>().Length);
+	}
+
+	[Fact]
+	public void StoppedZombieStandsForItsTime()
+	{
+		Survivor(Vector3.zero);
+		StupidEnemy zombie = Zombie(new Vector3(5, 0));
+		Host.Frame();
+		zombie.StopMoving(1f);
+		float x = zombie.transform.position.x;
+		Host.RunFor(0.9f);
+		Assert.Equal(x, zombie.transform.position.x);
+		Host.RunFor(0.5f);
+		Assert.InRange(zombie.transform.position.x, x - 0.5f, x - 0.1f);
+	}
+
+	[Fact]
+	public void ExplodingZombieHurtsSurvivorsAroundItOnce()
+	{
+		GameObject bomb = Prefab("Bomb", 0, typeof(Explodable));
+		Set(Set(Set(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom")), "layermask", (LayerMask)SurvivorMask), "variableSound", Sound());
+		CharacterBehaviour near = Survivor(new Vector3(1, 0)), far = Survivor(new Vector3(5, 0));
+		StupidEnemy zombie = Zombie(Vector3.zero, speed: 0f);
+		zombie.gameObject.AddComponent<ExplodeOnDeath>().ExplosionPrefab = bomb.GetComponent<Explodable>();
+		Host.Frame();
+		zombie.DealDamage(new Damage { damage = 100 }, null);
+		zombie.DealDamage(new Damage { damage = 100 }, null);
+		Assert.Equal(100, near.Character.Stats.CurrentHealth);
+		Assert.Equal(150, far.Character.Stats.CurrentHealth);
+		Assert.False(Object.FindObjectOfType<Explodable>());
+	}
+}
