@@ -182,8 +182,8 @@ namespace ZENRIVAN.Sound
 		}
 
 		/// <summary>
-		/// Only advances currentPlaylistIndex after each clip's real-time length, wrapping to 0
-		/// past the end.
+		/// Advances currentPlaylistIndex after each clip's real-time length, wrapping to 0 past the
+		/// end, and cross-fades to that song.
 		/// </summary>
 		private IEnumerator WaitForNextSong()
 		{
@@ -196,6 +196,7 @@ namespace ZENRIVAN.Sound
 				{
 					currentPlaylistIndex = 0;
 				}
+				PlayCurrentSong();
 			}
 		}
 	}
