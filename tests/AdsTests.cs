@@ -45,7 +45,7 @@ public class AdsTests : Part2Scene
 
 		SaveFactory.SaveFile.SetInt("played_games", 20);
 		SaveFactory.SaveFile.SetInt("games_since_last_int_ad", 2);
-		var pacing = Make("Interstitials", typeof(ManagedInterstitialAdController)).GetComponent<ManagedInterstitialAdController>();
+		var pacing = New<ManagedInterstitialAdController>("Interstitials");
 		Host.Frame();
 		Assert.True(admob.IsInterestialLoaded);
 		pacing.ShowInterestial();
@@ -78,7 +78,7 @@ public class AdsTests : Part2Scene
 		Ads(Platform<UnityAdPlatform>(1));
 		SaveFactory.SaveFile.SetInt("played_games", played);
 		SaveFactory.SaveFile.SetInt("games_since_last_int_ad", since);
-		var pacing = Make("Interstitials", typeof(ManagedInterstitialAdController)).GetComponent<ManagedInterstitialAdController>();
+		var pacing = New<ManagedInterstitialAdController>("Interstitials");
 		Host.Frame();
 		pacing.ShowInterestial();
 		Assert.Equal(sinceAfter, Since);

@@ -23,12 +23,12 @@ public class CreditsTests : Part2Scene
 		Transform camera = Make("Camera", typeof(Camera), typeof(ProCamera2D)).transform;
 		camera.position = new Vector3(0, 0, -10);
 		GameCredit[] credits = { Credit("Ada", 8, 2, 30, "Code", "Art"), Credit("Bo", -8, 3, 60, "Sound") };
-		Text name = Make("Name", typeof(Text)).GetComponent<Text>(), first = Make("Line 1", typeof(Text)).GetComponent<Text>(),
-			second = Make("Line 2", typeof(Text)).GetComponent<Text>();
-		With(Make("Display", typeof(CreditDisplay)).GetComponent<CreditDisplay>(), "NameField", name,
-			"imageField", Make("Image", typeof(Image)).GetComponent<Image>(), "creditFields", new[] { first, second });
+		Text name = New<Text>("Name"), first = New<Text>("Line 1"),
+			second = New<Text>("Line 2");
+		With(New<CreditDisplay>("Display"), "NameField", name,
+			"imageField", New<Image>("Image"), "creditFields", new[] { first, second });
 		GameObject hud = new GameObject("Hud"), panel = new GameObject("Credits panel");
-		var manager = With(Make("Credits", typeof(CreditsManager)).GetComponent<CreditsManager>(), "originTarget", new GameObject("Origin").transform,
+		var manager = With(New<CreditsManager>("Credits"), "originTarget", new GameObject("Origin").transform,
 			"deadlyDaysCredits", credits, "thingsToHide", new[] { hud }, "thingsToShow", new[] { panel });
 		Host.Frame();
 		Assert.True(hud.activeSelf && !panel.activeSelf);
@@ -48,7 +48,7 @@ public class CreditsTests : Part2Scene
 			Host.RunFor(2f);
 		}
 
-		Make("Skip", typeof(CreditsSkipButton)).GetComponent<CreditsSkipButton>().Skip();
+		New<CreditsSkipButton>("Skip").Skip();
 		Host.RunFor(0.6f);
 		Assert.True(hud.activeSelf && !panel.activeSelf);
 		Assert.Equal(5f, Camera.main.orthographicSize, 3);

@@ -13,7 +13,7 @@ public class LeaderboardTests : Part2Scene
 	public void ALostGameReportsTheSessionsPointsAndTellsTheResult()
 	{
 		Survivors(2, Vector3.zero, new System.Type[0]);
-		var leaderboard = Make("Leaderboard", typeof(LeaderboardManager)).GetComponent<LeaderboardManager>();
+		var leaderboard = New<LeaderboardManager>("Leaderboard");
 		bool started = false;
 		bool? result = null;
 		leaderboard.StartedSubmittinHighscore += () => started = true;
@@ -60,7 +60,7 @@ public class LeaderboardTests : Part2Scene
 	[Fact]
 	public void TheHighscoreButtonSignsInAndOpensTheLeaderboardAndAchievementsReportProgress()
 	{
-		Make("Highscores", typeof(HighscoreButton)).GetComponent<HighscoreButton>().ShowLeaderboard();
+		New<HighscoreButton>("Highscores").ShowLeaderboard();
 		Assert.True(Platform.localUser.authenticated);
 		Assert.Equal(1, Platform.leaderboardUIShown);
 
@@ -70,8 +70,8 @@ public class LeaderboardTests : Part2Scene
 
 	static HighscoreUIEntry Row(out Text label, out Image background)
 	{
-		label = Make("Row text", typeof(Text)).GetComponent<Text>();
-		background = Make("Highlight", typeof(Image)).GetComponent<Image>();
-		return With(Make("Row", typeof(HighscoreUIEntry)).GetComponent<HighscoreUIEntry>(), "text", label, "highlightBackground", background);
+		label = New<Text>("Row text");
+		background = New<Image>("Highlight");
+		return With(New<HighscoreUIEntry>("Row"), "text", label, "highlightBackground", background);
 	}
 }

@@ -22,7 +22,7 @@ public class MenuSceneFlowTests : Part2Scene
 		Type pointType = typeof(MenuZombieSpawner).GetNestedType("SpawnPoint", BindingFlags.NonPublic);
 		Array points = Array.CreateInstance(pointType, 1);
 		points.SetValue(With(Activator.CreateInstance(pointType), "distanceToWalk", 2f, "SpawnTransform", new GameObject("Edge").transform), 0);
-		With(Make("Spawner", typeof(MenuZombieSpawner)).GetComponent<MenuZombieSpawner>(), "possibleZombies", new[] { prefab.GetComponent<MenuZombie>() },
+		With(New<MenuZombieSpawner>("Spawner"), "possibleZombies", new[] { prefab.GetComponent<MenuZombie>() },
 			"spawnPoints", points, "spawnRate", 1f, "parentTransform", new GameObject("Zombies").transform);
 		Host.Frame();
 		var zombie = UnityEngine.Object.FindObjectOfType<MenuZombie>();
@@ -47,7 +47,7 @@ public class MenuSceneFlowTests : Part2Scene
 		With(transitions.GetComponent<TransitionManager>(), "loadingScreen", screen);
 		string loaded = null;
 		SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
-		With(Make("Splash", typeof(DelayedLoadMenu)).GetComponent<DelayedLoadMenu>(), "delay", 3f);
+		With(New<DelayedLoadMenu>("Splash"), "delay", 3f);
 		Host.RunFor(1f);
 		Assert.Null(loaded);
 		if (key) Host.PressAnyKey();

@@ -14,7 +14,7 @@ public class MusicAndSoundTests : Part2Scene
 	public void GameMusicPlaysFullDuringAWaveAndAtHalfVolumeOtherwise()
 	{
 		AudioClip song = Clip("song", 60);
-		var game = Make("Game", typeof(RAGameManager)).GetComponent<RAGameManager>();
+		var game = New<RAGameManager>("Game");
 		game.RoundLengthInSeconds = 1;
 		With(Off("Music", typeof(MusicManager)).GetComponent<MusicManager>(), "gamePlayNormalMusic", new[] { song },
 			"tutorialMusic", new AudioClip[0], "bossMusic", new AudioClip[0]).gameObject.SetActive(true);
@@ -73,7 +73,7 @@ public class MusicAndSoundTests : Part2Scene
 		AudioClip boom = Clip("boom", 1), click = Clip("click", 0.2f);
 		VariableSound far = With(Sound(boom), "minimumRange", 2f, "maximumRange", 9f, "rolloffMode", AudioRolloffMode.Logarithmic);
 		VariableSound flat = With(Sound(click), "playIn3D", false, "minimumVolume", 0.5f, "maximumVolume", 0.5f);
-		With(Make("Sounds", typeof(PlayVariableSounds)).GetComponent<PlayVariableSounds>(), "SoundsToPlay", new[] { far, flat }).PlaySounds();
+		With(New<PlayVariableSounds>("Sounds"), "SoundsToPlay", new[] { far, flat }).PlaySounds();
 
 		AudioSource boomSource = Playing(boom), clickSource = Playing(click);
 		Assert.NotSame(boomSource, clickSource);
@@ -94,7 +94,7 @@ public class MusicAndSoundTests : Part2Scene
 	[Fact]
 	public void CricketsChirpAtHalfVolumeOutsideWaves()
 	{
-		var game = Make("Game", typeof(RAGameManager)).GetComponent<RAGameManager>();
+		var game = New<RAGameManager>("Game");
 		game.RoundLengthInSeconds = 1;
 		var crickets = Make("Crickets", typeof(AudioSource), typeof(CricketSoundManager)).GetComponent<AudioSource>();
 		crickets.clip = Clip("crickets", 10);

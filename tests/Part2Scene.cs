@@ -39,6 +39,11 @@ public abstract class Part2Scene : SceneTest, IDisposable
 		return target;
 	}
 
+	protected static T New<T>(string name) where T : Component => Make(name, typeof(T)).GetComponent<T>();
+
+	protected static float Scrap => GameBalance.Instance.ScrapBalance.Amount;
+	protected static float Parts => GameBalance.Instance.PartsBalance.Amount;
+
 	protected static T Asset<T>(params object[] fields) where T : ScriptableObject =>
 		With(ScriptableObject.CreateInstance<T>(), fields);
 
@@ -68,7 +73,7 @@ public abstract class Part2Scene : SceneTest, IDisposable
 	protected static CharacterBehaviour[] Survivors(int count, Vector3 at, Type[] handlers, Action<GameObject> dress = null)
 	{
 		Make("Game", typeof(RAGameManager));
-		With(Make("Settings", typeof(GameSettingsFactory)).GetComponent<GameSettingsFactory>(),
+		With(New<GameSettingsFactory>("Settings"),
 			"survivorNames", Enumerable.Range(1, count).Select(i => "S" + i).ToArray());
 		GameObject prefab = Host.CreatePrefab("Survivor");
 		prefab.AddComponent<CircleCollider2D>();
@@ -78,7 +83,7 @@ public abstract class Part2Scene : SceneTest, IDisposable
 		dress?.Invoke(prefab);
 		var point = new GameObject("Spawn point");
 		point.transform.position = at;
-		var spawner = With(Make("Spawner", typeof(SurvivorSpawner)).GetComponent<SurvivorSpawner>(),
+		var spawner = With(New<SurvivorSpawner>("Spawner"),
 			"characterPrefab", prefab, "spawnpoints", new[] { point.transform });
 		spawner.SpawnSurvivors();
 		Host.Frame();

@@ -12,9 +12,6 @@ public class RewardedTvTests : Part2Scene
 {
 	const string cooldownKey = "last_timed_watcher_button_time";
 
-	static float Scrap => GameBalance.Instance.ScrapBalance.Amount;
-	static float Parts => GameBalance.Instance.PartsBalance.Amount;
-
 	/// <summary>Ads over Unity Ads, the reward display, and the TV (an upgradable at the level) with its watcher.</summary>
 	static void Tv(int level)
 	{
@@ -23,9 +20,9 @@ public class RewardedTvTests : Part2Scene
 		ads.SetActive(true);
 		GameObject display = Off("Reward display", typeof(RewardDisplayManager));
 		With(display.GetComponent<RewardDisplayManager>(), "panel", new GameObject("Panel"),
-			"rewardIcon", Make("Icon", typeof(Image)).GetComponent<Image>(), "rewardAmountText", Make("Reward amount", typeof(Text)).GetComponent<Text>());
+			"rewardIcon", New<Image>("Icon"), "rewardAmountText", New<Text>("Reward amount"));
 		display.SetActive(true);
-		var tv = With(Make("TV", typeof(Upgradable)).GetComponent<Upgradable>(), "maxLevel", 10);
+		var tv = With(New<Upgradable>("TV"), "maxLevel", 10);
 		tv.SetUpgradeLevel(level);
 		GameObject watcher = Make("Watcher", typeof(TVWatcher), typeof(PartsAndScrapTvWatcher));
 		With(watcher.GetComponent<PartsAndScrapTvWatcher>(), "partsRewardType", Asset<PartsRewardType>(),
@@ -35,8 +32,8 @@ public class RewardedTvTests : Part2Scene
 	static T TvButton<T>(params object[] fields) where T : AbstractTvWatcherButton
 	{
 		GameObject go = Off(typeof(T).Name, typeof(Button), typeof(T));
-		var button = With(go.GetComponent<T>(), "amountText", Make("Amount", typeof(Text)).GetComponent<Text>(),
-			"partsIcon", Make("Parts icon", typeof(Image)).GetComponent<Image>(), "scrapIcon", Make("Scrap icon", typeof(Image)).GetComponent<Image>(),
+		var button = With(go.GetComponent<T>(), "amountText", New<Text>("Amount"),
+			"partsIcon", New<Image>("Parts icon"), "scrapIcon", New<Image>("Scrap icon"),
 			"representationToActivate", new GameObject("Representation"));
 		With(button, fields);
 		go.SetActive(true);
@@ -44,7 +41,7 @@ public class RewardedTvTests : Part2Scene
 	}
 
 	static TimeBasedWatcherButton TimeButton(string id, GameObject shownWhenAvailable) => TvButton<TimeBasedWatcherButton>("buttonId", id,
-		"coolDownTime", Make("Cooldown", typeof(Text)).GetComponent<Text>(), "timeSpan", Asset<ScriptableDuration>("durationInSeconds", 600L),
+		"coolDownTime", New<Text>("Cooldown"), "timeSpan", Asset<ScriptableDuration>("durationInSeconds", 600L),
 		"additionalObjectsToActivateWhenAvailable", new[] { shownWhenAvailable });
 
 	static void Watch(Component button) => button.GetComponent<Button>().onClick.Invoke();

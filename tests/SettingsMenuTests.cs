@@ -54,8 +54,8 @@ public class SettingsMenuTests : Part2Scene
 	public void InstructionPagesStepOneAtATimeWithinTheirRange()
 	{
 		GameObject[] pages = { new GameObject("Page 1"), new GameObject("Page 2") };
-		Button next = Make("Next", typeof(Button)).GetComponent<Button>(), previous = Make("Previous", typeof(Button)).GetComponent<Button>();
-		var panel = With(Make("Instructions", typeof(InstructionsPanel)).GetComponent<InstructionsPanel>(),
+		Button next = New<Button>("Next"), previous = New<Button>("Previous");
+		var panel = With(New<InstructionsPanel>("Instructions"),
 			"pages", pages, "nextButton", next, "previousButton", previous);
 		Host.Frame();
 		Assert.True(pages[0].activeSelf && !pages[1].activeSelf && next.interactable && !previous.interactable);
@@ -71,8 +71,8 @@ public class SettingsMenuTests : Part2Scene
 		int fired = 0;
 		var action = new UnityEvent();
 		action.AddListener(() => fired++);
-		Image progress = Make("Progress", typeof(Image)).GetComponent<Image>();
-		var hold = With(Make("Hold", typeof(HoldButton)).GetComponent<HoldButton>(), "progressImage", progress, "buttonAction", action);
+		Image progress = New<Image>("Progress");
+		var hold = With(New<HoldButton>("Hold"), "progressImage", progress, "buttonAction", action);
 		hold.StartPressing();
 		Host.RunFor(0.25f);
 		Assert.Equal(0.75f, progress.fillAmount, 1);
@@ -91,12 +91,12 @@ public class SettingsMenuTests : Part2Scene
 		Make("Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -10);
 		Transform baseView = new GameObject("Base view").transform, mapView = new GameObject("Map view").transform;
 		baseView.position = new Vector3(4, 2, 0);
-		var zoom = With(Make("Zoom", typeof(ZoomToBase)).GetComponent<ZoomToBase>(), "baseView", baseView, "mapView", mapView);
+		var zoom = With(New<ZoomToBase>("Zoom"), "baseView", baseView, "mapView", mapView);
 		RectTransform Screen(string name) => Make(name, typeof(RectTransform)).GetComponent<RectTransform>();
 		RectTransform upgrade = Screen("Upgrade"), hud = Screen("Hud");
-		var ui = With(Make("UI", typeof(UIFacade)).GetComponent<UIFacade>(), "upgradeTransform", upgrade, "hudTransform", hud,
+		var ui = With(New<UIFacade>("UI"), "upgradeTransform", upgrade, "hudTransform", hud,
 			"crateTransform", Screen("Crates"), "nightTransform", Screen("Night"));
-		var mode = With(Make("Upgrade mode", typeof(UpgradeModeActivator)).GetComponent<UpgradeModeActivator>(), "camera", zoom, "ui", ui);
+		var mode = With(New<UpgradeModeActivator>("Upgrade mode"), "camera", zoom, "ui", ui);
 		Host.RunFor(0.6f);
 		Assert.True(mode.UpgradeModeEnabled && upgrade.gameObject.activeSelf && !hud.gameObject.activeSelf);
 		Near(new Vector3(4, 2, -10), Camera.main.transform.position);

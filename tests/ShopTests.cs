@@ -13,18 +13,15 @@ public class ShopTests : Part2Scene
 	ShopUI shop;
 	GameObject loading;
 
-	static float Scrap => GameBalance.Instance.ScrapBalance.Amount;
-	static float Parts => GameBalance.Instance.PartsBalance.Amount;
-
 	/// <summary>A fresh install: no purchase made yet; the shop under the Canvas, its store and the first-purchase badge.</summary>
 	void ShopScene()
 	{
 		SaveFactory.CryptedSaveFile.SetInt("first_purchase_done", 0);
-		store = With(Make("Store", typeof(InAppRewarder)).GetComponent<InAppRewarder>(), "products", new[] { new InAppRewarder.InAppProduct
+		store = With(New<InAppRewarder>("Store"), "products", new[] { new InAppRewarder.InAppProduct
 			{ productId = "pack", amount = new GameBalance.GameEconomyAmount { Parts = 10, Scrap = 100 }, skinId = skin } });
 		loading = new GameObject("Loading");
 		shop = With(Child(new GameObject("Canvas"), "Shop", typeof(ShopUI)).GetComponent<ShopUI>(), "loading", loading, "rewarder", store,
-			"scrollRect", Make("Scroll", typeof(ScrollRect)).GetComponent<ScrollRect>(),
+			"scrollRect", New<ScrollRect>("Scroll"),
 			"categoryPositions", new[] { new ShopCategoryScrollPosition { category = "skins", scrollPosition = 0.3f } });
 		Make("First purchase bonus", typeof(BonusFirstPurchaseRepresentation));
 	}

@@ -14,7 +14,7 @@ public class TacticsTests : Part2Scene
 		GameObject rally = Off("Rally point", typeof(CircleCollider2D), typeof(RegroupToken));
 		token = With(rally.GetComponent<RegroupToken>(), "characterLayerMask", (LayerMask)1);
 		rally.SetActive(true);
-		return With(Make("Regroup", typeof(RegroupTactic)).GetComponent<RegroupTactic>(), "regroupToken", token);
+		return With(New<RegroupTactic>("Regroup"), "regroupToken", token);
 	}
 
 	static BaseCharacterTarget Base(Vector3 at)
@@ -50,7 +50,7 @@ public class TacticsTests : Part2Scene
 		Make("Clicker", typeof(WorldMouseClicker));
 		var onTap = new Vector3UnityEvent();
 		onTap.AddListener(regroup.RegroupForPos);
-		With(Make("Tool", typeof(ClickerUsable)).GetComponent<ClickerUsable>(), "eventOnMousePosition", onTap);
+		With(New<ClickerUsable>("Tool"), "eventOnMousePosition", onTap);
 		var home = Base(new Vector3(-6, 0, 0));
 		Host.Frame();
 
@@ -64,7 +64,7 @@ public class TacticsTests : Part2Scene
 		regroup.RegroupForPos(token.Position);
 		Assert.False(token.gameObject.activeSelf);
 
-		var flee = Make("Flee", typeof(FleeToBaseTactic)).GetComponent<FleeToBaseTactic>();
+		var flee = New<FleeToBaseTactic>("Flee");
 		With(flee, "layerMask", (LayerMask)1);
 		flee.SendToBase(survivor.Position);
 		Assert.True(survivor.GetComponent<FleeToBaseHandler>().Active);
@@ -113,7 +113,7 @@ public class TacticsTests : Part2Scene
 			With(icon.AddComponent<FleeToBaseHandlerIcon>(), "sprite", icon.AddComponent<SpriteRenderer>());
 		})[0];
 		var home = Base(new Vector3(3, 0, 0));
-		var flee = With(Make("Flee", typeof(FleeToBaseTactic)).GetComponent<FleeToBaseTactic>(), "layerMask", (LayerMask)1);
+		var flee = With(New<FleeToBaseTactic>("Flee"), "layerMask", (LayerMask)1);
 		var icon = survivor.GetComponentInChildren<SpriteRenderer>();
 		Host.Frame();
 		Assert.False(icon.enabled);

@@ -39,7 +39,7 @@ public class TutorialTests : Part2Scene
 		Make("Pause", typeof(PauseManager));
 		menuPanel = new GameObject("Pause panel");
 		menuPanel.SetActive(false);
-		With(Make("Pause menu", typeof(PauseMenu)).GetComponent<PauseMenu>(), "menuPanel", menuPanel);
+		With(New<PauseMenu>("Pause menu"), "menuPanel", menuPanel);
 		With(Off("Music", typeof(MusicManager)).GetComponent<MusicManager>(), "gamePlayNormalMusic", new[] { normalSong },
 			"tutorialMusic", new[] { tutorialSong }, "bossMusic", new AudioClip[0]).gameObject.SetActive(true);
 	}
@@ -95,7 +95,7 @@ public class TutorialTests : Part2Scene
 		var game = RAGameManager.FindInstance();
 		game.RoundLengthInSeconds = 1;
 		game.StartNextWave();
-		Make("Invincibility", typeof(TutorialInvincibility)).GetComponent<TutorialInvincibility>().EnableInvincibility();
+		New<TutorialInvincibility>("Invincibility").EnableInvincibility();
 		var lethal = new Damage { damage = 1000 };
 		survivors[0].DealDamage(lethal, null);
 		survivors[1].DealDamage(lethal, null);

@@ -9,7 +9,7 @@ public class TweenSampleTests : Part2Scene
 	{
 		Transform a = new GameObject("Cube A").transform, b = new GameObject("Cube B").transform;
 		b.position = new Vector3(1, 0, 0);
-		With(Make("Basics", typeof(Basics)).GetComponent<Basics>(), "cubeA", a, "cubeB", b);
+		With(New<Basics>("Basics"), "cubeA", a, "cubeB", b);
 		Host.RunFor(1f + 1f / 60);
 		Near(new Vector3(-2, 2, 0), a.position);
 		Near(new Vector3(-1, 2, 0), b.position);
@@ -22,7 +22,7 @@ public class TweenSampleTests : Part2Scene
 	public void SequencesMovesTurnsAndFlattensTheTargetThenPlaysItBack()
 	{
 		Transform target = new GameObject("Target").transform;
-		With(Make("Sequences", typeof(Sequences)).GetComponent<Sequences>(), "target", target);
+		With(New<Sequences>("Sequences"), "target", target);
 		Host.RunFor(1f + 1f / 60);
 		Assert.Equal(2f, target.position.y, 3);
 		Near(Quaternion.Euler(0, 135, 0) * Vector3.forward, target.rotation * Vector3.forward);

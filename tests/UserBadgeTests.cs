@@ -13,7 +13,7 @@ public class UserBadgeTests : Part2Scene
 
 	static GameObject Badge(params State[] states)
 	{
-		var level = Make("User level", typeof(UserBadgeLevel)).GetComponent<UserBadgeLevel>();
+		var level = New<UserBadgeLevel>("User level");
 		GameObject badge = Off("Badge", typeof(Image), typeof(BadgePartRepresentation));
 		With(badge.GetComponent<BadgePartRepresentation>(), "badgeLevel", level, "badgeStates", states,
 			"colorablePart", badge.GetComponent<Image>());

@@ -13,11 +13,11 @@ public class WorldHelperTests : Part2Scene
 			body.AddComponent<SpriteRenderer>();
 			body.transform.SetParent(prefab.transform);
 		})[0];
-		With(Make("Weapon store", typeof(EndlessWeaponContainer)).GetComponent<EndlessWeaponContainer>(), "weapon", Asset<WeaponItem>())
+		With(New<EndlessWeaponContainer>("Weapon store"), "weapon", Asset<WeaponItem>())
 			.transform.position = new Vector3(20, 0, 0);
 		GameObject teleporter = Host.CreatePrefab("Teleporter");
 		teleporter.AddComponent<BaseTeleporter>();
-		With(Make("Give", typeof(GiveAllCharactersPrefab)).GetComponent<GiveAllCharactersPrefab>(), "prefab", teleporter).GiveAllCharactersMyPrefab();
+		With(New<GiveAllCharactersPrefab>("Give"), "prefab", teleporter).GiveAllCharactersMyPrefab();
 		Host.RunFor(1f);
 		Assert.InRange(survivor.GetComponentInChildren<_2dxFX_NewTeleportation2>()._Fade, 0.1f, 0.9f);
 		Near(Vector3.zero, survivor.Position);
@@ -29,7 +29,7 @@ public class WorldHelperTests : Part2Scene
 		Assert.Null(survivor.GetComponentInChildren<_2dxFX_NewTeleportation2>());
 		Assert.Null(survivor.GetComponentInChildren<BaseTeleporter>());
 
-		var spawner = Make("Spawner", typeof(AtPositionSpawner)).GetComponent<AtPositionSpawner>();
+		var spawner = New<AtPositionSpawner>("Spawner");
 		spawner.Prefab = Host.CreatePrefab("Heal");
 		spawner.SpawnAtPosition(new Vector3(3, 4, 0));
 		Near(new Vector3(3, 4, 0), GameObject.Find("Heal(Clone)").transform.position);
