@@ -15,11 +15,17 @@ public abstract class Part1Scene : SceneTest
 
 	protected Part1Scene()
 	{
-		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
-			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		NewRun();
 		DailyPartBoost.BoostActivated = false;
 		GameAnalyticsSDK.GameAnalytics.ResourceEvents.Clear();
 		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+	}
+
+	/// <summary>As a new start of the game: the save files and balances are read again from disk.</summary>
+	protected static void NewRun()
+	{
+		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
+			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
 	protected static IBalance Parts => GameBalance.Instance.PartsBalance;
