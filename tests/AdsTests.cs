@@ -24,8 +24,6 @@ public class AdsTests : Part2Scene
 
 	static T Platform<T>(int priority) where T : AbstractAdPlatform => Asset<T>("priority", priority);
 
-	static AdMobAdPlatform AdMob(int priority) => With(Platform<AdMobAdPlatform>(priority), "testDevices", new string[0]);
-
 	static void PullOrder(string url) =>
 		With(Off("Ordering", typeof(UpdatePlatformOrderingClient)).GetComponent<UpdatePlatformOrderingClient>(), "endpointUrl", url)
 			.gameObject.SetActive(true);
@@ -37,7 +35,7 @@ public class AdsTests : Part2Scene
 	{
 		Task server = Serve("200 OK", order, out string url);
 		var chartboost = Platform<ChartboostPlatform>(5);
-		var admob = AdMob(0);
+		var admob = Platform<AdMobAdPlatform>(0);
 		Ads(chartboost, admob);
 		PullOrder(url);
 		FramesUntil(() => admob.Priority == 3);
@@ -59,7 +57,7 @@ public class AdsTests : Part2Scene
 	{
 		Task server = Serve("404 Not Found", order, out string url);
 		var chartboost = Platform<ChartboostPlatform>(5);
-		var admob = AdMob(0);
+		var admob = Platform<AdMobAdPlatform>(0);
 		Ads(chartboost, admob);
 		PullOrder(url);
 		FramesUntil(() => server.IsCompleted);
@@ -89,7 +87,7 @@ public class AdsTests : Part2Scene
 	[InlineData(2, 1, false)]
 	public void RewardedAdComesFromTheHighestPriorityPlatformWithOneLoaded(int unity, int admob, bool admobShows)
 	{
-		AdController ads = Ads(Platform<UnityAdPlatform>(unity), AdMob(admob));
+		AdController ads = Ads(Platform<UnityAdPlatform>(unity), Platform<AdMobAdPlatform>(admob));
 		ads.PreloadRewardedVideo();
 		bool? rewarded = null;
 		ads.ShowRewardedAd(r => rewarded = r);

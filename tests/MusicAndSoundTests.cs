@@ -16,8 +16,7 @@ public class MusicAndSoundTests : Part2Scene
 		AudioClip song = Clip("song", 60);
 		var game = New<RAGameManager>("Game");
 		game.RoundLengthInSeconds = 1;
-		With(Off("Music", typeof(MusicManager)).GetComponent<MusicManager>(), "gamePlayNormalMusic", new[] { song },
-			"tutorialMusic", new AudioClip[0], "bossMusic", new AudioClip[0]).gameObject.SetActive(true);
+		With(Off("Music", typeof(MusicManager)).GetComponent<MusicManager>(), "gamePlayNormalMusic", new[] { song }).gameObject.SetActive(true);
 		Host.RunFor(0.6f);
 		AudioSource source = Playing(song);
 		Assert.NotNull(source);

@@ -41,7 +41,7 @@ public class TutorialTests : Part2Scene
 		menuPanel.SetActive(false);
 		With(New<PauseMenu>("Pause menu"), "menuPanel", menuPanel);
 		With(Off("Music", typeof(MusicManager)).GetComponent<MusicManager>(), "gamePlayNormalMusic", new[] { normalSong },
-			"tutorialMusic", new[] { tutorialSong }, "bossMusic", new AudioClip[0]).gameObject.SetActive(true);
+			"tutorialMusic", new[] { tutorialSong }).gameObject.SetActive(true);
 	}
 
 	static string Said(TutorialScreenEvent screen) => screen.SpeechBubble.GetComponent<Text>().text;
