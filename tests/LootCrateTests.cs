@@ -1,0 +1,100 @@
+using System.Linq;
+using PS.Games.RA.Game.RewardSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using ZENRIVAN.Games.RA.Game.CrateSystem;
+
+/// <summary>Job 12: loot crates from the save file to their rewards.</summary>
+public class LootCrateTests : Part1Scene
+{
+	static LootCrateType type;
+
+	static LootCrateManager Manager()
+	{
+		GameObject go = Off("Crates", typeof(LootCrateManager));
+		Set(go.GetComponent<LootCrateManager>(), "crateTypes", new[] { type });
+		go.SetActive(true);
+		return go.GetComponent<LootCrateManager>();
+	}
+
+	static T Under<T>(GameObject parent, params System.Type[] more) where T : Component
+	{
+		GameObject go = Prefab(typeof(T).Name, 0, new[] { typeof(T) }.Concat(more).ToArray());
+		go.transform.SetParent(parent.transform);
+		return go.GetComponent<T>();
+	}
+
+	[Fact]
+	public void CratesAreKeptUnlockAreSpedUpOrForcedAndOpenIntoRewards()
+	{
+		type = ScriptableObject.CreateInstance<LootCrateType>();
+		type.name = "wooden";
+		var bundle = ScriptableObject.CreateInstance<RewardBundleDefinition>();
+		Set(bundle, "rewards", new[] { new RewardDefinition { RewardType = ScriptableObject.CreateInstance<PartsRewardType>(), Arguments = { Amount = 5 } },
+			new RewardDefinition { RewardType = ScriptableObject.CreateInstance<ScrapRewardType>(), Arguments = { Amount = 7 } } });
+		Set(Set(type, "unlockDuration", Set(ScriptableObject.CreateInstance<ScriptableDuration>(), "durationInSeconds", 60L)), "rewards", bundle);
+		Manager().AddCrate(type);
+		Manager().AddCrate(type);
+		Host.Reset();
+		NewRun();
+		LootCrateManager manager = Manager();
+		Assert.Equal(2, manager.LootCrates.Count);
+
+		GameObject display = Off("Rewards", typeof(RewardDisplayManager));
+		Set(Set(Set(display.GetComponent<RewardDisplayManager>(), "panel", Make("Panel")), "rewardIcon", Comp<Image>()), "rewardAmountText", Comp<Text>());
+		display.SetActive(true);
+		GameObject window = Off("Window", typeof(CrateOpenWindow), typeof(CanvasGroup));
+		Button open = Comp<Button>();
+		Set(Set(Set(window.GetComponent<CrateOpenWindow>(), "button", open), "targetTransform", Make("Target").transform), "crateManager", manager);
+		window.SetActive(true);
+		GameObject look = Prefab("Look", 0, typeof(Animator), typeof(LootCrateInstanceRepresentation));
+		GameObject row = Prefab("Row", 0, typeof(CrateOverviewUIInstance));
+		var r = row.GetComponent<CrateOverviewUIInstance>();
+		foreach (string b in new[] { "crowbarUnlockButton", "lootButton", "openButton", "timeBoostButton" }) Set(r, b, Under<Button>(row));
+		Set(Set(Set(Set(r, "remainingTimeText", Under<Text>(row)), "boostButtonText", Under<Text>(row)), "crateRepresetationPrefab", look), "crateRepresentationTarget", row.transform);
+		GameObject list = Off("List", typeof(CrateOverviewUIList));
+		Set(Set(list.GetComponent<CrateOverviewUIList>(), "crateManager", manager), "crateUIInstancePrefab", r);
+		list.SetActive(true);
+		GameObject menu = Off("Menu", typeof(CrateMenuButton));
+		Object.Instantiate(look, menu.transform);
+		GameObject indicator = Make("Indicator");
+		Set(Set(menu.GetComponent<CrateMenuButton>(), "indicator", indicator), "lootCrateManager", manager);
+		menu.SetActive(true);
+		Host.Frame();
+		Button[] buttons(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Button>(true);
+		Text time(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Text>(true)[0];
+		Assert.Equal("00:01:00", time(0).text);
+		Assert.False(indicator.activeSelf);
+
+		buttons(0)[2].onClick.Invoke();
+		Assert.True(manager.LootCrates[0].IsUnlocking);
+		Assert.True(NotificationsManager.Instance.Scheduled.ContainsKey(100));
+		for (int i = 0; i < 3; i++) buttons(0)[1].onClick.Invoke();
+		Host.RunFor(0.6f);
+		Assert.Equal("00:00:56", time(0).text);
+		buttons(1)[0].onClick.Invoke();
+		Assert.True(manager.LootCrates[1].IsLocked);
+		GameBalance.Instance.CrowbarBalance.AddAmount(1);
+		buttons(1)[0].onClick.Invoke();
+		Assert.True(manager.LootCrates[1].IsUnlocked);
+		Assert.Equal(0f, GameBalance.Instance.CrowbarBalance.Amount);
+		menu.GetComponent<CrateMenuButton>().CheckCrates();
+		Assert.True(indicator.activeSelf);
+		Assert.True(menu.GetComponentInChildren<Animator>().GetBool("waiting"));
+		list.GetComponent<CrateOverviewUIList>().Rebuild();
+		Host.Frame();
+		Assert.True(list.GetComponentInChildren<LootCrateInstanceRepresentation>().InstanceToRepresent.IsUnlocked);
+
+		float parts = Parts.Amount, scrap = Scrap.Amount;
+		buttons(0)[1].onClick.Invoke();
+		Host.RunFor(2.1f);
+		open.onClick.Invoke();
+		Host.RunFor(1.6f);
+		Assert.Equal((parts + 5, scrap + 7), (Parts.Amount, Scrap.Amount));
+		Assert.Single(manager.LootCrates);
+		Host.RunFor(3.1f);
+		Assert.Single(list.GetComponentsInChildren<CrateOverviewUIInstance>());
+		Assert.True(manager.LootCrates[0].IsUnlocking);
+	}
+}
