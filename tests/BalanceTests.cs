@@ -13,7 +13,7 @@ public class BalanceTests : Part1Scene
 		GameObject give = Off("Give", typeof(GiveParts));
 		Set(give.GetComponent<GiveParts>(), "amount", 1500);
 		give.SetActive(true);
-		Text part = Label(), scrap = Label(), capacity = Label(), crowbars = Label();
+		Text part = Comp<Text>(), scrap = Comp<Text>(), capacity = Comp<Text>(), crowbars = Comp<Text>();
 		GameObject cost = Off("Cost", typeof(TokenCostText));
 		Set(Set(Set(cost.GetComponent<TokenCostText>(), "costProvider", PrestigeManager.Instance), "partText", part), "scrapText", scrap);
 		cost.SetActive(true);

@@ -4,29 +4,29 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZENRIVAN.SaveX;
 
-/// <summary>
-/// Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install: the save files and
-/// balances, which the game caches for the whole process, are read again from the test's own data folder.
-/// </summary>
+/// <summary>Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install.</summary>
 public abstract class Part1Scene : SceneTest
 {
-	protected const int ZombieLayer = 8, SurvivorLayer = 9, LootLayer = 10;
-	protected const int ZombieMask = 1 << ZombieLayer, SurvivorMask = 1 << SurvivorLayer, LootMask = 1 << LootLayer;
+	protected const int ZombieLayer = 8, SurvivorLayer = 9, LootLayer = 10, ZombieMask = 1 << 8, SurvivorMask = 1 << 9;
 
 	protected Part1Scene()
 	{
 		NewRun();
 		DailyPartBoost.BoostActivated = false;
 		GameAnalyticsSDK.GameAnalytics.ResourceEvents.Clear();
-		new GameObject("Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+		Comp<Camera>();
 	}
 
-	/// <summary>As a new start of the game: the save files and balances are read again from disk.</summary>
+	/// <summary>A new start of the game: the save files and balances, cached for the process, are read again.</summary>
 	protected static void NewRun()
 	{
 		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
 			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
+
+	/// <summary>A (serialized) field of the object, declared on its own type.</summary>
+	protected static T Get<T>(object o, string field) =>
+		(T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 
 	protected static IBalance Parts => GameBalance.Instance.PartsBalance;
 	protected static IBalance Scrap => GameBalance.Instance.ScrapBalance;
@@ -40,13 +40,7 @@ public abstract class Part1Scene : SceneTest
 		return go;
 	}
 
-	protected static T Comp<T>(params Type[] more) where T : Component
-	{
-		var types = new Type[more.Length + 1];
-		types[0] = typeof(T);
-		more.CopyTo(types, 1);
-		return Make(typeof(T).Name, types).GetComponent<T>();
-	}
+	protected static T Comp<T>() where T : Component => Make(typeof(T).Name, typeof(T)).GetComponent<T>();
 
 	protected static GameObject Prefab(string name, int layer, params Type[] components)
 	{
@@ -63,36 +57,26 @@ public abstract class Part1Scene : SceneTest
 		return gm;
 	}
 
-	protected static void KillAllCharacters()
-	{
-		foreach (Character c in GameSettingsFactory.Instance.Characters) c.Stats.CurrentHealth = 0;
-	}
-
-	protected static VariableSound Sound()
-	{
-		var s = ScriptableObject.CreateInstance<VariableSound>();
-		return Set(s, "sourceClips", new[] { AudioClip.Create("clip", 44100, 1, 44100, false) });
-	}
+	protected static VariableSound Sound() =>
+		Set(ScriptableObject.CreateInstance<VariableSound>(), "sourceClips", new[] { AudioClip.Create("clip", 44100, 1, 44100, false) });
 
 	protected static WeaponItem Weapon(float range = 0f, int damage = 25, GameObject bullet = null)
 	{
 		var w = ScriptableObject.CreateInstance<WeaponItem>();
-		w.Range = range; w.RangedDamage = damage; w.MeleeDamage = damage; w.AmmoInClip = 2; w.ReloadDuration = 1f;
+		w.Range = range; w.RangedDamage = w.MeleeDamage = damage; w.AmmoInClip = 2; w.ReloadDuration = 1f;
 		w.AttacksPerSeconds = 2f; w.BulletPrefab = bullet; w.BulletSpeed = 10f; w.BulletLifeTime = 2f;
 		return w;
 	}
 
-	/// <summary>The survivor prefab as the game scene has it (see the class authors' notes).</summary>
+	/// <summary>The survivor prefab as the game scene has it.</summary>
 	protected static GameObject SurvivorPrefab()
 	{
-		GameObject p = Prefab("Survivor", SurvivorLayer, typeof(CircleCollider2D), typeof(CharacterBehaviour));
-		Set(p.GetComponent<CharacterBehaviour>(), "targetLayers", (LayerMask)(ZombieMask | LootMask));
-		foreach (Type t in new[] { typeof(AIPathDD), typeof(AudioSource), typeof(AttackExecuter), typeof(EnemyAttackHandler), typeof(CurrencyLootBehaviour) })
-			p.AddComponent(t);
+		GameObject p = Prefab("Survivor", SurvivorLayer, typeof(CircleCollider2D), typeof(CharacterBehaviour), typeof(AIPathDD),
+			typeof(AudioSource), typeof(AttackExecuter), typeof(EnemyAttackHandler), typeof(CurrencyLootBehaviour));
+		Set(p.GetComponent<CharacterBehaviour>(), "targetLayers", (LayerMask)(ZombieMask | 1 << LootLayer));
 		Set(p.GetComponent<CurrencyLootBehaviour>(), "enemyLayerMask", (LayerMask)ZombieMask);
 		p.GetComponent<CircleCollider2D>().radius = 0.3f;
-		GameObject swing = Prefab("Swing", SurvivorLayer, typeof(SpriteRenderer), typeof(MeleeAttackRepresentation));
-		swing.transform.SetParent(p.transform);
+		Prefab("Swing", SurvivorLayer, typeof(SpriteRenderer), typeof(MeleeAttackRepresentation)).transform.SetParent(p.transform);
 		return p;
 	}
 
@@ -100,7 +84,7 @@ public abstract class Part1Scene : SceneTest
 	protected static CharacterBehaviour Survivor(Vector3 at, WeaponItem weapon = null, GameObject prefab = null)
 	{
 		var s = UnityEngine.Object.Instantiate(prefab ?? SurvivorPrefab(), at, Quaternion.identity).GetComponent<CharacterBehaviour>();
-		s.AssignCharacter(new Character(new CharacterStats(150, 150, 50, 50, 10, -10), new CharacterRepresentation { Name = "Jack" }));
+		s.AssignCharacter(new Character(new CharacterStats(150, 150, 50, 50, 10, -10), new CharacterRepresentation()));
 		if (weapon != null) new WeaponInstance { WeaponType = weapon }.Equip(s);
 		return s;
 	}
@@ -116,41 +100,31 @@ public abstract class Part1Scene : SceneTest
 		return go.GetComponent<StupidEnemy>();
 	}
 
-	/// <summary>The parts and scrap emissions the loot shows (a prefab with a Text child).</summary>
-	protected static void Feedback()
+	/// <summary>Loot scene: wave manager, the loot's emissions, clicker, the round's scrap spawner (one point at
+	/// spawnAt) and the looter.</summary>
+	protected static CurrencyLooter LootScene(Vector3 spawnAt, RAGameManager gm = null)
 	{
+		if (gm == null) Game();
 		GameObject emission = Host.CreatePrefab("Emission");
 		Host.CreatePrefab("Label").AddComponent<Text>().transform.SetParent(emission.transform);
 		Set(Comp<PartsWorldSpaceFeedback>(), "emissionPrefab", emission);
 		Set(Comp<ScrapWorldSpaceFeedback>(), "emissionPrefab", emission);
-	}
-
-	/// <summary>Loot scene: wave manager, clicker, the round's scrap spawner (one point at spawnAt) and the looter.</summary>
-	protected static CurrencyLooter LootScene(Vector3 spawnAt, RAGameManager gm = null)
-	{
-		if (gm == null) Game();
-		Feedback();
 		Comp<WorldMouseClicker>();
 		Transform point = Make("Point").transform;
 		point.position = spawnAt;
+		GameObject scrap = Prefab("Scrap", LootLayer, typeof(CircleCollider2D), typeof(ScrapItem));
+		scrap.GetComponent<CircleCollider2D>().isTrigger = true;
 		GameObject go = Off("Spawner", typeof(CurrencyItemSpawner));
-		var spawner = go.GetComponent<CurrencyItemSpawner>();
-		Set(Set(Set(Set(spawner, "scrapItemPrefab", ScrapPrefab()), "spawnPoints", new[] { point }), "positionVariation", 0f), "partsChance", 0f);
+		Set(Set(Set(Set(go.GetComponent<CurrencyItemSpawner>(), "scrapItemPrefab", scrap.GetComponent<ScrapItem>()), "spawnPoints", new[] { point }), "positionVariation", 0f), "partsChance", 0f);
 		go.SetActive(true);
 		return Comp<CurrencyLooter>();
 	}
 
-	protected static ScrapItem ScrapPrefab()
-	{
-		GameObject p = Prefab("Scrap", LootLayer, typeof(CircleCollider2D), typeof(ScrapItem));
-		p.GetComponent<CircleCollider2D>().isTrigger = true;
-		return p.GetComponent<ScrapItem>();
-	}
-
-	protected static T Loot<T>(Vector3 at, int layer = LootLayer) where T : AbstractCurrencyLoot
+	/// <summary>Loot to wire and start (SetActive).</summary>
+	protected static T Loot<T>(Vector3 at) where T : AbstractCurrencyLoot
 	{
 		GameObject go = Off(typeof(T).Name, typeof(CircleCollider2D), typeof(T));
-		go.layer = layer;
+		go.layer = LootLayer;
 		go.GetComponent<CircleCollider2D>().isTrigger = true;
 		go.transform.position = at;
 		return go.GetComponent<T>();
@@ -159,14 +133,10 @@ public abstract class Part1Scene : SceneTest
 	/// <summary>A click on the world point (the camera at the origin shows 10 units of height).</summary>
 	protected static void Click(Vector3 world)
 	{
-		float size = Camera.main.orthographicSize;
-		Host.SetMousePosition(new Vector3((world.x / (size * Screen.width / Screen.height) + 1f) / 2f * Screen.width,
-			(world.y / size + 1f) / 2f * Screen.height));
+		Host.SetMousePosition(new Vector3((world.x * Screen.height / Screen.width / 5f + 1f) / 2f * Screen.width, (world.y / 5f + 1f) / 2f * Screen.height));
 		Host.PressMouseButton(0);
 		Host.Frame();
 	}
-
-	protected static Text Label() => Comp<Text>();
 
 	/// <summary>Frames until the condition holds or the seconds are over; whether it holds.</summary>
 	protected static bool RunUntil(Func<bool> condition, float seconds)

@@ -18,7 +18,7 @@ public class SurvivorTests : Part1Scene
 		var spawner = Set(Set(spawnerGo.GetComponent<SurvivorSpawner>(), "characterPrefab", SurvivorPrefab()), "spawnpoints", points);
 		spawnerGo.SetActive(true);
 		Comp<SurvivorManager>();
-		Text text = Label();
+		Text text = Comp<Text>();
 		GameObject info = Off("Info", typeof(SurvivorCapacityInfoText));
 		Set(info.GetComponent<SurvivorCapacityInfoText>(), "text", text);
 		info.SetActive(true);

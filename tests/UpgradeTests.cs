@@ -9,32 +9,18 @@ public class UpgradeTests : Part1Scene
 {
 	static Upgradable Building(string id, int maxLevel, float unlockCost = 0f, params System.Type[] more)
 	{
-		GameObject go = Off(id, new[] { typeof(CircleCollider2D), typeof(Upgradable) });
+		GameObject go = Off(id, typeof(CircleCollider2D), typeof(Upgradable));
 		foreach (System.Type t in more) go.AddComponent(t);
-		var u = Set(Set(Set(go.GetComponent<Upgradable>(), "id", id), "maxLevel", maxLevel), "baseCategoryUnlockCost", unlockCost);
-		Set(u, "meta", ScriptableObject.CreateInstance<UpgradableMeta>());
-		return u;
+		return Set(Set(Set(go.GetComponent<Upgradable>(), "id", id), "maxLevel", maxLevel), "baseCategoryUnlockCost", unlockCost);
 	}
 
-	class Panel
-	{
-		public UpgradePanel panel;
-		public Text cost, level, next, name, description;
-		public GameObject levelHolder, maxHolder, unlockHolder;
-		public Button button;
-		public Animator animator;
-	}
-
-	static Panel UpgradePanel()
+	static UpgradePanel Panel()
 	{
 		GameObject go = Off("Panel", typeof(UpgradePanel));
-		var p = new Panel { panel = go.GetComponent<UpgradePanel>(), cost = Label(), level = Label(), next = Label(), name = Label(), description = Label(),
-			levelHolder = Make("Level"), maxHolder = Make("Max"), unlockHolder = Make("Unlock"), button = Comp<Button>(), animator = Comp<Animator>() };
-		foreach (var (field, value) in new (string, object)[] { ("costText", p.cost), ("currentLevelText", p.level), ("nextlevelText", p.next),
-			("nameText", p.name), ("description", p.description), ("levelHolder", p.levelHolder), ("maxHolder", p.maxHolder), ("unlockHolder", p.unlockHolder),
-			("upgradeButton", p.button), ("animator", p.animator), ("nameHolder", Make("Name")), ("descriptionHolder", Make("Descr")),
-			("priceHolder", Make("Price")), ("lockImage", Comp<Image>()), ("defaultPanel", Make("Default")) })
-			Set(p.panel, field, value);
+		var p = go.GetComponent<UpgradePanel>();
+		foreach (string f in "costText currentLevelText nextlevelText nameText description".Split()) Set(p, f, Comp<Text>());
+		foreach (string f in "levelHolder maxHolder unlockHolder nameHolder descriptionHolder priceHolder defaultPanel".Split()) Set(p, f, Make(f));
+		Set(Set(Set(p, "upgradeButton", Comp<Button>()), "animator", Comp<Animator>()), "lockImage", Comp<Image>());
 		go.SetActive(true);
 		return p;
 	}
@@ -49,44 +35,38 @@ public class UpgradeTests : Part1Scene
 		var atTwo = new UnityEvent();
 		atTwo.AddListener(() => reached.Add(u.CurrentLevel));
 		Set(Set(u.GetComponent<GenericUpgrader>(), "upgradable", u), "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
-		GameObject small = Host.CreatePrefab("Small"), big = Host.CreatePrefab("Big");
 		Set(Set(Set(u.GetComponent<UpgradeRepresentation>(), "upgradable", u), "boundSpecifier", Comp<SpriteRenderer>()), "representations", new[] {
-			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = small, StartUpgradeLevel = 1 },
-			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = big, StartUpgradeLevel = 3 } });
+			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Small"), StartUpgradeLevel = 1 },
+			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Big"), StartUpgradeLevel = 3 } });
 		u.gameObject.SetActive(true);
 		Comp<UpgradePersistency>();
-		Panel p = UpgradePanel();
+		UpgradePanel p = Panel();
+		string text(string field) => Get<Text>(p, field).text;
+		bool on(string field) => Get<GameObject>(p, field).activeSelf;
+		var button = Get<Button>(p, "upgradeButton");
 		GameObject hint = Make("Hint", typeof(ShopHint));
 		GameObject clicker = Off("Clicker", typeof(BaseUpgrader));
-		Set(clicker.GetComponent<BaseUpgrader>(), "upgradePanel", p.panel);
+		Set(clicker.GetComponent<BaseUpgrader>(), "upgradePanel", p);
 		clicker.SetActive(true);
 		Host.RunFor(0.6f);
 		Assert.False(hint.activeSelf);
 		Assert.NotNull(GameObject.Find("Small(Clone)"));
 
 		Click(new Vector3(2, 1));
-		Assert.Equal(("Base", "1", "2", "2"), (p.name.text, p.level.text, p.next.text, p.cost.text));
-		Assert.StartsWith("From level 2", p.description.text);
-		Assert.True(p.levelHolder.activeSelf);
-		p.button.onClick.Invoke();
-		Assert.True(p.animator.GetBool("NoStamp"));
-		Assert.True(hint.activeSelf);
-		Assert.Equal(1, u.CurrentLevel);
-
+		Assert.Equal(("Base", "1", "2", "2", true), (text("nameText"), text("currentLevelText"), text("nextlevelText"), text("costText"), on("levelHolder")));
+		Assert.StartsWith("From level 2", text("description"));
+		button.onClick.Invoke();
+		Assert.Equal((true, true, 1), (Get<Animator>(p, "animator").GetBool("NoStamp"), hint.activeSelf, u.CurrentLevel));
 		Parts.AddAmount(10);
-		p.button.onClick.Invoke();
-		Assert.Equal((2, 8f, "6"), (u.CurrentLevel, Parts.Amount, p.cost.text));
-		Assert.True(p.animator.GetBool("YesStamp"));
+		button.onClick.Invoke();
+		Assert.Equal((2, 8f, "6", true), (u.CurrentLevel, Parts.Amount, text("costText"), Get<Animator>(p, "animator").GetBool("YesStamp")));
 		Assert.Equal(new[] { 2 }, reached);
 		Assert.Contains(GameAnalyticsSDK.GameAnalytics.ResourceEvents, e => e.currency == "parts" && e.amount == 2 && e.itemId == "base");
 		Parts.AddAmount(4);
-		p.button.onClick.Invoke();
-		Assert.Equal(3, u.CurrentLevel);
-		Assert.True(p.maxHolder.activeSelf);
-		Assert.False(p.button.gameObject.activeSelf);
+		button.onClick.Invoke();
+		Assert.Equal((3, true, false), (u.CurrentLevel, on("maxHolder"), button.gameObject.activeSelf));
 		Host.RunFor(1.1f);
-		Assert.Null(GameObject.Find("Small(Clone)"));
-		Assert.NotNull(GameObject.Find("Big(Clone)"));
+		Assert.Equal((null, true), (GameObject.Find("Small(Clone)"), GameObject.Find("Big(Clone)") != null));
 		Assert.NotEmpty(AstarPath.active.updatedBounds);
 
 		// The next start: the saved level is loaded, and the GUI shows it after its screen tween.
@@ -95,15 +75,13 @@ public class UpgradeTests : Part1Scene
 		Upgradable again = Building("base", 3);
 		again.gameObject.SetActive(true);
 		Comp<UpgradePersistency>();
-		Panel p2 = UpgradePanel();
 		GameObject gui = Off("GUI", typeof(UpgradeGUI));
-		Set(gui.GetComponent<UpgradeGUI>(), "upgradePanel", p2.panel);
+		Set(gui.GetComponent<UpgradeGUI>(), "upgradePanel", p = Panel());
 		gui.SetActive(true);
 		Host.Frame();
-		Assert.Equal(3, again.CurrentLevel);
 		gui.GetComponent<UpgradeGUI>().ShowUpgradePanel(again);
 		Host.RunFor(0.6f);
-		Assert.True(p2.maxHolder.activeSelf);
+		Assert.Equal((3, true), (again.CurrentLevel, on("maxHolder")));
 	}
 
 	/// <summary>A locked building costs its unlock price first; then ceil(base * L * (1.5 * f)^(L-1)), e.g. base 2,
@@ -122,16 +100,14 @@ public class UpgradeTests : Part1Scene
 		u.SetUpgradeLevel(3);
 		Assert.Equal(14f, u.NextLevelCost);
 		u.SetUpgradeLevel(9);
-		Assert.Equal(4, u.CurrentLevel);
 		Parts.AddAmount(1000);
-		Assert.False(u.TryUpgrade());
-		Assert.Equal(1000f, Parts.Amount);
+		Assert.Equal((4, false, 1000f), (u.CurrentLevel, u.TryUpgrade(), Parts.Amount));
 	}
 
 	[Fact]
 	public void CategoryButtonLightsUpWhenAffordable()
 	{
-		Upgradable u = Building("tv", 2);
+		Upgradable u = Set(Building("tv", 2), "meta", ScriptableObject.CreateInstance<UpgradableMeta>());
 		u.gameObject.SetActive(true);
 		GameObject go = Off("Category", typeof(UpgradeCategoryButton));
 		Image background = Comp<Image>();

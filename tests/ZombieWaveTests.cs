@@ -59,18 +59,22 @@ public class ZombieWaveTests : Part1Scene
 		Assert.Equal(11, Object.FindObjectsOfType<StupidEnemy>().Length);
 	}
 
+	/// <summary>A freeze bomb stops the zombies in its radius (StopMoving) for its duration, with the effect on them.</summary>
 	[Fact]
-	public void StoppedZombieStandsForItsTime()
+	public void FrozenZombiesStandForTheirTime()
 	{
-		Survivor(Vector3.zero);
-		StupidEnemy zombie = Zombie(new Vector3(5, 0));
-		Host.Frame();
-		zombie.StopMoving(1f);
-		float x = zombie.transform.position.x;
-		Host.RunFor(0.9f);
-		Assert.Equal(x, zombie.transform.position.x);
-		Host.RunFor(0.5f);
-		Assert.InRange(zombie.transform.position.x, x - 0.5f, x - 0.1f);
+		GameObject bomb = Off("Bomb", typeof(FreezeBomb));
+		Set(Set(Set(Set(bomb.GetComponent<FreezeBomb>(), "explosion", Host.CreatePrefab("Boom")), "freezeEffect", Host.CreatePrefab("Ice")), "duration", 2f), "variableSound", Sound());
+		bomb.SetActive(true);
+		Survivor(new Vector3(-5, 0));
+		StupidEnemy frozen = Zombie(new Vector3(1, 0)), free = Zombie(new Vector3(0, 3));
+		bomb.GetComponent<FreezeBomb>().Explode(0f, 0, null);
+		Host.RunFor(1.5f);
+		Assert.Equal((1f, true), (frozen.transform.position.x, GameObject.Find("Ice(Clone)").transform.parent == frozen.transform));
+		Assert.True(free.transform.position.x < -0.5f);
+		Host.RunFor(1f);
+		Assert.True(frozen.transform.position.x < 0.9f);
+		Assert.Null(GameObject.Find("Ice(Clone)"));
 	}
 
 	[Fact]
