@@ -149,6 +149,8 @@ public class CurrencyLootObjectiveDefinition : AbstractObjectiveDefinition
 
         // The loot flag is used up by one balance change. The next gain needs another loot start.
         _startedLoot = false;
+        // The next change is measured from here, so a gain is never counted twice.
+        beforeAmount = newAmount;
     }
 
     protected override void cleanUpImpl()
