@@ -158,6 +158,8 @@ public class GameObjectiveScopeEnforcer : GameObjectSingleton<GameObjectiveScope
             ZENRIVAN.SaveX.SaveFactory.CryptedSaveFile.SetString(memKey(gameObjectiveMemory, keyValuePair.Key),
                 keyValuePair.Value);
         }
+        // Written to disk at once, as the other users of the crypted file do.
+        ZENRIVAN.SaveX.SaveFactory.CryptedSaveFile.Save();
     }
 
     private void handleGames(GameObjectiveMemory mem, string key, GameObjectiveScope spanDefinition,
