@@ -2,14 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: armor, utilities and the weapon icon.</summary>
+// Job 7: armor, utilities and the weapon icon.
 public class EquipmentTests : Part1Scene
 {
 	static ArmorInstance Armor(CharacterBehaviour s, int armorValue, int blockAmount, float speedReduction = 0f)
 	{
-		var item = ScriptableObject.CreateInstance<ArmorItem>();
-		Set(Set(Set(item, "armorValue", armorValue), "blockAmount", blockAmount), "speedReduction", speedReduction);
-		var armor = new ArmorInstance { ArmorType = item };
+		var armor = new ArmorInstance { ArmorType = W(ScriptableObject.CreateInstance<ArmorItem>(), "armorValue", armorValue, "blockAmount", blockAmount, "speedReduction", speedReduction) };
 		armor.Equip(s);
 		return armor;
 	}
@@ -22,37 +20,30 @@ public class EquipmentTests : Part1Scene
 		icon.transform.SetParent(prefab.transform);
 		Set(prefab.AddComponent<InventoryIngameRepresentation>(), "weaponRenderer", icon);
 		CharacterBehaviour s = Survivor(Vector3.zero, prefab: prefab);
+		CharacterStats stats = s.Character.Stats;
 		Host.Frame();
 		Armor(s, 3, 12, 0.8f);
 		s.DealDamage(new Damage { damage = 10 }, null);
-		Assert.Equal(143, s.Character.Stats.CurrentHealth);
 		Host.Frame();
-		// (0.8 * (1 - 50 / 100) + 50 / 100) * 1
-		Assert.Equal(0.9f, s.GetComponent<AIPathDD>().maxSpeed, 4);
+		// Speed (0.8 * (1 - strength 50 / 100) + agility 50 / 100) * 1.
+		Assert.Equal((143, 0.9f), (stats.CurrentHealth, s.GetComponent<AIPathDD>().maxSpeed));
 
 		var utility = ScriptableObject.CreateInstance<UtilityItem>();
 		utility.BoostAmount = 5;
-		Set(utility, "boostedStats", new[] { StatType.Agility, StatType.Luck, StatType.Agility, StatType.Health });
-		new UtilityInstance(utility).Equip(s);
-		CharacterStats stats = s.Character.Stats;
+		new UtilityInstance(Set(utility, "boostedStats", new[] { StatType.Agility, StatType.Luck, StatType.Agility, StatType.Health })).Equip(s);
 		Assert.Equal((60, -5, 148, 150), (stats.Agility, stats.Luck, stats.CurrentHealth, stats.MaxHealth));
-
 		WeaponItem weapon = Weapon();
 		weapon.WeaponIcon = new Sprite();
 		new WeaponInstance { WeaponType = weapon }.Equip(s);
 		Assert.Same(weapon.WeaponIcon, s.GetComponentsInChildren<SpriteRenderer>().Single(r => !r.GetComponent<MeleeAttackRepresentation>()).sprite);
 	}
 
-	/// <summary>While the block pool covers a hit, the armor value comes off it (not below 0) and the pool
-	/// loses the whole hit; a hit bigger than the rest of the pool goes through in full.</summary>
+	// While the block pool covers a hit, the armor value comes off it (not below 0) and the pool loses the whole
+	// hit; a hit bigger than the rest of the pool goes through in full.
 	[Fact]
 	public void ArmorBlockPool()
 	{
-		CharacterBehaviour s = Survivor(Vector3.zero);
-		ArmorInstance armor = Armor(s, 3, 12);
-		Assert.Equal(0f, armor.ReduceDamage(2));
-		Assert.Equal(7f, armor.ReduceDamage(10));
-		Assert.Equal(0f, armor.RemainingBlockAmount);
-		Assert.Equal(5f, armor.ReduceDamage(5));
+		ArmorInstance armor = Armor(Survivor(Vector3.zero), 3, 12);
+		Assert.Equal((0f, 7f, 0f, 5f), (armor.ReduceDamage(2), armor.ReduceDamage(10), armor.RemainingBlockAmount, armor.ReduceDamage(5)));
 	}
 }

@@ -6,8 +6,8 @@ using Xunit;
 // Job 14: game events and the slot machine.
 public class GameEventTests : Part1Scene
 {
-	static GameEventProgression Progression(float probability, AbstractGameEvent e) => Set(Set(ScriptableObject.CreateInstance<GameEventProgression>(),
-		"eventProbability", probability), "events", new[] { new GameEventProgression.EventFromWave { gameEvent = e, fromWave = 1 } });
+	static GameEventProgression Progression(float probability, AbstractGameEvent e) => W(ScriptableObject.CreateInstance<GameEventProgression>(),
+		"eventProbability", probability, "events", new[] { new GameEventProgression.EventFromWave { gameEvent = e, fromWave = 1 } });
 
 	// After a won wave (not wave 1, and more than minWavesBetweenEvents after the last) an event is drawn; it
 	// runs through the next wave and is cleaned up when that is won.
@@ -16,9 +16,7 @@ public class GameEventTests : Part1Scene
 	{
 		RAGameManager gm = Game(1f);
 		Comp<GameEventManager>();
-		GameObject chooser = Off("Chooser", typeof(GameEventChooser));
-		Set(chooser.GetComponent<GameEventChooser>(), "gameEventProgression", Progression(1f, Set(ScriptableObject.CreateInstance<DayDurationChangeEvent>(), "changeFactor", 2f)));
-		chooser.SetActive(true);
+		Live<GameEventChooser>("gameEventProgression", Progression(1f, Set(ScriptableObject.CreateInstance<DayDurationChangeEvent>(), "changeFactor", 2f)));
 		Host.Frame();
 		var lengths = new List<float>();
 		for (int wave = 1; wave <= 5; wave++)
@@ -44,7 +42,7 @@ public class GameEventTests : Part1Scene
 		var ui = machine.GetComponent<SlotmachineUi>();
 		foreach (string f in "logo screenContent warningScreen".Split()) Set(ui, f, Make(f));
 		foreach (string f in "failSound winSound spinSound".Split()) Set(ui, f, Sound());
-		Set(Set(Set(Set(Set(ui, "currentModifierText", Comp<Text>()), "screen", Comp<Image>()), "screenHighlight", Comp<Image>()), "slotmachineButton", Comp<Button>()), "pricesTexts", new[] { Comp<Text>() });
+		W(ui, "currentModifierText", Comp<Text>(), "screen", Comp<Image>(), "screenHighlight", Comp<Image>(), "slotmachineButton", Comp<Button>(), "pricesTexts", new[] { Comp<Text>() });
 		machine.SetActive(true);
 		var slot = machine.GetComponent<ModifierSlotMachine>();
 		Host.Frame();

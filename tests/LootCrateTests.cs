@@ -5,18 +5,12 @@ using UnityEngine.UI;
 using Xunit;
 using ZENRIVAN.Games.RA.Game.CrateSystem;
 
-/// <summary>Job 12: loot crates from the save file to their rewards.</summary>
+// Job 12: loot crates from the save file to their rewards.
 public class LootCrateTests : Part1Scene
 {
 	static LootCrateType type;
 
-	static LootCrateManager Manager()
-	{
-		GameObject go = Off("Crates", typeof(LootCrateManager));
-		Set(go.GetComponent<LootCrateManager>(), "crateTypes", new[] { type });
-		go.SetActive(true);
-		return go.GetComponent<LootCrateManager>();
-	}
+	static LootCrateManager Manager() => Live<LootCrateManager>("crateTypes", new[] { type });
 
 	static T Under<T>(GameObject parent, params System.Type[] more) where T : Component
 	{
@@ -33,7 +27,7 @@ public class LootCrateTests : Part1Scene
 		var bundle = ScriptableObject.CreateInstance<RewardBundleDefinition>();
 		Set(bundle, "rewards", new[] { new RewardDefinition { RewardType = ScriptableObject.CreateInstance<PartsRewardType>(), Arguments = { Amount = 5 } },
 			new RewardDefinition { RewardType = ScriptableObject.CreateInstance<ScrapRewardType>(), Arguments = { Amount = 7 } } });
-		Set(Set(type, "unlockDuration", Set(ScriptableObject.CreateInstance<ScriptableDuration>(), "durationInSeconds", 60L)), "rewards", bundle);
+		W(type, "unlockDuration", Set(ScriptableObject.CreateInstance<ScriptableDuration>(), "durationInSeconds", 60L), "rewards", bundle);
 		Manager().AddCrate(type);
 		Manager().AddCrate(type);
 		Host.Reset();
@@ -41,25 +35,21 @@ public class LootCrateTests : Part1Scene
 		LootCrateManager manager = Manager();
 		Assert.Equal(2, manager.LootCrates.Count);
 
-		GameObject display = Off("Rewards", typeof(RewardDisplayManager));
-		Set(Set(Set(display.GetComponent<RewardDisplayManager>(), "panel", Make("Panel")), "rewardIcon", Comp<Image>()), "rewardAmountText", Comp<Text>());
-		display.SetActive(true);
+		Live<RewardDisplayManager>("panel", Make("Panel"), "rewardIcon", Comp<Image>(), "rewardAmountText", Comp<Text>());
 		GameObject window = Off("Window", typeof(CrateOpenWindow), typeof(CanvasGroup));
 		Button open = Comp<Button>();
-		Set(Set(Set(window.GetComponent<CrateOpenWindow>(), "button", open), "targetTransform", Make("Target").transform), "crateManager", manager);
+		W(window.GetComponent<CrateOpenWindow>(), "button", open, "targetTransform", Make("Target").transform, "crateManager", manager);
 		window.SetActive(true);
 		GameObject look = Prefab("Look", 0, typeof(Animator), typeof(LootCrateInstanceRepresentation));
 		GameObject row = Prefab("Row", 0, typeof(CrateOverviewUIInstance));
 		var r = row.GetComponent<CrateOverviewUIInstance>();
 		foreach (string b in new[] { "crowbarUnlockButton", "lootButton", "openButton", "timeBoostButton" }) Set(r, b, Under<Button>(row));
-		Set(Set(Set(Set(r, "remainingTimeText", Under<Text>(row)), "boostButtonText", Under<Text>(row)), "crateRepresetationPrefab", look), "crateRepresentationTarget", row.transform);
-		GameObject list = Off("List", typeof(CrateOverviewUIList));
-		Set(Set(list.GetComponent<CrateOverviewUIList>(), "crateManager", manager), "crateUIInstancePrefab", r);
-		list.SetActive(true);
+		W(r, "remainingTimeText", Under<Text>(row), "boostButtonText", Under<Text>(row), "crateRepresetationPrefab", look, "crateRepresentationTarget", row.transform);
+		var list = Live<CrateOverviewUIList>("crateManager", manager, "crateUIInstancePrefab", r);
 		GameObject menu = Off("Menu", typeof(CrateMenuButton));
 		Object.Instantiate(look, menu.transform);
 		GameObject indicator = Make("Indicator");
-		Set(Set(menu.GetComponent<CrateMenuButton>(), "indicator", indicator), "lootCrateManager", manager);
+		W(menu.GetComponent<CrateMenuButton>(), "indicator", indicator, "lootCrateManager", manager);
 		menu.SetActive(true);
 		Host.Frame();
 		Button[] buttons(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Button>(true);
@@ -82,7 +72,7 @@ public class LootCrateTests : Part1Scene
 		menu.GetComponent<CrateMenuButton>().CheckCrates();
 		Assert.True(indicator.activeSelf);
 		Assert.True(menu.GetComponentInChildren<Animator>().GetBool("waiting"));
-		list.GetComponent<CrateOverviewUIList>().Rebuild();
+		list.Rebuild();
 		Host.Frame();
 		Assert.True(list.GetComponentInChildren<LootCrateInstanceRepresentation>().InstanceToRepresent.IsUnlocked);
 

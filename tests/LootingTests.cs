@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using ZENRIVAN.Games.RA.Game.CrateSystem;
 
-/// <summary>Job 8: looting by click, the loot kinds and their spawners.</summary>
+// Job 8: looting by click, the loot kinds and their spawners, hints.
 public class LootingTests : Part1Scene
 {
 	class RightHalfOnly : MonoBehaviour, IPositionValidator
@@ -21,9 +20,8 @@ public class LootingTests : Part1Scene
 		Text found = Make("Found", typeof(Text), typeof(FoundScrapOverview)).GetComponent<Text>();
 		GameObject tool = Off("Tool", typeof(ClickerUsable), typeof(RightHalfOnly));
 		var clicks = new List<Vector3>();
-		var clicked = new Vector3UnityEvent();
-		clicked.AddListener(clicks.Add);
-		Set(Set(tool.GetComponent<ClickerUsable>(), "eventOnMousePosition", clicked), "positionValidatorProvider", tool.GetComponent<RightHalfOnly>());
+		Set(tool.GetComponent<ClickerUsable>(), "positionValidatorProvider", tool.GetComponent<RightHalfOnly>());
+		Get<Vector3UnityEvent>(tool.GetComponent<ClickerUsable>(), "eventOnMousePosition").AddListener(clicks.Add);
 		tool.SetActive(true);
 		int starts = 0;
 		looter.StartingLootingCurrency += () => starts++;
@@ -34,20 +32,15 @@ public class LootingTests : Part1Scene
 		long points = GameSessionStatsFactory.Instance.Points;
 
 		Click(new Vector3(2, 2));
-		Assert.Equal("1 / 8", found.text);
-		Assert.Equal(scrap + 1, Scrap.Amount);
-		Assert.Equal(points + 1, GameSessionStatsFactory.Instance.Points);
-		Assert.Equal(1, starts);
-		Assert.Empty(clicks);
+		Assert.Equal(("1 / 8", scrap + 1, points + 1, 1, 0), (found.text, Scrap.Amount, GameSessionStatsFactory.Instance.Points, starts, clicks.Count));
 		Click(new Vector3(-3, -1));
 		Click(new Vector3(3, -1));
 		Assert.Equal(0f, Vector3.Distance(new Vector3(3, -1), Assert.Single(clicks)), 4);
-		Assert.Equal(scrap + 1, Scrap.Amount);
-		Assert.Equal(1, starts);
+		Assert.Equal((scrap + 1, 1), (Scrap.Amount, starts));
 	}
 
-	/// <summary>The daily boost doubles parts, then each prestige level above 1 adds half: 3 parts at
-	/// level 2 with the boost give 9; a part counts 10 points, scrap 1.</summary>
+	// The daily boost doubles parts, then each prestige level above 1 adds half: 3 parts at level 2 with the
+	// boost give 9; a part counts 10 points, scrap 1. The amounts rise over the loot.
 	[Fact]
 	public void DailyBoostAndPrestigeMultiplyLootedParts()
 	{
@@ -55,14 +48,11 @@ public class LootingTests : Part1Scene
 		Parts.AddAmount(1000);
 		Assert.True(PrestigeManager.Instance.TryUpgrade());
 		DailyPartBoost.BoostActivated = true;
-		var item = Loot<ScrapItem>(new Vector3(1, 1));
-		item.CurrencyAmount = new GameBalance.GameEconomyAmount { Parts = 3, Scrap = 2 };
-		item.gameObject.SetActive(true);
+		ScrapAt(new Vector3(1, 1), 2, 3);
 		float parts = Parts.Amount, scrap = Scrap.Amount;
 		long points = GameSessionStatsFactory.Instance.Points;
 		Click(new Vector3(1, 1));
-		Assert.Equal((parts + 9, scrap + 3), (Parts.Amount, Scrap.Amount));
-		Assert.Equal(points + 93, GameSessionStatsFactory.Instance.Points);
+		Assert.Equal((parts + 9, scrap + 3, points + 93), (Parts.Amount, Scrap.Amount, GameSessionStatsFactory.Instance.Points));
 		Assert.Contains(GameAnalyticsSDK.GameAnalytics.ResourceEvents, e => e.currency == "parts" && e.amount == 9);
 		Host.RunFor(0.5f);
 		Assert.Equal(new[] { "+9", "+3" }, System.Array.ConvertAll(Object.FindObjectsOfType<Text>(), t => t.text));
@@ -71,60 +61,47 @@ public class LootingTests : Part1Scene
 	}
 
 	[Fact]
-	public void EachLootKindGivesItsOwn()
+	public void EachLootKindGivesItsOwnAndBonusLootSpawns()
 	{
 		RAGameManager gm = Game();
 		LootScene(new Vector3(50, 50), gm);
 		LootCrateType crateType = ScriptableObject.CreateInstance<LootCrateType>();
-		crateType.name = "wooden";
-		Set(Comp<LootCrateManager>(), "crateTypes", new[] { crateType });
-		GameObject cratePrefab = Prefab("Crate", LootLayer, typeof(CircleCollider2D), typeof(LootCrateWorldObject));
-		Set(cratePrefab.GetComponent<LootCrateWorldObject>(), "crateType", crateType);
-		GameObject crowbarPrefab = Prefab("Crowbar", LootLayer, typeof(CircleCollider2D), typeof(CrowbarLoot));
-		var tomb = Loot<TombstoneReward>(new Vector3(-2, 0));
-		Set(tomb, "currencyAmounts", new[] { new GameBalance.GameEconomyAmount { Parts = 2, Scrap = 3 } }).gameObject.SetActive(true);
-		var locker = Loot<SearchableContainer>(new Vector3(2, 0));
-		Set(locker, "possibleContents", new AbstractCurrencyLoot[] { crowbarPrefab.GetComponent<CrowbarLoot>() }).gameObject.SetActive(true);
-		float parts = Parts.Amount, scrap = Scrap.Amount, crowbars = GameBalance.Instance.CrowbarBalance.Amount;
-
+		Live<LootCrateManager>("crateTypes", new[] { crateType });
+		var crate = Set(Prefab("Crate", LootLayer, typeof(CircleCollider2D), typeof(LootCrateWorldObject)).GetComponent<LootCrateWorldObject>(), "crateType", crateType);
+		var crowbar = Prefab("Crowbar", LootLayer, typeof(CircleCollider2D), typeof(CrowbarLoot)).GetComponent<CrowbarLoot>();
+		Set(Loot<TombstoneReward>(new Vector3(-2, 0)), "currencyAmounts", new[] { new GameBalance.GameEconomyAmount { Parts = 2, Scrap = 3 } }).gameObject.SetActive(true);
+		Set(Loot<SearchableContainer>(new Vector3(2, 0)), "possibleContents", new AbstractCurrencyLoot[] { crowbar }).gameObject.SetActive(true);
+		float parts = Parts.Amount, scrap = Scrap.Amount;
 		Click(new Vector3(-2, 0));
-		Assert.Equal((parts + 2, scrap + 3), (Parts.Amount, Scrap.Amount));
 		Click(new Vector3(2, 0));
 		Click(new Vector3(2, 0));
-		Assert.Equal(crowbars + 1, GameBalance.Instance.CrowbarBalance.Amount);
+		Assert.Equal((parts + 2, scrap + 3, 1f), (Parts.Amount, Scrap.Amount, GameBalance.Instance.CrowbarBalance.Amount));
 
-		// Bonus loot: a crate allowed for the wave, the skin crate and a crowbar, on the spawners' points.
-		GameObject crates = Off("Crates", typeof(CrateItemSpawner), typeof(CrowbarItemSpawner), typeof(BonusSpawns));
-		Transform point = Make("Point").transform;
-		point.position = new Vector3(0, 3);
-		var late = new CrateItemSpawner.CrateFromWave { fromWave = 5, cratePrefab = null };
-		var early = new CrateItemSpawner.CrateFromWave { fromWave = 1, cratePrefab = cratePrefab.GetComponent<LootCrateWorldObject>() };
-		Set(Set(Set(crates.GetComponent<CrateItemSpawner>(), "crates", new[] { late, early }), "skinCratePrefab", cratePrefab.GetComponent<LootCrateWorldObject>()), "spawnPoints", new[] { point });
-		Set(Set(crates.GetComponent<CrowbarItemSpawner>(), "crowbarPrefab", crowbarPrefab.GetComponent<CrowbarLoot>()), "spawnPoints", new[] { point });
-		crates.SetActive(true);
+		// Bonus loot: a crate allowed for the wave, the skin crate and a crowbar, on the spawners' point.
+		GameObject bonus = Off("Bonus", typeof(CrateItemSpawner), typeof(CrowbarItemSpawner), typeof(BonusSpawns));
+		Transform[] point = { Make("Point").transform };
+		point[0].position = new Vector3(0, 3);
+		W(bonus.GetComponent<CrateItemSpawner>(), "skinCratePrefab", crate, "spawnPoints", point, "crates", new[] {
+			new CrateItemSpawner.CrateFromWave { fromWave = 5 }, new CrateItemSpawner.CrateFromWave { fromWave = 1, cratePrefab = crate } });
+		W(bonus.GetComponent<CrowbarItemSpawner>(), "crowbarPrefab", crowbar, "spawnPoints", point);
+		bonus.SetActive(true);
 		gm.StartNextWave();
-		crates.GetComponent<BonusSpawns>().SpawnBonusLoot();
-		Assert.Equal(2, Object.FindObjectsOfType<LootCrateWorldObject>().Length);
-		Assert.Single(Object.FindObjectsOfType<CrowbarLoot>());
+		bonus.GetComponent<BonusSpawns>().SpawnBonusLoot();
+		Assert.Equal((2, 1), (Object.FindObjectsOfType<LootCrateWorldObject>().Length, Object.FindObjectsOfType<CrowbarLoot>().Length));
 		Click(new Vector3(0, 3));
-		Assert.Single(LootCrateManager.FindInstance().LootCrates);
-		Assert.True(LootCrateManager.FindInstance().LootCrates[0].IsLocked);
+		Assert.True(Assert.Single(LootCrateManager.FindInstance().LootCrates).IsLocked);
 	}
 
 	[Fact]
 	public void HintsGoOnLoot()
 	{
-		GameObject hint = Host.CreatePrefab("Hint"), special = Host.CreatePrefab("Special");
-		GameObject go = Off("Hints", typeof(HintGenerator));
-		Set(Set(go.GetComponent<HintGenerator>(), "hintArrow", hint), "specialHintArrow", special);
-		go.SetActive(true);
-		var scrap = Loot<ScrapItem>(new Vector3(1, 1));
-		var crowbar = Loot<CrowbarLoot>(new Vector3(2, 1));
-		scrap.gameObject.SetActive(true);
+		var hints = Live<HintGenerator>("hintArrow", Host.CreatePrefab("Hint"), "specialHintArrow", Host.CreatePrefab("Special"));
+		ScrapItem scrap = ScrapAt(new Vector3(1, 1));
+		hints.AddHintToLoot(scrap);
+		CrowbarLoot crowbar = Loot<CrowbarLoot>(new Vector3(2, 1));
 		crowbar.gameObject.SetActive(true);
-		go.GetComponent<HintGenerator>().AddHintToLoot(scrap);
-		go.GetComponent<HintGenerator>().AddHintToLoot(crowbar);
+		hints.AddHintToLoot(crowbar);
 		Assert.Equal(scrap.transform, GameObject.Find("Hint(Clone)").transform.parent);
-		Assert.Equal(crowbar.transform.position, GameObject.Find("Special(Clone)").transform.position);
+		Assert.Equal(new Vector3(2, 1), GameObject.Find("Special(Clone)").transform.position);
 	}
 }

@@ -3,35 +3,27 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 13: missions, their memory and its scopes.</summary>
+// Job 13: missions, their memory and its scopes.
 public class MissionTests : Part1Scene
 {
 	static T Mission<T>(string id, int difficulty, string field, object value, ScopeType scope = ScopeType.Always, float duration = 0)
 		where T : AbstractObjectiveDefinition
 	{
-		var m = ScriptableObject.CreateInstance<T>();
-		Set(Set(Set(m, "id", id), "difficulty", difficulty), "description", id);
-		return Set(Set(m, field, value), "scope", new GameObjectiveScope { scopeType = scope, duration = duration });
+		return W(ScriptableObject.CreateInstance<T>(), "id", id, "difficulty", difficulty, "description", id, field, value, "scope", new GameObjectiveScope { scopeType = scope, duration = duration });
 	}
 
 	static ObjectiveSystem Missions(params AbstractObjectiveDefinition[] missions)
 	{
 		var sources = System.Array.ConvertAll(missions, m => Set(ScriptableObject.CreateInstance<SimpleObjectiveSource>(), "objectives", new[] { m }));
-		GameObject go = Off("Missions", typeof(ObjectiveSystem));
-		Set(Set(Set(go.GetComponent<ObjectiveSystem>(), "objectiveSource", Set(ScriptableObject.CreateInstance<CompositeObjectiveSource>(), "subSources", sources)),
-			"numActiveObjectives", 2), "missionsPerUserLevel", 1);
-		go.SetActive(true);
-		return go.GetComponent<ObjectiveSystem>();
+		return Live<ObjectiveSystem>("objectiveSource", Set(ScriptableObject.CreateInstance<CompositeObjectiveSource>(), "subSources", sources), "numActiveObjectives", 2, "missionsPerUserLevel", 1);
 	}
 
-	/// <summary>The easiest missions are drawn first; a completed one is replaced from another source.</summary>
+	// The easiest missions are drawn first; a completed one is replaced from another source.
 	[Fact]
 	public void MissionsAreDrawnTrackGameEventsCompleteAndAreKept()
 	{
 		RAGameManager gm = Game(1.5f);
-		GameObject spawner = Off("Spawner", typeof(WaveBasedZombieSpawner));
-		Set(spawner.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
-		spawner.SetActive(true);
+		Live<WaveBasedZombieSpawner>("zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
 		Comp<KillObserver>();
 		Host.Frame();
 		ObjectiveSystem system = Missions(Mission<KillObjectiveDefinition>("kill", 1, "quantity", 2), Mission<PointsObjectiveDefinition>("points", 2, "quantity", 5),
@@ -116,7 +108,7 @@ public class MissionTests : Part1Scene
 		RAGameManager gm = Game();
 		CurrencyLooter looter = LootScene(new Vector3(50, 50), gm);
 		var amount = Mission<CurrencyLootObjectiveDefinition>("loot", 1, "targetQuantity", 100f);
-		var actions = Set(Set(Mission<CurrencyLootObjectiveDefinition>("looted", 1, "targetQuantity", 4f), "lootActionsInsteadOfAmount", true), "needsUserInteraction", true);
+		var actions = W(Mission<CurrencyLootObjectiveDefinition>("looted", 1, "targetQuantity", 4f), "lootActionsInsteadOfAmount", true, "needsUserInteraction", true);
 		Set(amount, "needsUserInteraction", false);
 		Host.Frame();
 		amount.StartObjective();
@@ -126,9 +118,7 @@ public class MissionTests : Part1Scene
 		Scrap.AddAmount(25);
 		Scrap.AddAmount(5);
 		Scrap.AddAmount(-10);
-		var item = Loot<ScrapItem>(new Vector3(1, 1));
-		item.CurrencyAmount = new GameBalance.GameEconomyAmount { Scrap = 2 };
-		item.gameObject.SetActive(true);
+		ScrapAt(new Vector3(1, 1), 2);
 		Click(new Vector3(1, 1));
 		Assert.Equal((0.32f, 0.25f), (amount.Progress, actions.Progress));
 	}

@@ -42,6 +42,30 @@ public abstract class Part1Scene : SceneTest
 
 	protected static T Comp<T>() where T : Component => Make(typeof(T).Name, typeof(T)).GetComponent<T>();
 
+	/// <summary>Sets field/value pairs.</summary>
+	protected static T W<T>(T target, params object[] pairs)
+	{
+		for (int i = 0; i < pairs.Length; i += 2) Set(target, (string)pairs[i], pairs[i + 1]);
+		return target;
+	}
+
+	/// <summary>A live T on its own object, wired (field/value pairs) before its Awake.</summary>
+	protected static T Live<T>(params object[] pairs) where T : Component
+	{
+		GameObject go = Off(typeof(T).Name, typeof(T));
+		W(go.GetComponent<T>(), pairs);
+		go.SetActive(true);
+		return go.GetComponent<T>();
+	}
+
+	protected static ScrapItem ScrapAt(Vector3 at, int scrap = 1, long parts = 0)
+	{
+		var item = Loot<ScrapItem>(at);
+		item.CurrencyAmount = new GameBalance.GameEconomyAmount { Scrap = scrap, Parts = parts };
+		item.gameObject.SetActive(true);
+		return item;
+	}
+
 	protected static GameObject Prefab(string name, int layer, params Type[] components)
 	{
 		GameObject go = Host.CreatePrefab(name);
@@ -107,16 +131,14 @@ public abstract class Part1Scene : SceneTest
 		if (gm == null) Game();
 		GameObject emission = Host.CreatePrefab("Emission");
 		Host.CreatePrefab("Label").AddComponent<Text>().transform.SetParent(emission.transform);
-		Set(Comp<PartsWorldSpaceFeedback>(), "emissionPrefab", emission);
-		Set(Comp<ScrapWorldSpaceFeedback>(), "emissionPrefab", emission);
+		Live<PartsWorldSpaceFeedback>("emissionPrefab", emission);
+		Live<ScrapWorldSpaceFeedback>("emissionPrefab", emission);
 		Comp<WorldMouseClicker>();
 		Transform point = Make("Point").transform;
 		point.position = spawnAt;
 		GameObject scrap = Prefab("Scrap", LootLayer, typeof(CircleCollider2D), typeof(ScrapItem));
 		scrap.GetComponent<CircleCollider2D>().isTrigger = true;
-		GameObject go = Off("Spawner", typeof(CurrencyItemSpawner));
-		Set(Set(Set(Set(go.GetComponent<CurrencyItemSpawner>(), "scrapItemPrefab", scrap.GetComponent<ScrapItem>()), "spawnPoints", new[] { point }), "positionVariation", 0f), "partsChance", 0f);
-		go.SetActive(true);
+		Live<CurrencyItemSpawner>("scrapItemPrefab", scrap.GetComponent<ScrapItem>(), "spawnPoints", new[] { point }, "positionVariation", 0f, "partsChance", 0f);
 		return Comp<CurrencyLooter>();
 	}
 

@@ -7,11 +7,8 @@ public class PrestigeTests : Part1Scene
 {
 	static Text Shown<T>(string field, bool next = false) where T : Component
 	{
-		GameObject go = Off(typeof(T).Name, typeof(T));
 		Text text = Comp<Text>();
-		Set(go.GetComponent<T>(), field, text);
-		if (next) Set(go.GetComponent<T>(), "showNextYear", true);
-		go.SetActive(true);
+		Live<T>(field, text, next ? "showNextYear" : field, next ? (object)true : text);
 		return text;
 	}
 
@@ -20,9 +17,7 @@ public class PrestigeTests : Part1Scene
 	public void PrestigeSpendsItsCostRaisesTheYearAndTheDisplaysFollow()
 	{
 		Comp<PrestigeManager>();
-		GameObject panelGo = Off("Panel", typeof(PrestigePanel));
-		var panel = Set(Set(Set(panelGo.GetComponent<PrestigePanel>(), "costText", Comp<Text>()), "upgradeButton", Comp<Button>()), "animator", Comp<Animator>());
-		panelGo.SetActive(true);
+		var panel = Live<PrestigePanel>("costText", Comp<Text>(), "upgradeButton", Comp<Button>(), "animator", Comp<Animator>());
 		Text year = Shown<PrestigeLevelTextUI>("text"), next = Shown<PrestigeLevelTextUI>("text", true), price = Shown<PrestigePrice>("prestigePrice");
 		Animator shake = Make("Shake", typeof(Animator), typeof(ShakeIfPrestigeAvailable)).GetComponent<Animator>();
 		Animator counter = Make("Counter", typeof(Animator), typeof(YearCounterState)).GetComponent<Animator>();

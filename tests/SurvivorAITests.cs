@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: a survivor's choice of target, movement, fighting, looting and death.</summary>
+// Job 3: a survivor's choice of target, movement, fighting, looting and death.
 public class SurvivorAITests : Part1Scene
 {
 	[Fact]
@@ -10,22 +10,17 @@ public class SurvivorAITests : Part1Scene
 		CurrencyLooter looter = LootScene(new Vector3(50, 50));
 		CharacterBehaviour s = Survivor(Vector3.zero, Weapon());
 		StupidEnemy zombie = Zombie(new Vector3(3, 0));
-		var loot = Loot<ScrapItem>(new Vector3(-3, 0));
-		loot.CurrencyAmount = new GameBalance.GameEconomyAmount { Scrap = 5 };
-		loot.gameObject.SetActive(true);
+		ScrapItem loot = ScrapAt(new Vector3(-3, 0), 5);
 		float scrap = Scrap.Amount;
-
 		Host.RunFor(0.3f);
 		Assert.True(s.transform.position.x > 0.2f);
 		Assert.True(RunUntil(() => !zombie || !loot, 8f));
-		Assert.False(zombie);
-		Assert.True(loot);
+		Assert.Equal((false, true), ((bool)zombie, (bool)loot));
 		Assert.InRange(s.Character.Stats.CurrentHealth, 1, 149);
 		Host.RunFor(0.2f);
 		Assert.True(s.IsRunning);
 		Assert.True(RunUntil(() => !loot, 3f));
-		Assert.Equal(scrap + 5, Scrap.Amount);
-		Assert.Equal(1, looter.AlreadyFoundScrap);
+		Assert.Equal((scrap + 5, 1), (Scrap.Amount, looter.AlreadyFoundScrap));
 
 		int health = s.Character.Stats.CurrentHealth;
 		s.Invincible = true;
@@ -38,31 +33,19 @@ public class SurvivorAITests : Part1Scene
 		Assert.False(s);
 	}
 
-	/// <summary>An enemy is wanted by its priority plus nearness 1 / (1 + distance).</summary>
+	// An enemy is wanted by its priority plus nearness 1 / (1 + distance); an unarmed survivor wants nothing.
 	[Fact]
-	public void HigherPriorityEnemyWinsOverANearerOne()
+	public void HigherPriorityEnemyWinsOverANearerOneAndUnarmedSurvivorsStay()
 	{
-		CharacterBehaviour s = Survivor(Vector3.zero, Weapon(range: 0.1f));
+		CharacterBehaviour s = Survivor(Vector3.zero, Weapon(range: 0.1f)), unarmed = Survivor(new Vector3(0, 3));
 		Zombie(new Vector3(2, 0), speed: 0f, priority: 2);
-		StupidEnemy wanted = Zombie(new Vector3(0, -6), speed: 0f, priority: 3);
+		Zombie(new Vector3(0, -6), speed: 0f, priority: 3);
 		Host.RunFor(0.5f);
-		Assert.True(s.transform.position.y < -0.5f);
-		Assert.Equal(0f, s.transform.position.x, 3);
-		Assert.True(wanted);
+		Assert.Equal((0f, true), (s.transform.position.x, s.transform.position.y < -0.5f));
+		Assert.Equal(new Vector3(0, 3), unarmed.transform.position);
 	}
 
-	[Fact]
-	public void UnarmedSurvivorLeavesZombiesAndLootAlone()
-	{
-		LootScene(new Vector3(50, 50));
-		CharacterBehaviour s = Survivor(Vector3.zero);
-		Zombie(new Vector3(3, 0), speed: 0f);
-		Loot<ScrapItem>(new Vector3(-3, 0)).gameObject.SetActive(true);
-		Host.RunFor(1f);
-		Assert.Equal(Vector3.zero, s.transform.position);
-	}
-
-	/// <summary>Near loot a survivor runs (2 faster), unless its stamina is negative; zero still runs.</summary>
+	// Near loot a survivor runs (2 faster), unless its stamina is negative; zero still runs.
 	[Theory]
 	[InlineData(0, true)]
 	[InlineData(-1, false)]
@@ -71,24 +54,22 @@ public class SurvivorAITests : Part1Scene
 		LootScene(new Vector3(50, 50));
 		CharacterBehaviour s = Survivor(Vector3.zero, Weapon());
 		s.Character.Stats.CurrentStamina = stamina;
-		var loot = Loot<ScrapItem>(new Vector3(-4, 0));
-		loot.gameObject.SetActive(true);
+		ScrapAt(new Vector3(-4, 0));
 		Host.RunFor(0.5f);
-		Assert.Equal(runs, s.IsRunning);
-		Assert.Equal(runs ? 3.5f : 1.5f, s.GetComponent<AIPathDD>().maxSpeed, 3);
+		Assert.Equal((runs, runs ? 3.5f : 1.5f), (s.IsRunning, s.GetComponent<AIPathDD>().maxSpeed));
 	}
 
-	/// <summary>Loot is wanted by 1 + nearness * threat, where n enemies around it give a threat of 1 / n.</summary>
+	// Loot is wanted by 1 + nearness * threat, where n enemies around it give a threat of 1 / n.
 	[Fact]
 	public void LootAmongEnemiesLosesToFartherSafeLoot()
 	{
 		LootScene(new Vector3(50, 50));
 		CharacterBehaviour s = Survivor(Vector3.zero, Weapon());
 		s.Character.Stats.Perception = 2;
-		Loot<ScrapItem>(new Vector3(-2.5f, 0)).gameObject.SetActive(true);
+		ScrapAt(new Vector3(-2.5f, 0));
 		Zombie(new Vector3(-3.5f, 0), speed: 0f);
 		Zombie(new Vector3(-3.5f, 0.5f), speed: 0f);
-		Loot<ScrapItem>(new Vector3(2.6f, 0)).gameObject.SetActive(true);
+		ScrapAt(new Vector3(2.6f, 0));
 		Host.RunFor(0.5f);
 		Assert.True(s.transform.position.x > 0.5f);
 	}

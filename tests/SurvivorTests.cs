@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 2: survivors spawned for the game's characters.</summary>
+// Job 2: survivors spawned for the game's characters.
 public class SurvivorTests : Part1Scene
 {
 	[Fact]
@@ -14,14 +14,10 @@ public class SurvivorTests : Part1Scene
 		Transform[] points = { Make("P1").transform, Make("P2").transform };
 		points[0].position = new Vector3(5, 0);
 		points[1].position = new Vector3(-5, 0);
-		GameObject spawnerGo = Off("Spawner", typeof(SurvivorSpawner));
-		var spawner = Set(Set(spawnerGo.GetComponent<SurvivorSpawner>(), "characterPrefab", SurvivorPrefab()), "spawnpoints", points);
-		spawnerGo.SetActive(true);
+		var spawner = Live<SurvivorSpawner>("characterPrefab", SurvivorPrefab(), "spawnpoints", points);
 		Comp<SurvivorManager>();
 		Text text = Comp<Text>();
-		GameObject info = Off("Info", typeof(SurvivorCapacityInfoText));
-		Set(info.GetComponent<SurvivorCapacityInfoText>(), "text", text);
-		info.SetActive(true);
+		Live<SurvivorCapacityInfoText>("text", text);
 		// A survivor already in the scene with its own character (CustomCharacterInitializer) is kept.
 		GameObject custom = Off("Custom");
 		Object.Instantiate(SurvivorPrefab(), custom.transform).gameObject.AddComponent<CustomCharacterInitializer>();
@@ -33,19 +29,16 @@ public class SurvivorTests : Part1Scene
 
 		gm.StartNextWave();
 		CharacterBehaviour[] survivors = Object.FindObjectsOfType<CharacterBehaviour>();
-		Assert.Equal(5, survivors.Length);
-		Assert.Equal(1000000, survivors.Single(s => s.transform.parent != null).Character.Stats.MaxHealth);
 		List<Character> characters = GameSettingsFactory.Instance.Characters;
-		Assert.Equal(characters.ToHashSet(), survivors.Where(s => s.transform.parent == null).Select(s => s.Character).ToHashSet());
+		Assert.Equal((5, 1000000), (survivors.Length, survivors.Single(s => s.transform.parent).Character.Stats.MaxHealth));
+		Assert.Equal(characters.ToHashSet(), survivors.Where(s => !s.transform.parent).Select(s => s.Character).ToHashSet());
 		Assert.Equal(survivors.ToHashSet(), finished.Single().ToHashSet());
 		Assert.All(survivors, s => Assert.Contains(s.transform.position, points.Select(p => p.position)));
 
 		CharacterBehaviour dying = survivors.First(s => s.Character == characters[0]);
 		characters[0].Stats.CurrentHealth = 0;
 		Host.Frame();
-		Assert.False(dying);
-		Assert.Equal("3 / 4", text.text);
-
+		Assert.Equal((false, "3 / 4"), ((bool)dying, text.text));
 		Host.RunFor(0.6f);
 		foreach (CharacterBehaviour s in survivors.Where(s => s)) s.transform.position = new Vector3(0, 9);
 		gm.StartNextWave();

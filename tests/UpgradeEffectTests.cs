@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11: what the base, fireplace and gym levels do.</summary>
+// Job 11: what the base, fireplace and gym levels do.
 public class UpgradeEffectTests : Part1Scene
 {
 	static Upgradable AtLevel(int level, System.Type effect)
@@ -15,16 +15,14 @@ public class UpgradeEffectTests : Part1Scene
 		return go.GetComponent<Upgradable>();
 	}
 
-	/// <summary>Base level 3 at 5 scrap a level pays 15, once; the gym at level 4 gives 70 strength and agility,
-	/// 192 stamina and 250 health; the fireplace at level 2 heals 20 at night end.</summary>
+	// Base level 3 at 5 scrap a level pays 15, once; the gym at level 4 gives 70 strength and agility, 192 stamina
+	// and 250 health; the fireplace at level 2 heals 20 at night end.
 	[Fact]
 	public void BasePaysAtWaveStartGymSetsStatsFireplaceHealsAtNightEnd()
 	{
 		RAGameManager gm = Game(0.5f);
 		NightMode night = Comp<NightMode>();
-		GameObject spawnerGo = Off("Spawner", typeof(SurvivorSpawner));
-		Set(Set(spawnerGo.GetComponent<SurvivorSpawner>(), "characterPrefab", SurvivorPrefab()), "spawnpoints", new[] { Make("P").transform });
-		spawnerGo.SetActive(true);
+		Live<SurvivorSpawner>("characterPrefab", SurvivorPrefab(), "spawnpoints", new[] { Make("P").transform });
 		Set(AtLevel(3, typeof(BaseUpgradeEffect)).GetComponent<BaseUpgradeEffect>(), "scrapPerLevel", 5f);
 		AtLevel(2, typeof(FirePlaceHealing));
 		AtLevel(4, typeof(FitnessUpgrader));

@@ -4,14 +4,14 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 10: upgrades - cost, purchase, panel, hint, persistence and level events.</summary>
+// Job 10: upgrades - cost, purchase, panel, hint, persistence and level events.
 public class UpgradeTests : Part1Scene
 {
 	static Upgradable Building(string id, int maxLevel, float unlockCost = 0f, params System.Type[] more)
 	{
 		GameObject go = Off(id, typeof(CircleCollider2D), typeof(Upgradable));
 		foreach (System.Type t in more) go.AddComponent(t);
-		return Set(Set(Set(go.GetComponent<Upgradable>(), "id", id), "maxLevel", maxLevel), "baseCategoryUnlockCost", unlockCost);
+		return W(go.GetComponent<Upgradable>(), "id", id, "maxLevel", maxLevel, "baseCategoryUnlockCost", unlockCost);
 	}
 
 	static UpgradePanel Panel()
@@ -20,7 +20,7 @@ public class UpgradeTests : Part1Scene
 		var p = go.GetComponent<UpgradePanel>();
 		foreach (string f in "costText currentLevelText nextlevelText nameText description".Split()) Set(p, f, Comp<Text>());
 		foreach (string f in "levelHolder maxHolder unlockHolder nameHolder descriptionHolder priceHolder defaultPanel".Split()) Set(p, f, Make(f));
-		Set(Set(Set(p, "upgradeButton", Comp<Button>()), "animator", Comp<Animator>()), "lockImage", Comp<Image>());
+		W(p, "upgradeButton", Comp<Button>(), "animator", Comp<Animator>(), "lockImage", Comp<Image>());
 		go.SetActive(true);
 		return p;
 	}
@@ -34,8 +34,8 @@ public class UpgradeTests : Part1Scene
 		var reached = new List<int>();
 		var atTwo = new UnityEvent();
 		atTwo.AddListener(() => reached.Add(u.CurrentLevel));
-		Set(Set(u.GetComponent<GenericUpgrader>(), "upgradable", u), "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
-		Set(Set(Set(u.GetComponent<UpgradeRepresentation>(), "upgradable", u), "boundSpecifier", Comp<SpriteRenderer>()), "representations", new[] {
+		W(u.GetComponent<GenericUpgrader>(), "upgradable", u, "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
+		W(u.GetComponent<UpgradeRepresentation>(), "upgradable", u, "boundSpecifier", Comp<SpriteRenderer>(), "representations", new[] {
 			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Small"), StartUpgradeLevel = 1 },
 			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Big"), StartUpgradeLevel = 3 } });
 		u.gameObject.SetActive(true);
@@ -45,9 +45,7 @@ public class UpgradeTests : Part1Scene
 		bool on(string field) => Get<GameObject>(p, field).activeSelf;
 		var button = Get<Button>(p, "upgradeButton");
 		GameObject hint = Make("Hint", typeof(ShopHint));
-		GameObject clicker = Off("Clicker", typeof(BaseUpgrader));
-		Set(clicker.GetComponent<BaseUpgrader>(), "upgradePanel", p);
-		clicker.SetActive(true);
+		Live<BaseUpgrader>("upgradePanel", p);
 		Host.RunFor(0.6f);
 		Assert.False(hint.activeSelf);
 		Assert.NotNull(GameObject.Find("Small(Clone)"));
@@ -75,17 +73,15 @@ public class UpgradeTests : Part1Scene
 		Upgradable again = Building("base", 3);
 		again.gameObject.SetActive(true);
 		Comp<UpgradePersistency>();
-		GameObject gui = Off("GUI", typeof(UpgradeGUI));
-		Set(gui.GetComponent<UpgradeGUI>(), "upgradePanel", p = Panel());
-		gui.SetActive(true);
+		var gui = Live<UpgradeGUI>("upgradePanel", p = Panel());
 		Host.Frame();
-		gui.GetComponent<UpgradeGUI>().ShowUpgradePanel(again);
+		gui.ShowUpgradePanel(again);
 		Host.RunFor(0.6f);
 		Assert.Equal((3, true), (again.CurrentLevel, on("maxHolder")));
 	}
 
-	/// <summary>A locked building costs its unlock price first; then ceil(base * L * (1.5 * f)^(L-1)), e.g. base 2,
-	/// f 1, level 3: 14. Levels stop at the maximum.</summary>
+	// A locked building costs its unlock price first; then ceil(base * L * (1.5 * f)^(L-1)), e.g. base 2, f 1,
+	// level 3: 14. Levels stop at the maximum.
 	[Fact]
 	public void CostUnlockAndMaxRules()
 	{
@@ -109,11 +105,8 @@ public class UpgradeTests : Part1Scene
 	{
 		Upgradable u = Set(Building("tv", 2), "meta", ScriptableObject.CreateInstance<UpgradableMeta>());
 		u.gameObject.SetActive(true);
-		GameObject go = Off("Category", typeof(UpgradeCategoryButton));
 		Image background = Comp<Image>();
-		Set(Set(Set(Set(go.GetComponent<UpgradeCategoryButton>(), "icon", Comp<Image>()), "background", background), "toggle", Comp<Toggle>()), "upgradePossibleColor", Color.green);
-		go.SetActive(true);
-		go.GetComponent<UpgradeCategoryButton>().Setup(u);
+		Live<UpgradeCategoryButton>("icon", Comp<Image>(), "background", background, "toggle", Comp<Toggle>(), "upgradePossibleColor", Color.green).Setup(u);
 		Assert.Equal(Color.white, background.color);
 		Parts.AddAmount(2);
 		Assert.Equal(Color.green, background.color);

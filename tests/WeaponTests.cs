@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: weapons, attacks and each bullet kind.</summary>
+// Job 5: weapons, attacks and each bullet kind.
 public class WeaponTests : Part1Scene
 {
-	/// <summary>A second into the game (an attack needs its interval since the start), perception 100 (no
-	/// spread), the survivor's own AI off (the test makes the attacks its EnemyAttackHandler would); equips.</summary>
+	// A second into the game (an attack needs its interval since the start), perception 100 (no spread), the
+	// survivor's own AI off (the test attacks as its EnemyAttackHandler would); equips the weapon.
 	static WeaponInstance Ready(CharacterBehaviour s, WeaponItem item)
 	{
 		Host.RunFor(1.1f);
@@ -32,7 +32,7 @@ public class WeaponTests : Part1Scene
 		GameObject bullet = Prefab("Bullet", 11, typeof(CircleCollider2D), typeof(Bullet));
 		CharacterBehaviour s = Survivor(Vector3.zero);
 		Image fill = Comp<Image>(), icon = Comp<Image>();
-		Set(Set(s.gameObject.AddComponent<AmmoRepresentation>(), "ammoFill", fill), "ammoImage", icon);
+		W(s.gameObject.AddComponent<AmmoRepresentation>(), "ammoFill", fill, "ammoImage", icon);
 		StupidEnemy zombie = Zombie(new Vector3(4, 0), speed: 0f);
 		WeaponInstance weapon = Ready(s, Weapon(6f, 25, bullet));
 		void shoot() => weapon.ExecuteRangedAttack(s.Character, zombie.Position);
@@ -52,8 +52,8 @@ public class WeaponTests : Part1Scene
 		Assert.Equal((1, 0.5f, true), (weapon.CurrentAmmoInClip, fill.fillAmount, icon.gameObject.activeSelf));
 	}
 
-	/// <summary>Melee: strength / 10 adds to the damage, the first enemy in range takes it, the others a 0 hit;
-	/// one strike a second, and each try spends stamina, hit or miss.</summary>
+	// Melee: strength / 10 adds to the damage, the first enemy in range takes it, the others a 0 hit; one strike
+	// a second, and each try spends stamina, hit or miss.
 	[Fact]
 	public void MeleeHitsTheFirstEnemyInRangeAndSpendsStamina()
 	{
@@ -70,8 +70,8 @@ public class WeaponTests : Part1Scene
 		Assert.Equal(148, s.Character.Stats.CurrentStamina);
 	}
 
-	/// <summary>Damage is the crit (double, at luck / 10 >= roll 0..99), times DamageMultiplier, then
-	/// plus a fifth per prestige level above 1: 10 * 2 * 3 = 60, at level 3 84.</summary>
+	// Damage is the crit (double, at luck / 10 >= roll 0..99), times DamageMultiplier, plus a fifth per prestige
+	// level above 1: 10 * 2 * 3 = 60, at level 3 84.
 	[Fact]
 	public void CritMultiplierAndPrestigeScaleTheDamage()
 	{
@@ -88,8 +88,8 @@ public class WeaponTests : Part1Scene
 		Assert.Equal((84, true), (hits.Single().damage, hits.Single().isCrit));
 	}
 
-	/// <summary>Shoots the bullet prefab (layer 11, whose bullets never hit each other) from the origin along x
-	/// at zombies placed at the points; their hits.</summary>
+	// Shoots the bullet prefab (layer 11: bullets never hit each other) from the origin along x at zombies at the
+	// points; their hits.
 	static List<int>[] Shoot(GameObject bullet, int damage, params Vector3[] zombies)
 	{
 		Physics2D.IgnoreLayerCollision(11, 11);
@@ -116,14 +116,14 @@ public class WeaponTests : Part1Scene
 		Assert.NotNull(Object.FindObjectOfType<RailGunBullet>());
 	}
 
-	/// <summary>numberOfBullets 4 and damage 10: 5 pellets (one unspread) of 10 / 4 = 2.</summary>
+	// numberOfBullets 4 and damage 10: 5 pellets (one unspread) of 10 / 4 = 2.
 	[Fact]
 	public void ShotgunSplitsTheDamageOverItsPellets()
 	{
 		GameObject shotgun = Prefab("Shotgun", 11, typeof(CircleCollider2D), typeof(ShotgunBullet));
 		GameObject pellet = Prefab("Pellet", 11, typeof(CircleCollider2D), typeof(Bullet));
 		pellet.GetComponent<CircleCollider2D>().radius = 0.1f;
-		Set(Set(Set(shotgun.GetComponent<ShotgunBullet>(), "shotgunPelletPrefab", pellet), "numberOfBullets", 4), "sprayVariation", 10);
+		W(shotgun.GetComponent<ShotgunBullet>(), "shotgunPelletPrefab", pellet, "numberOfBullets", 4, "sprayVariation", 10);
 		Assert.Equal(new[] { 2, 2, 2, 2, 2 }, Shoot(shotgun, 10, new Vector3(2, 0))[0]);
 		Assert.Null(Object.FindObjectOfType<ShotgunBullet>());
 	}
@@ -132,7 +132,7 @@ public class WeaponTests : Part1Scene
 	public void RocketExplodesOnTheFirstHitDamagingAllAround()
 	{
 		GameObject rocket = Prefab("Rocket", 11, typeof(Rocket));
-		Set(Set(Set(rocket.GetComponent<Rocket>(), "explosion", Host.CreatePrefab("Boom")), "layermask", (LayerMask)ZombieMask), "variableSound", Sound());
+		W(rocket.GetComponent<Rocket>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)ZombieMask, "variableSound", Sound());
 		var hits = Shoot(rocket, 25, new Vector3(3, 0), new Vector3(4.5f, 0), new Vector3(5.5f, 0));
 		Assert.Equal((25, 25, 0), (hits[0].Single(), hits[1].Single(), hits[2].Count));
 		Assert.Null(Object.FindObjectOfType<Rocket>());
@@ -142,7 +142,7 @@ public class WeaponTests : Part1Scene
 	public void LightningJumpsToAnotherEnemy()
 	{
 		GameObject lightning = Prefab("Lightning", 11, typeof(LightningBullet));
-		Set(Set(lightning.GetComponent<LightningBullet>(), "JumpRange", 3f), "numberOfJumps", 1);
+		W(lightning.GetComponent<LightningBullet>(), "JumpRange", 3f, "numberOfJumps", 1);
 		Assert.All(Shoot(lightning, 25, new Vector3(3, 0), new Vector3(3, 2.5f)), h => Assert.Equal(25, h.First()));
 	}
 }

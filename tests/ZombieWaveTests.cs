@@ -1,25 +1,23 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: zombie waves.</summary>
+// Job 4: zombie waves.
 public class ZombieWaveTests : Part1Scene
 {
-	static WaveBasedZombieSpawner Spawner(Vector3 at, params System.Type[] more)
+	static WaveBasedZombieSpawner Spawner(System.Type more = null)
 	{
-		GameObject go = Off("Spawner", new[] { typeof(WaveBasedZombieSpawner) }.Concat(more).ToArray());
-		go.transform.position = at;
-		GameObject zombie = Prefab("Zombie", ZombieLayer, typeof(CircleCollider2D), typeof(StupidEnemy));
-		Set(go.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { zombie.GetComponent<StupidEnemy>() });
-		return go.GetComponent<WaveBasedZombieSpawner>();
+		GameObject go = Off("Spawner", typeof(WaveBasedZombieSpawner));
+		if (more != null) go.AddComponent(more);
+		go.transform.position = new Vector3(4, 0);
+		return W(go.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(CircleCollider2D), typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
 	}
 
 	[Fact]
 	public void WaveSpawnsZombiesThatHurtSurvivorsKillsAreReportedAndAWinClearsThem()
 	{
 		RAGameManager gm = Game(8f);
-		WaveBasedZombieSpawner spawner = Spawner(new Vector3(4, 0));
+		WaveBasedZombieSpawner spawner = Spawner();
 		spawner.gameObject.SetActive(true);
 		var observer = Comp<KillObserver>();
 		CharacterBehaviour s = Survivor(Vector3.zero);
@@ -32,8 +30,7 @@ public class ZombieWaveTests : Part1Scene
 		gm.StartNextWave();
 		Assert.Single(spawned);
 		Host.RunFor(4.5f);
-		Assert.Equal(5, spawned.Count);
-		Assert.True(s.Character.Stats.CurrentHealth < 150);
+		Assert.Equal((5, true), (spawned.Count, s.Character.Stats.CurrentHealth < 150));
 		var zombie = (StupidEnemy)spawned[0];
 		zombie.DealDamage(new Damage { damage = 60 }, s);
 		Assert.Empty(killed);
@@ -42,54 +39,47 @@ public class ZombieWaveTests : Part1Scene
 		Assert.Equal(new IDamagable[] { zombie }, killed);
 		Host.Frame();
 		Assert.False(zombie);
-
 		Host.RunFor(4f);
-		Assert.Equal(5, spawned.Count);
-		Assert.Empty(Object.FindObjectsOfType<StupidEnemy>());
+		Assert.Equal((5, 0), (spawned.Count, Object.FindObjectsOfType<StupidEnemy>().Length));
 	}
 
-	/// <summary>Without a game manager (credits) the spawner runs the given wave: wave 3 brings 5 + 3 * 2.</summary>
+	// Without a game manager (credits) the spawner runs the given wave: wave 3 brings 5 + 3 * 2.
 	[Fact]
 	public void CreditsSpawnTheirWave()
 	{
-		WaveBasedZombieSpawner spawner = Spawner(Vector3.zero, typeof(CreditsStartSpawningOnStart));
+		WaveBasedZombieSpawner spawner = Spawner(typeof(CreditsStartSpawningOnStart));
 		Set(spawner.GetComponent<CreditsStartSpawningOnStart>(), "wave", 3);
 		spawner.gameObject.SetActive(true);
 		Host.RunFor(15f);
 		Assert.Equal(11, Object.FindObjectsOfType<StupidEnemy>().Length);
 	}
 
-	/// <summary>A freeze bomb stops the zombies in its radius (StopMoving) for its duration, with the effect on them.</summary>
+	// A freeze bomb stops the zombies in its radius (StopMoving) for its duration, with the effect on them.
 	[Fact]
 	public void FrozenZombiesStandForTheirTime()
 	{
-		GameObject bomb = Off("Bomb", typeof(FreezeBomb));
-		Set(Set(Set(Set(bomb.GetComponent<FreezeBomb>(), "explosion", Host.CreatePrefab("Boom")), "freezeEffect", Host.CreatePrefab("Ice")), "duration", 2f), "variableSound", Sound());
-		bomb.SetActive(true);
+		FreezeBomb bomb = Live<FreezeBomb>("explosion", Host.CreatePrefab("Boom"), "freezeEffect", Host.CreatePrefab("Ice"), "duration", 2f, "variableSound", Sound());
 		Survivor(new Vector3(-5, 0));
 		StupidEnemy frozen = Zombie(new Vector3(1, 0)), free = Zombie(new Vector3(0, 3));
-		bomb.GetComponent<FreezeBomb>().Explode(0f, 0, null);
+		bomb.Explode(0f, 0, null);
 		Host.RunFor(1.5f);
 		Assert.Equal((1f, true), (frozen.transform.position.x, GameObject.Find("Ice(Clone)").transform.parent == frozen.transform));
 		Assert.True(free.transform.position.x < -0.5f);
 		Host.RunFor(1f);
-		Assert.True(frozen.transform.position.x < 0.9f);
-		Assert.Null(GameObject.Find("Ice(Clone)"));
+		Assert.Equal((true, null), (frozen.transform.position.x < 0.9f, GameObject.Find("Ice(Clone)")));
 	}
 
 	[Fact]
 	public void ExplodingZombieHurtsSurvivorsAroundItOnce()
 	{
 		GameObject bomb = Prefab("Bomb", 0, typeof(Explodable));
-		Set(Set(Set(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom")), "layermask", (LayerMask)SurvivorMask), "variableSound", Sound());
+		W(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)SurvivorMask, "variableSound", Sound());
 		CharacterBehaviour near = Survivor(new Vector3(1, 0)), far = Survivor(new Vector3(5, 0));
 		StupidEnemy zombie = Zombie(Vector3.zero, speed: 0f);
 		zombie.gameObject.AddComponent<ExplodeOnDeath>().ExplosionPrefab = bomb.GetComponent<Explodable>();
 		Host.Frame();
 		zombie.DealDamage(new Damage { damage = 100 }, null);
 		zombie.DealDamage(new Damage { damage = 100 }, null);
-		Assert.Equal(100, near.Character.Stats.CurrentHealth);
-		Assert.Equal(150, far.Character.Stats.CurrentHealth);
-		Assert.False(Object.FindObjectOfType<Explodable>());
+		Assert.Equal((100, 150, false), (near.Character.Stats.CurrentHealth, far.Character.Stats.CurrentHealth, (bool)Object.FindObjectOfType<Explodable>()));
 	}
 }
