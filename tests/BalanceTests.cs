@@ -8,10 +8,10 @@ using ZENRIVAN.SaveX;
 public class BalanceTests : Part1Scene
 {
 	[Fact]
-	public void AmountsAddRaiseChangesShowInTextsAndAreKept()
+	public void AmountsAddShowAndAreKept()
 	{
 		var give = Live<GiveParts>("amount", 1500);
-		Text part = Comp<Text>(), scrap = Comp<Text>(), capacity = Comp<Text>(), crowbars = Comp<Text>();
+		Text part = Live<Text>(), scrap = Live<Text>(), capacity = Live<Text>(), crowbars = Live<Text>();
 		Live<TokenCostText>("costProvider", PrestigeManager.Instance, "partText", part, "scrapText", scrap);
 		Live<CrateOverViewTopBar>("capacityText", capacity, "remainingCrowbarText", crowbars);
 		var changes = new List<float>();

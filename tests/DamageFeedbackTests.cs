@@ -8,7 +8,7 @@ public class DamageFeedbackTests : Part1Scene
 {
 	// Splatter branches: damage (up to 100) / 100 * 6 * 0.8..1.25, and 1.3 times that for a killing hit.
 	[Fact]
-	public void HitPlaysSoundsSplattersByDamageAndTheArrowFollowsHealthToDeath()
+	public void HitSoundsSplatterAndArrow()
 	{
 		GameObject arrowPrefab = Prefab("Arrow", 0, typeof(Image), typeof(TrackArrowState));
 		Sprite green = new Sprite(), orange = new Sprite(), red = new Sprite(), dead = new Sprite();
@@ -46,7 +46,7 @@ public class DamageFeedbackTests : Part1Scene
 	}
 
 	[Fact]
-	public void BloodPixelsComeFromThePoolAndGoBack()
+	public void BloodPixelsFromAndToPool()
 	{
 		Made.count = 0;
 		var pixel = Prefab("Pixel", 0, typeof(SpriteRenderer), typeof(KillBloodAnimationOnReset), typeof(Made)).GetComponent<SpriteRenderer>();

@@ -13,7 +13,7 @@ public class EquipmentTests : Part1Scene
 	}
 
 	[Fact]
-	public void ArmorAbsorbsAndSlowsUtilitiesBoostAndTheWeaponIconShows()
+	public void ArmorUtilityAndWeaponIcon()
 	{
 		GameObject prefab = SurvivorPrefab();
 		var icon = Prefab("Icon", 0, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();

@@ -12,10 +12,10 @@ public class GameEventTests : Part1Scene
 	// After a won wave (not wave 1, and more than minWavesBetweenEvents after the last) an event is drawn; it
 	// runs through the next wave and is cleaned up when that is won.
 	[Fact]
-	public void EventsComeWithSpacingAndRunUntilTheWaveIsWon()
+	public void EventsSpacedRunUntilWon()
 	{
 		RAGameManager gm = Game(1f);
-		Comp<GameEventManager>();
+		Live<GameEventManager>();
 		Live<GameEventChooser>("gameEventProgression", Progression(1f, Set(ScriptableObject.CreateInstance<DayDurationChangeEvent>(), "changeFactor", 2f)));
 		Host.Frame();
 		var lengths = new List<float>();
@@ -29,12 +29,11 @@ public class GameEventTests : Part1Scene
 	}
 
 	[Fact]
-	public void SlotMachineChargesItsRisingPriceRunsTheDrawnEventAndWarnsWhenPartsAreShort()
+	public void SlotMachinePriceDrawAndWarning()
 	{
 		RAGameManager gm = Game(4f);
-		Comp<GameEventManager>();
-		GameObject units = Off("Attackers", typeof(BaseAttackUnitSpecifier));
-		GameObject unit = Make("Unit", typeof(BaseAttackable));
+		Live<GameEventManager>();
+		GameObject units = Off("Attackers", typeof(BaseAttackUnitSpecifier)), unit = Make("Unit", typeof(BaseAttackable));
 		unit.transform.SetParent(units.transform);
 		units.SetActive(true);
 		GameObject machine = Off("Machine", typeof(ModifierSlotMachine), typeof(SlotmachineUi), typeof(Animator));
@@ -42,18 +41,20 @@ public class GameEventTests : Part1Scene
 		var ui = machine.GetComponent<SlotmachineUi>();
 		foreach (string f in "logo screenContent warningScreen".Split()) Set(ui, f, Make(f));
 		foreach (string f in "failSound winSound spinSound".Split()) Set(ui, f, Sound());
-		W(ui, "currentModifierText", Comp<Text>(), "screen", Comp<Image>(), "screenHighlight", Comp<Image>(), "slotmachineButton", Comp<Button>(), "pricesTexts", new[] { Comp<Text>() });
+		W(ui, "currentModifierText", Live<Text>(), "screen", Live<Image>(), "screenHighlight", Live<Image>(), "slotmachineButton", Live<Button>(), "pricesTexts", new[] { Live<Text>() });
 		machine.SetActive(true);
 		var slot = machine.GetComponent<ModifierSlotMachine>();
+		GameObject warning = Get<GameObject>(ui, "warningScreen");
+		Button lever = Get<Button>(ui, "slotmachineButton");
 		Host.Frame();
 		gm.StartNextWave();
 		Assert.False(unit.activeSelf);
 
 		Parts.AddAmount(5);
 		slot.Play();
-		Assert.Equal((true, false, 5f), (Get<GameObject>(ui, "warningScreen").activeSelf, Get<Button>(ui, "slotmachineButton").interactable, Parts.Amount));
+		Assert.Equal((true, false, 5f), (warning.activeSelf, lever.interactable, Parts.Amount));
 		Host.RunFor(2.2f);
-		Assert.Equal((false, true), (Get<GameObject>(ui, "warningScreen").activeSelf, Get<Button>(ui, "slotmachineButton").interactable));
+		Assert.Equal((false, true), (warning.activeSelf, lever.interactable));
 		Parts.AddAmount(25);
 		slot.Play();
 		slot.Play();

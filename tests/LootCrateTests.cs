@@ -1,4 +1,3 @@
-using System.Linq;
 using PS.Games.RA.Game.RewardSystem;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,22 +7,19 @@ using ZENRIVAN.Games.RA.Game.CrateSystem;
 // Job 12: loot crates from the save file to their rewards.
 public class LootCrateTests : Part1Scene
 {
-	static LootCrateType type;
-
-	static LootCrateManager Manager() => Live<LootCrateManager>("crateTypes", new[] { type });
-
-	static T Under<T>(GameObject parent, params System.Type[] more) where T : Component
+	static T Under<T>(GameObject parent) where T : Component
 	{
-		GameObject go = Prefab(typeof(T).Name, 0, new[] { typeof(T) }.Concat(more).ToArray());
-		go.transform.SetParent(parent.transform);
-		return go.GetComponent<T>();
+		var c = Prefab(typeof(T).Name, 0, typeof(T)).GetComponent<T>();
+		c.transform.SetParent(parent.transform);
+		return c;
 	}
 
 	[Fact]
-	public void CratesAreKeptUnlockAreSpedUpOrForcedAndOpenIntoRewards()
+	public void CratesKeptUnlockedAndOpened()
 	{
-		type = ScriptableObject.CreateInstance<LootCrateType>();
+		var type = ScriptableObject.CreateInstance<LootCrateType>();
 		type.name = "wooden";
+		LootCrateManager Manager() => Live<LootCrateManager>("crateTypes", new[] { type });
 		var bundle = ScriptableObject.CreateInstance<RewardBundleDefinition>();
 		Set(bundle, "rewards", new[] { new RewardDefinition { RewardType = ScriptableObject.CreateInstance<PartsRewardType>(), Arguments = { Amount = 5 } },
 			new RewardDefinition { RewardType = ScriptableObject.CreateInstance<ScrapRewardType>(), Arguments = { Amount = 7 } } });
@@ -35,9 +31,9 @@ public class LootCrateTests : Part1Scene
 		LootCrateManager manager = Manager();
 		Assert.Equal(2, manager.LootCrates.Count);
 
-		Live<RewardDisplayManager>("panel", Make("Panel"), "rewardIcon", Comp<Image>(), "rewardAmountText", Comp<Text>());
+		Live<RewardDisplayManager>("panel", Make("Panel"), "rewardIcon", Live<Image>(), "rewardAmountText", Live<Text>());
 		GameObject window = Off("Window", typeof(CrateOpenWindow), typeof(CanvasGroup));
-		Button open = Comp<Button>();
+		Button open = Live<Button>();
 		W(window.GetComponent<CrateOpenWindow>(), "button", open, "targetTransform", Make("Target").transform, "crateManager", manager);
 		window.SetActive(true);
 		GameObject look = Prefab("Look", 0, typeof(Animator), typeof(LootCrateInstanceRepresentation));
@@ -54,12 +50,10 @@ public class LootCrateTests : Part1Scene
 		Host.Frame();
 		Button[] buttons(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Button>(true);
 		Text time(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Text>(true)[0];
-		Assert.Equal("00:01:00", time(0).text);
-		Assert.False(indicator.activeSelf);
+		Assert.Equal(("00:01:00", false), (time(0).text, indicator.activeSelf));
 
 		buttons(0)[2].onClick.Invoke();
-		Assert.True(manager.LootCrates[0].IsUnlocking);
-		Assert.True(NotificationsManager.Instance.Scheduled.ContainsKey(100));
+		Assert.Equal((true, true), (manager.LootCrates[0].IsUnlocking, NotificationsManager.Instance.Scheduled.ContainsKey(100)));
 		for (int i = 0; i < 3; i++) buttons(0)[1].onClick.Invoke();
 		Host.RunFor(0.6f);
 		Assert.Equal("00:00:56", time(0).text);
@@ -67,11 +61,9 @@ public class LootCrateTests : Part1Scene
 		Assert.True(manager.LootCrates[1].IsLocked);
 		GameBalance.Instance.CrowbarBalance.AddAmount(1);
 		buttons(1)[0].onClick.Invoke();
-		Assert.True(manager.LootCrates[1].IsUnlocked);
-		Assert.Equal(0f, GameBalance.Instance.CrowbarBalance.Amount);
+		Assert.Equal((true, 0f), (manager.LootCrates[1].IsUnlocked, GameBalance.Instance.CrowbarBalance.Amount));
 		menu.GetComponent<CrateMenuButton>().CheckCrates();
-		Assert.True(indicator.activeSelf);
-		Assert.True(menu.GetComponentInChildren<Animator>().GetBool("waiting"));
+		Assert.Equal((true, true), (indicator.activeSelf, menu.GetComponentInChildren<Animator>().GetBool("waiting")));
 		list.Rebuild();
 		Host.Frame();
 		Assert.True(list.GetComponentInChildren<LootCrateInstanceRepresentation>().InstanceToRepresent.IsUnlocked);
@@ -81,8 +73,7 @@ public class LootCrateTests : Part1Scene
 		Host.RunFor(2.1f);
 		open.onClick.Invoke();
 		Host.RunFor(1.6f);
-		Assert.Equal((parts + 5, scrap + 7), (Parts.Amount, Scrap.Amount));
-		Assert.Single(manager.LootCrates);
+		Assert.Equal((parts + 5, scrap + 7, 1), (Parts.Amount, Scrap.Amount, manager.LootCrates.Count));
 		Host.RunFor(3.1f);
 		Assert.Single(list.GetComponentsInChildren<CrateOverviewUIInstance>());
 		Assert.True(manager.LootCrates[0].IsUnlocking);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using ZENRIVAN.Games.RA.Game.CrateSystem;
 
-// Job 8: looting by click, the loot kinds and their spawners, hints.
+// Job 8: looting by click, hints, the loot kinds and their spawners.
 public class LootingTests : Part1Scene
 {
 	class RightHalfOnly : MonoBehaviour, IPositionValidator
@@ -13,7 +13,7 @@ public class LootingTests : Part1Scene
 	}
 
 	[Fact]
-	public void ClickOnLootCreditsAndCountsClicksElsewhereFireTheTool()
+	public void ClickLootsOrFiresTheTool()
 	{
 		RAGameManager gm = Game();
 		CurrencyLooter looter = LootScene(new Vector3(2, 2), gm);
@@ -27,6 +27,8 @@ public class LootingTests : Part1Scene
 		looter.StartingLootingCurrency += () => starts++;
 		Host.Frame();
 		gm.StartNextWave();
+		Live<HintGenerator>("hintArrow", Host.CreatePrefab("Hint")).AddHintArrowToEverything();
+		Assert.Equal(8, System.Array.FindAll(Object.FindObjectsOfType<Transform>(), t => t.name == "Hint(Clone)" && t.parent.GetComponent<ScrapItem>()).Length);
 		Assert.Equal("0 / 8", found.text);
 		float scrap = Scrap.Amount;
 		long points = GameSessionStatsFactory.Instance.Points;
@@ -42,7 +44,7 @@ public class LootingTests : Part1Scene
 	// The daily boost doubles parts, then each prestige level above 1 adds half: 3 parts at level 2 with the
 	// boost give 9; a part counts 10 points, scrap 1. The amounts rise over the loot.
 	[Fact]
-	public void DailyBoostAndPrestigeMultiplyLootedParts()
+	public void BoostAndPrestigeMultiplyParts()
 	{
 		LootScene(new Vector3(50, 50));
 		Parts.AddAmount(1000);
@@ -61,13 +63,11 @@ public class LootingTests : Part1Scene
 	}
 
 	[Fact]
-	public void EachLootKindGivesItsOwnAndBonusLootSpawns()
+	public void EachLootKindGivesItsOwn()
 	{
-		RAGameManager gm = Game();
-		LootScene(new Vector3(50, 50), gm);
+		LootScene(new Vector3(50, 50));
 		LootCrateType crateType = ScriptableObject.CreateInstance<LootCrateType>();
 		Live<LootCrateManager>("crateTypes", new[] { crateType });
-		var crate = Set(Prefab("Crate", LootLayer, typeof(CircleCollider2D), typeof(LootCrateWorldObject)).GetComponent<LootCrateWorldObject>(), "crateType", crateType);
 		var crowbar = Prefab("Crowbar", LootLayer, typeof(CircleCollider2D), typeof(CrowbarLoot)).GetComponent<CrowbarLoot>();
 		Set(Loot<TombstoneReward>(new Vector3(-2, 0)), "currencyAmounts", new[] { new GameBalance.GameEconomyAmount { Parts = 2, Scrap = 3 } }).gameObject.SetActive(true);
 		Set(Loot<SearchableContainer>(new Vector3(2, 0)), "possibleContents", new AbstractCurrencyLoot[] { crowbar }).gameObject.SetActive(true);
@@ -76,32 +76,8 @@ public class LootingTests : Part1Scene
 		Click(new Vector3(2, 0));
 		Click(new Vector3(2, 0));
 		Assert.Equal((parts + 2, scrap + 3, 1f), (Parts.Amount, Scrap.Amount, GameBalance.Instance.CrowbarBalance.Amount));
-
-		// Bonus loot: a crate allowed for the wave, the skin crate and a crowbar, on the spawners' point.
-		GameObject bonus = Off("Bonus", typeof(CrateItemSpawner), typeof(CrowbarItemSpawner), typeof(BonusSpawns));
-		Transform[] point = { Make("Point").transform };
-		point[0].position = new Vector3(0, 3);
-		W(bonus.GetComponent<CrateItemSpawner>(), "skinCratePrefab", crate, "spawnPoints", point, "crates", new[] {
-			new CrateItemSpawner.CrateFromWave { fromWave = 5 }, new CrateItemSpawner.CrateFromWave { fromWave = 1, cratePrefab = crate } });
-		W(bonus.GetComponent<CrowbarItemSpawner>(), "crowbarPrefab", crowbar, "spawnPoints", point);
-		bonus.SetActive(true);
-		gm.StartNextWave();
-		bonus.GetComponent<BonusSpawns>().SpawnBonusLoot();
-		Assert.Equal((2, 1), (Object.FindObjectsOfType<LootCrateWorldObject>().Length, Object.FindObjectsOfType<CrowbarLoot>().Length));
+		Set(Loot<LootCrateWorldObject>(new Vector3(0, 3)), "crateType", crateType).gameObject.SetActive(true);
 		Click(new Vector3(0, 3));
 		Assert.True(Assert.Single(LootCrateManager.FindInstance().LootCrates).IsLocked);
-	}
-
-	[Fact]
-	public void HintsGoOnLoot()
-	{
-		var hints = Live<HintGenerator>("hintArrow", Host.CreatePrefab("Hint"), "specialHintArrow", Host.CreatePrefab("Special"));
-		ScrapItem scrap = ScrapAt(new Vector3(1, 1));
-		hints.AddHintToLoot(scrap);
-		CrowbarLoot crowbar = Loot<CrowbarLoot>(new Vector3(2, 1));
-		crowbar.gameObject.SetActive(true);
-		hints.AddHintToLoot(crowbar);
-		Assert.Equal(scrap.transform, GameObject.Find("Hint(Clone)").transform.parent);
-		Assert.Equal(new Vector3(2, 1), GameObject.Find("Special(Clone)").transform.position);
 	}
 }

@@ -6,11 +6,8 @@ using Xunit;
 // Job 13: missions, their memory and its scopes.
 public class MissionTests : Part1Scene
 {
-	static T Mission<T>(string id, int difficulty, string field, object value, ScopeType scope = ScopeType.Always, float duration = 0)
-		where T : AbstractObjectiveDefinition
-	{
-		return W(ScriptableObject.CreateInstance<T>(), "id", id, "difficulty", difficulty, "description", id, field, value, "scope", new GameObjectiveScope { scopeType = scope, duration = duration });
-	}
+	static T Mission<T>(string id, int difficulty, string field, object value) where T : ScriptableObject =>
+		W(ScriptableObject.CreateInstance<T>(), "id", id, "difficulty", difficulty, "description", id, field, value, "scope", new GameObjectiveScope { scopeType = ScopeType.Always });
 
 	static ObjectiveSystem Missions(params AbstractObjectiveDefinition[] missions)
 	{
@@ -20,29 +17,29 @@ public class MissionTests : Part1Scene
 
 	// The easiest missions are drawn first; a completed one is replaced from another source.
 	[Fact]
-	public void MissionsAreDrawnTrackGameEventsCompleteAndAreKept()
+	public void MissionsDrawnTrackedAndKept()
 	{
 		RAGameManager gm = Game(1.5f);
 		Live<WaveBasedZombieSpawner>("zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
-		Comp<KillObserver>();
+		Live<KillObserver>();
 		Host.Frame();
 		ObjectiveSystem system = Missions(Mission<KillObjectiveDefinition>("kill", 1, "quantity", 2), Mission<PointsObjectiveDefinition>("points", 2, "quantity", 5),
 			Mission<ReachDayObjectiveDefinition>("day", 3, "dayToReach", 2));
-		var completed = new System.Collections.Generic.List<string>();
+		var completed = new List<string>();
 		system.ObjectiveState.ObjectiveCompleted += o => completed.Add(o.Id);
 		Host.Frame();
 		gm.StartNextWave();
-		foreach (StupidEnemy z in Object.FindObjectsOfType<StupidEnemy>()) z.DealDamage(new Damage { damage = 100 }, null);
-		Host.RunFor(1.1f);
-		Assert.Empty(completed);
-		foreach (StupidEnemy z in Object.FindObjectsOfType<StupidEnemy>()) z.DealDamage(new Damage { damage = 100 }, null);
-		Assert.Equal(new[] { "kill" }, completed);
-		Assert.Equal(2, UserLevelFactory.Instance.Level);
+		for (int i = 0; i < 2; i++)
+		{
+			Assert.Empty(completed);
+			foreach (StupidEnemy z in Object.FindObjectsOfType<StupidEnemy>()) z.DealDamage(new Damage { damage = 100 }, null);
+			Host.RunFor(1.1f - i);
+		}
+		Assert.Equal(("kill", 2), (string.Join(",", completed), UserLevelFactory.Instance.Level));
 		GameSessionStatsFactory.Instance.AddLootedScrap(5);
 		Host.RunFor(0.6f);
 		gm.StartNextWave();
-		Assert.Equal(new[] { "kill", "points", "day" }, completed);
-		Assert.Equal(4, UserLevelFactory.Instance.Level);
+		Assert.Equal(("kill,points,day", 4), (string.Join(",", completed), UserLevelFactory.Instance.Level));
 
 		Host.Reset();
 		NewRun();
@@ -58,13 +55,13 @@ public class MissionTests : Part1Scene
 		var memory = new GameObjectiveMemory("m");
 		int changes = 0;
 		memory.DataChanged += m => changes++;
-		memory.Increase("kills", 2L);
-		memory.Increase("kills", 3L);
-		Assert.Equal((5L, 2), (memory.RememberLong("kills"), changes));
-		memory.InjectSerialized("kills", "x");
-		Assert.Equal(0L, memory.RememberLong("kills", 7));
-		memory.Delete("kills");
-		Assert.Equal((7L, 3), (memory.RememberLong("kills", 7), changes));
+		memory.Increase("k", 2L);
+		memory.Increase("k", 3L);
+		Assert.Equal((5L, 2), (memory.RememberLong("k"), changes));
+		memory.InjectSerialized("k", "x");
+		Assert.Equal(0L, memory.RememberLong("k", 7));
+		memory.Delete("k");
+		Assert.Equal((7L, 3), (memory.RememberLong("k", 7), changes));
 	}
 
 	// Always: kept in the crypted save as "<id>_<key>"; Games: cleared on the n-th load of the "Game" scene; Days:
@@ -72,13 +69,15 @@ public class MissionTests : Part1Scene
 	[Fact]
 	public void ScopesDecideHowLongMemoryLives()
 	{
-		GameObjectiveScopeEnforcer enforcer = GameObjectiveScopeEnforcer.Instance;
-		GameObjectiveMemory always = new GameObjectiveMemory("a"), games = new GameObjectiveMemory("g"), days = new GameObjectiveMemory("d"), seconds = new GameObjectiveMemory("s");
+		var enforcer = GameObjectiveScopeEnforcer.Instance;
+		var memories = new List<GameObjectiveMemory>();
 		var cleared = new List<string>();
-		foreach (var (m, scope) in new[] { (always, ScopeType.Always), (games, ScopeType.Games), (days, ScopeType.Days), (seconds, ScopeType.Seconds) })
+		foreach (ScopeType scope in new[] { ScopeType.Always, ScopeType.Games, ScopeType.Days, ScopeType.Seconds })
 		{
+			var m = new GameObjectiveMemory(scope.ToString());
 			enforcer.EnforceScope("n", m, new GameObjectiveScope { scopeType = scope, duration = 2 }, () => cleared.Add(m.Id));
 			m.Increase("n", 4L);
+			memories.Add(m);
 		}
 		RAGameManager gm = Game(0.1f);
 		Object.DontDestroyOnLoad(gm);
@@ -87,15 +86,15 @@ public class MissionTests : Part1Scene
 		Assert.Empty(cleared);
 		gm.StartNextWave();
 		Host.RunFor(0.6f);
-		Assert.Equal(new[] { "s" }, cleared);
+		Assert.Equal("Seconds", string.Join(",", cleared));
 		gm.StartNextWave();
 		SceneManager.LoadSceneAsync("Game");
 		Host.Frame();
 		Host.Frame();
-		Assert.Equal(new[] { "s", "d", "g" }, cleared);
-		Assert.Equal((4L, 0L, 0L, 0L), (always.RememberLong("n"), games.RememberLong("n"), days.RememberLong("n"), seconds.RememberLong("n")));
+		Assert.Equal("Seconds,Days,Games", string.Join(",", cleared));
+		Assert.Equal(new[] { 4L, 0, 0, 0 }, memories.ConvertAll(m => m.RememberLong("n")));
 		NewRun();
-		var again = new GameObjectiveMemory("a");
+		var again = new GameObjectiveMemory("Always");
 		enforcer.EnforceScope("n", again, new GameObjectiveScope { scopeType = ScopeType.Always });
 		Assert.Equal(4L, again.RememberLong("n"));
 	}
@@ -106,10 +105,9 @@ public class MissionTests : Part1Scene
 	public void CurrencyLootCountsGainsOfTheWave()
 	{
 		RAGameManager gm = Game();
-		CurrencyLooter looter = LootScene(new Vector3(50, 50), gm);
-		var amount = Mission<CurrencyLootObjectiveDefinition>("loot", 1, "targetQuantity", 100f);
-		var actions = W(Mission<CurrencyLootObjectiveDefinition>("looted", 1, "targetQuantity", 4f), "lootActionsInsteadOfAmount", true, "needsUserInteraction", true);
-		Set(amount, "needsUserInteraction", false);
+		LootScene(new Vector3(50, 50), gm);
+		var amount = Set(Mission<CurrencyLootObjectiveDefinition>("loot", 1, "targetQuantity", 100f), "needsUserInteraction", false);
+		var actions = Set(Mission<CurrencyLootObjectiveDefinition>("looted", 1, "targetQuantity", 4f), "lootActionsInsteadOfAmount", true);
 		Host.Frame();
 		amount.StartObjective();
 		actions.StartObjective();

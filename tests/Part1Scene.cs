@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using ZENRIVAN.SaveX;
 
-/// <summary>Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install.</summary>
+// Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install.
 public abstract class Part1Scene : SceneTest
 {
 	protected const int ZombieLayer = 8, SurvivorLayer = 9, LootLayer = 10, ZombieMask = 1 << 8, SurvivorMask = 1 << 9;
@@ -14,24 +14,22 @@ public abstract class Part1Scene : SceneTest
 		NewRun();
 		DailyPartBoost.BoostActivated = false;
 		GameAnalyticsSDK.GameAnalytics.ResourceEvents.Clear();
-		Comp<Camera>();
+		Live<Camera>();
 	}
 
-	/// <summary>A new start of the game: the save files and balances, cached for the process, are read again.</summary>
+	// A new start of the game: the save files and balances, cached for the process, are read again.
 	protected static void NewRun()
 	{
 		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
 			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
-	/// <summary>A (serialized) field of the object, declared on its own type.</summary>
 	protected static T Get<T>(object o, string field) =>
 		(T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
 
 	protected static IBalance Parts => GameBalance.Instance.PartsBalance;
 	protected static IBalance Scrap => GameBalance.Instance.ScrapBalance;
 
-	/// <summary>An inactive object, so its fields can be wired before Awake; SetActive(true) starts it.</summary>
 	protected static GameObject Off(string name, params Type[] components)
 	{
 		var go = new GameObject(name);
@@ -40,16 +38,13 @@ public abstract class Part1Scene : SceneTest
 		return go;
 	}
 
-	protected static T Comp<T>() where T : Component => Make(typeof(T).Name, typeof(T)).GetComponent<T>();
-
-	/// <summary>Sets field/value pairs.</summary>
 	protected static T W<T>(T target, params object[] pairs)
 	{
 		for (int i = 0; i < pairs.Length; i += 2) Set(target, (string)pairs[i], pairs[i + 1]);
 		return target;
 	}
 
-	/// <summary>A live T on its own object, wired (field/value pairs) before its Awake.</summary>
+	// A live T on its own object, fields wired (name/value pairs) before its Awake.
 	protected static T Live<T>(params object[] pairs) where T : Component
 	{
 		GameObject go = Off(typeof(T).Name, typeof(T));
@@ -74,12 +69,7 @@ public abstract class Part1Scene : SceneTest
 		return go;
 	}
 
-	protected static RAGameManager Game(float roundSeconds = 90f)
-	{
-		var gm = Comp<RAGameManager>();
-		gm.RoundLengthInSeconds = roundSeconds;
-		return gm;
-	}
+	protected static RAGameManager Game(float round = 90f) => Live<RAGameManager>("roundLengthInSeconds", round);
 
 	protected static VariableSound Sound() =>
 		Set(ScriptableObject.CreateInstance<VariableSound>(), "sourceClips", new[] { AudioClip.Create("clip", 44100, 1, 44100, false) });
@@ -92,7 +82,6 @@ public abstract class Part1Scene : SceneTest
 		return w;
 	}
 
-	/// <summary>The survivor prefab as the game scene has it.</summary>
 	protected static GameObject SurvivorPrefab()
 	{
 		GameObject p = Prefab("Survivor", SurvivorLayer, typeof(CircleCollider2D), typeof(CharacterBehaviour), typeof(AIPathDD),
@@ -104,7 +93,7 @@ public abstract class Part1Scene : SceneTest
 		return p;
 	}
 
-	/// <summary>A live survivor with its own character (luck -10: never a crit) and, if given, a weapon.</summary>
+	// A live survivor with its own character (luck -10: never a crit) and, if given, a weapon.
 	protected static CharacterBehaviour Survivor(Vector3 at, WeaponItem weapon = null, GameObject prefab = null)
 	{
 		var s = UnityEngine.Object.Instantiate(prefab ?? SurvivorPrefab(), at, Quaternion.identity).GetComponent<CharacterBehaviour>();
@@ -119,13 +108,12 @@ public abstract class Part1Scene : SceneTest
 		go.layer = ZombieLayer;
 		go.transform.position = at;
 		go.GetComponent<CircleCollider2D>().radius = 0.3f;
-		Set(Set(go.GetComponent<StupidEnemy>(), "speed", speed), "priority", priority);
+		W(go.GetComponent<StupidEnemy>(), "speed", speed, "priority", priority);
 		go.SetActive(true);
 		return go.GetComponent<StupidEnemy>();
 	}
 
-	/// <summary>Loot scene: wave manager, the loot's emissions, clicker, the round's scrap spawner (one point at
-	/// spawnAt) and the looter.</summary>
+	// Loot scene: manager, the loot's emissions, clicker, the round's scrap spawner (at spawnAt), looter.
 	protected static CurrencyLooter LootScene(Vector3 spawnAt, RAGameManager gm = null)
 	{
 		if (gm == null) Game();
@@ -133,26 +121,23 @@ public abstract class Part1Scene : SceneTest
 		Host.CreatePrefab("Label").AddComponent<Text>().transform.SetParent(emission.transform);
 		Live<PartsWorldSpaceFeedback>("emissionPrefab", emission);
 		Live<ScrapWorldSpaceFeedback>("emissionPrefab", emission);
-		Comp<WorldMouseClicker>();
+		Live<WorldMouseClicker>();
 		Transform point = Make("Point").transform;
 		point.position = spawnAt;
 		GameObject scrap = Prefab("Scrap", LootLayer, typeof(CircleCollider2D), typeof(ScrapItem));
-		scrap.GetComponent<CircleCollider2D>().isTrigger = true;
 		Live<CurrencyItemSpawner>("scrapItemPrefab", scrap.GetComponent<ScrapItem>(), "spawnPoints", new[] { point }, "positionVariation", 0f, "partsChance", 0f);
-		return Comp<CurrencyLooter>();
+		return Live<CurrencyLooter>();
 	}
 
-	/// <summary>Loot to wire and start (SetActive).</summary>
 	protected static T Loot<T>(Vector3 at) where T : AbstractCurrencyLoot
 	{
 		GameObject go = Off(typeof(T).Name, typeof(CircleCollider2D), typeof(T));
 		go.layer = LootLayer;
-		go.GetComponent<CircleCollider2D>().isTrigger = true;
 		go.transform.position = at;
 		return go.GetComponent<T>();
 	}
 
-	/// <summary>A click on the world point (the camera at the origin shows 10 units of height).</summary>
+	// A click on the world point (the camera at the origin, 10 units high).
 	protected static void Click(Vector3 world)
 	{
 		Host.SetMousePosition(new Vector3((world.x * Screen.height / Screen.width / 5f + 1f) / 2f * Screen.width, (world.y / 5f + 1f) / 2f * Screen.height));
@@ -160,7 +145,6 @@ public abstract class Part1Scene : SceneTest
 		Host.Frame();
 	}
 
-	/// <summary>Frames until the condition holds or the seconds are over; whether it holds.</summary>
 	protected static bool RunUntil(Func<bool> condition, float seconds)
 	{
 		for (float t = 0; t < seconds && !condition(); t += 1f / 60f) Host.Frame();

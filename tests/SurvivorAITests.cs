@@ -5,7 +5,7 @@ using Xunit;
 public class SurvivorAITests : Part1Scene
 {
 	[Fact]
-	public void SurvivorFightsTheZombieFirstThenRunsToTheLootAndLootsIt()
+	public void FightsThenRunsToLootAndLoots()
 	{
 		CurrencyLooter looter = LootScene(new Vector3(50, 50));
 		CharacterBehaviour s = Survivor(Vector3.zero, Weapon());
@@ -35,11 +35,11 @@ public class SurvivorAITests : Part1Scene
 
 	// An enemy is wanted by its priority plus nearness 1 / (1 + distance); an unarmed survivor wants nothing.
 	[Fact]
-	public void HigherPriorityEnemyWinsOverANearerOneAndUnarmedSurvivorsStay()
+	public void PriorityWinsUnarmedStay()
 	{
-		CharacterBehaviour s = Survivor(Vector3.zero, Weapon(range: 0.1f)), unarmed = Survivor(new Vector3(0, 3));
-		Zombie(new Vector3(2, 0), speed: 0f, priority: 2);
-		Zombie(new Vector3(0, -6), speed: 0f, priority: 3);
+		CharacterBehaviour s = Survivor(Vector3.zero, Weapon(0.1f)), unarmed = Survivor(new Vector3(0, 3));
+		Zombie(new Vector3(2, 0), 0f);
+		Zombie(new Vector3(0, -6), 0f, 3);
 		Host.RunFor(0.5f);
 		Assert.Equal((0f, true), (s.transform.position.x, s.transform.position.y < -0.5f));
 		Assert.Equal(new Vector3(0, 3), unarmed.transform.position);
@@ -67,8 +67,8 @@ public class SurvivorAITests : Part1Scene
 		CharacterBehaviour s = Survivor(Vector3.zero, Weapon());
 		s.Character.Stats.Perception = 2;
 		ScrapAt(new Vector3(-2.5f, 0));
-		Zombie(new Vector3(-3.5f, 0), speed: 0f);
-		Zombie(new Vector3(-3.5f, 0.5f), speed: 0f);
+		Zombie(new Vector3(-3.5f, 0), 0f);
+		Zombie(new Vector3(-3.5f, 0.5f), 0f);
 		ScrapAt(new Vector3(2.6f, 0));
 		Host.RunFor(0.5f);
 		Assert.True(s.transform.position.x > 0.5f);

@@ -8,15 +8,15 @@ using Xunit;
 public class SurvivorTests : Part1Scene
 {
 	[Fact]
-	public void WaveStartSpawnsMissingSurvivorsOnSpawnPointsAndTheCountFollows()
+	public void WaveStartSpawnsMissingSurvivors()
 	{
 		RAGameManager gm = Game(0.5f);
 		Transform[] points = { Make("P1").transform, Make("P2").transform };
 		points[0].position = new Vector3(5, 0);
 		points[1].position = new Vector3(-5, 0);
 		var spawner = Live<SurvivorSpawner>("characterPrefab", SurvivorPrefab(), "spawnpoints", points);
-		Comp<SurvivorManager>();
-		Text text = Comp<Text>();
+		Live<SurvivorManager>();
+		Text text = Live<Text>();
 		Live<SurvivorCapacityInfoText>("text", text);
 		// A survivor already in the scene with its own character (CustomCharacterInitializer) is kept.
 		GameObject custom = Off("Custom");

@@ -18,10 +18,10 @@ public class UpgradeEffectTests : Part1Scene
 	// Base level 3 at 5 scrap a level pays 15, once; the gym at level 4 gives 70 strength and agility, 192 stamina
 	// and 250 health; the fireplace at level 2 heals 20 at night end.
 	[Fact]
-	public void BasePaysAtWaveStartGymSetsStatsFireplaceHealsAtNightEnd()
+	public void BaseGymAndFireplace()
 	{
 		RAGameManager gm = Game(0.5f);
-		NightMode night = Comp<NightMode>();
+		NightMode night = Live<NightMode>();
 		Live<SurvivorSpawner>("characterPrefab", SurvivorPrefab(), "spawnpoints", new[] { Make("P").transform });
 		Set(AtLevel(3, typeof(BaseUpgradeEffect)).GetComponent<BaseUpgradeEffect>(), "scrapPerLevel", 5f);
 		AtLevel(2, typeof(FirePlaceHealing));

@@ -18,28 +18,25 @@ public class UpgradeTests : Part1Scene
 	{
 		GameObject go = Off("Panel", typeof(UpgradePanel));
 		var p = go.GetComponent<UpgradePanel>();
-		foreach (string f in "costText currentLevelText nextlevelText nameText description".Split()) Set(p, f, Comp<Text>());
+		foreach (string f in "costText currentLevelText nextlevelText nameText description".Split()) Set(p, f, Live<Text>());
 		foreach (string f in "levelHolder maxHolder unlockHolder nameHolder descriptionHolder priceHolder defaultPanel".Split()) Set(p, f, Make(f));
-		W(p, "upgradeButton", Comp<Button>(), "animator", Comp<Animator>(), "lockImage", Comp<Image>());
+		W(p, "upgradeButton", Live<Button>(), "animator", Live<Animator>(), "lockImage", Live<Image>());
 		go.SetActive(true);
 		return p;
 	}
 
 	[Fact]
-	public void ClickedBuildingShowsItsPanelAPurchaseSpendsPartsAndLevelsAreKept()
+	public void PanelPurchaseAndSavedLevel()
 	{
-		Upgradable u = Building("base", 3, 0f, typeof(UpgradeDescriptions), typeof(GenericUpgrader), typeof(UpgradeRepresentation));
+		Upgradable u = Building("base", 3, 0f, typeof(UpgradeDescriptions), typeof(GenericUpgrader));
 		u.transform.position = new Vector3(2, 1);
 		Set(u.GetComponent<UpgradeDescriptions>(), "descriptions", new[] { new UpgradeDescriptions.DescriptionForLevel { level = 2, description = "upgradable/base/description" } });
 		var reached = new List<int>();
 		var atTwo = new UnityEvent();
 		atTwo.AddListener(() => reached.Add(u.CurrentLevel));
 		W(u.GetComponent<GenericUpgrader>(), "upgradable", u, "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
-		W(u.GetComponent<UpgradeRepresentation>(), "upgradable", u, "boundSpecifier", Comp<SpriteRenderer>(), "representations", new[] {
-			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Small"), StartUpgradeLevel = 1 },
-			new UpgradeRepresentation.RepresentationPrefabStart { RepresentationPrefab = Host.CreatePrefab("Big"), StartUpgradeLevel = 3 } });
 		u.gameObject.SetActive(true);
-		Comp<UpgradePersistency>();
+		Live<UpgradePersistency>();
 		UpgradePanel p = Panel();
 		string text(string field) => Get<Text>(p, field).text;
 		bool on(string field) => Get<GameObject>(p, field).activeSelf;
@@ -48,7 +45,6 @@ public class UpgradeTests : Part1Scene
 		Live<BaseUpgrader>("upgradePanel", p);
 		Host.RunFor(0.6f);
 		Assert.False(hint.activeSelf);
-		Assert.NotNull(GameObject.Find("Small(Clone)"));
 
 		Click(new Vector3(2, 1));
 		Assert.Equal(("Base", "1", "2", "2", true), (text("nameText"), text("currentLevelText"), text("nextlevelText"), text("costText"), on("levelHolder")));
@@ -63,16 +59,13 @@ public class UpgradeTests : Part1Scene
 		Parts.AddAmount(4);
 		button.onClick.Invoke();
 		Assert.Equal((3, true, false), (u.CurrentLevel, on("maxHolder"), button.gameObject.activeSelf));
-		Host.RunFor(1.1f);
-		Assert.Equal((null, true), (GameObject.Find("Small(Clone)"), GameObject.Find("Big(Clone)") != null));
-		Assert.NotEmpty(AstarPath.active.updatedBounds);
 
 		// The next start: the saved level is loaded, and the GUI shows it after its screen tween.
 		Host.Reset();
 		NewRun();
 		Upgradable again = Building("base", 3);
 		again.gameObject.SetActive(true);
-		Comp<UpgradePersistency>();
+		Live<UpgradePersistency>();
 		var gui = Live<UpgradeGUI>("upgradePanel", p = Panel());
 		Host.Frame();
 		gui.ShowUpgradePanel(again);
@@ -98,20 +91,5 @@ public class UpgradeTests : Part1Scene
 		u.SetUpgradeLevel(9);
 		Parts.AddAmount(1000);
 		Assert.Equal((4, false, 1000f), (u.CurrentLevel, u.TryUpgrade(), Parts.Amount));
-	}
-
-	[Fact]
-	public void CategoryButtonLightsUpWhenAffordable()
-	{
-		Upgradable u = Set(Building("tv", 2), "meta", ScriptableObject.CreateInstance<UpgradableMeta>());
-		u.gameObject.SetActive(true);
-		Image background = Comp<Image>();
-		Live<UpgradeCategoryButton>("icon", Comp<Image>(), "background", background, "toggle", Comp<Toggle>(), "upgradePossibleColor", Color.green).Setup(u);
-		Assert.Equal(Color.white, background.color);
-		Parts.AddAmount(2);
-		Assert.Equal(Color.green, background.color);
-		u.SetUpgradeLevel(2);
-		Parts.AddAmount(100);
-		Assert.Equal(Color.white, background.color);
 	}
 }

@@ -8,10 +8,10 @@ using Xunit;
 public class WaveCycleTests : Part1Scene
 {
 	[Fact]
-	public void WaveCountsDownIsWonNightRunsAndNextWaveStartsUntilAllAreDead()
+	public void WaveDayNightAndLoss()
 	{
 		RAGameManager gm = Game(6.5f);
-		var night = Comp<NightMode>();
+		var night = Live<NightMode>();
 		GameObject timerGo = Off("Timer", typeof(Text), typeof(RemainingTimeDisplay));
 		Set(timerGo.GetComponent<RemainingTimeDisplay>(), "Color3", Color.red);
 		timerGo.SetActive(true);
@@ -23,8 +23,8 @@ public class WaveCycleTests : Part1Scene
 			Set(facade, s + "Transform", (screens[s] = Make(s, typeof(RectTransform))).GetComponent<RectTransform>());
 		ui.SetActive(true);
 		// The scene's UnityEvents: night shows the night screen, the crate panel the crate screen, a wave start the HUD.
-		Comp<OnNightModeEvent>().onNightMode.AddListener(facade.ShowNightScreen);
-		Comp<OnCrateScreenOpenEvent>().OnCratePanelOpened.AddListener(facade.ShowCrateScreen);
+		Live<OnNightModeEvent>().onNightMode.AddListener(facade.ShowNightScreen);
+		Live<OnCrateScreenOpenEvent>().OnCratePanelOpened.AddListener(facade.ShowCrateScreen);
 		GameObject waveEvent = Off("WaveEvent", typeof(OnWaveStartEvent));
 		Get<UnityEvent>(Set(waveEvent.GetComponent<OnWaveStartEvent>(), "delay", 0.5f), "waveStartedEvent").AddListener(facade.HideNightScreen);
 		waveEvent.SetActive(true);

@@ -7,8 +7,8 @@ using Xunit;
 // Job 5: weapons, attacks and each bullet kind.
 public class WeaponTests : Part1Scene
 {
-	// A second into the game (an attack needs its interval since the start), perception 100 (no spread), the
-	// survivor's own AI off (the test attacks as its EnemyAttackHandler would); equips the weapon.
+	// A second in (an attack needs its interval since the start), perception 100 (no spread), own AI off (the test
+	// attacks as the EnemyAttackHandler would); equips the weapon.
 	static WeaponInstance Ready(CharacterBehaviour s, WeaponItem item)
 	{
 		Host.RunFor(1.1f);
@@ -31,9 +31,9 @@ public class WeaponTests : Part1Scene
 	{
 		GameObject bullet = Prefab("Bullet", 11, typeof(CircleCollider2D), typeof(Bullet));
 		CharacterBehaviour s = Survivor(Vector3.zero);
-		Image fill = Comp<Image>(), icon = Comp<Image>();
+		Image fill = Live<Image>(), icon = Live<Image>();
 		W(s.gameObject.AddComponent<AmmoRepresentation>(), "ammoFill", fill, "ammoImage", icon);
-		StupidEnemy zombie = Zombie(new Vector3(4, 0), speed: 0f);
+		StupidEnemy zombie = Zombie(new Vector3(4, 0), 0f);
 		WeaponInstance weapon = Ready(s, Weapon(6f, 25, bullet));
 		void shoot() => weapon.ExecuteRangedAttack(s.Character, zombie.Position);
 
@@ -58,7 +58,7 @@ public class WeaponTests : Part1Scene
 	public void MeleeHitsTheFirstEnemyInRangeAndSpendsStamina()
 	{
 		CharacterBehaviour s = Survivor(Vector3.zero);
-		StupidEnemy first = Zombie(new Vector3(0.5f, 0), speed: 0f), second = Zombie(new Vector3(-0.5f, 0), speed: 0f);
+		StupidEnemy first = Zombie(new Vector3(0.5f, 0), 0f), second = Zombie(new Vector3(-0.5f, 0), 0f);
 		List<int> hits = Hits(second);
 		WeaponInstance weapon = Ready(s, Weapon(0f, 20));
 		weapon.ExecuteMeleeAttack(s.Character);
@@ -81,21 +81,20 @@ public class WeaponTests : Part1Scene
 		s.Character.Stats.Luck = 990;
 		s.Character.Stats.Strength = 0;
 		var hits = new List<Damage>();
-		Zombie(new Vector3(0.5f, 0), speed: 0f).ReceivedDamage += (d, damage) => hits.Add(damage);
+		Zombie(new Vector3(0.5f, 0), 0f).ReceivedDamage += (d, damage) => hits.Add(damage);
 		WeaponInstance weapon = Ready(s, Weapon(0f, 10));
 		s.GetComponent<AttackExecuter>().DamageMultiplier = 3;
 		weapon.ExecuteMeleeAttack(s.Character);
 		Assert.Equal((84, true), (hits.Single().damage, hits.Single().isCrit));
 	}
 
-	// Shoots the bullet prefab (layer 11: bullets never hit each other) from the origin along x at zombies at the
-	// points; their hits.
+	// Shoots the bullet (layer 11: bullets never hit each other) along x at zombies at the points; their hits.
 	static List<int>[] Shoot(GameObject bullet, int damage, params Vector3[] zombies)
 	{
 		Physics2D.IgnoreLayerCollision(11, 11);
 		if (bullet.GetComponent<CircleCollider2D>() == null) bullet.AddComponent<CircleCollider2D>().radius = 0.1f;
 		CharacterBehaviour s = Survivor(Vector3.zero);
-		var hits = zombies.Select(at => Hits(Zombie(at, speed: 0f))).ToArray();
+		var hits = zombies.Select(at => Hits(Zombie(at, 0f))).ToArray();
 		Ready(s, Weapon(9f, damage, bullet)).ExecuteRangedAttack(s.Character, new Vector2(1, 0));
 		Host.RunFor(1f);
 		return hits;

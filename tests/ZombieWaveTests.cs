@@ -14,12 +14,12 @@ public class ZombieWaveTests : Part1Scene
 	}
 
 	[Fact]
-	public void WaveSpawnsZombiesThatHurtSurvivorsKillsAreReportedAndAWinClearsThem()
+	public void WaveZombiesHurtAreReportedAndCleared()
 	{
 		RAGameManager gm = Game(8f);
 		WaveBasedZombieSpawner spawner = Spawner();
 		spawner.gameObject.SetActive(true);
-		var observer = Comp<KillObserver>();
+		var observer = Live<KillObserver>();
 		CharacterBehaviour s = Survivor(Vector3.zero);
 		var spawned = new List<IDamagable>();
 		var killed = new List<IDamagable>();
@@ -75,7 +75,7 @@ public class ZombieWaveTests : Part1Scene
 		GameObject bomb = Prefab("Bomb", 0, typeof(Explodable));
 		W(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)SurvivorMask, "variableSound", Sound());
 		CharacterBehaviour near = Survivor(new Vector3(1, 0)), far = Survivor(new Vector3(5, 0));
-		StupidEnemy zombie = Zombie(Vector3.zero, speed: 0f);
+		StupidEnemy zombie = Zombie(Vector3.zero, 0f);
 		zombie.gameObject.AddComponent<ExplodeOnDeath>().ExplosionPrefab = bomb.GetComponent<Explodable>();
 		Host.Frame();
 		zombie.DealDamage(new Damage { damage = 100 }, null);
