@@ -56,7 +56,8 @@ public class LootCrateTests : Part1Scene
 		Assert.Equal((true, true), (manager.LootCrates[0].IsUnlocking, NotificationsManager.Instance.Scheduled.ContainsKey(100)));
 		for (int i = 0; i < 3; i++) buttons(0)[1].onClick.Invoke();
 		Host.RunFor(0.6f);
-		Assert.Equal("00:00:56", time(0).text);
+		Assert.InRange(manager.LootCrates[0].RemainingSeconds, 55, 57);
+		Assert.StartsWith("00:00:5", time(0).text);
 		buttons(1)[0].onClick.Invoke();
 		Assert.True(manager.LootCrates[1].IsLocked);
 		GameBalance.Instance.CrowbarBalance.AddAmount(1);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using ZENRIVAN.SaveX;
 
 // Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install.
-public abstract class Part1Scene : SceneTest
+public abstract class Part1Scene : SceneTest, IDisposable
 {
 	protected const int ZombieLayer = 8, SurvivorLayer = 9, LootLayer = 10, ZombieMask = 1 << 8, SurvivorMask = 1 << 9;
 
@@ -15,6 +15,13 @@ public abstract class Part1Scene : SceneTest
 		DailyPartBoost.BoostActivated = false;
 		GameAnalyticsSDK.GameAnalytics.ResourceEvents.Clear();
 		Live<Camera>();
+	}
+
+	// Leaves no saved state behind for the next test.
+	public new void Dispose()
+	{
+		base.Dispose();
+		NewRun();
 	}
 
 	// A new start of the game: the save files and balances, cached for the process, are read again.

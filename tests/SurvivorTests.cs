@@ -18,7 +18,7 @@ public class SurvivorTests : Part1Scene
 		Live<SurvivorManager>();
 		Text text = Live<Text>();
 		Live<SurvivorCapacityInfoText>("text", text);
-		// A survivor already in the scene with its own character (CustomCharacterInitializer) is kept.
+		// A scene survivor with its own character is kept.
 		GameObject custom = Off("Custom");
 		Object.Instantiate(SurvivorPrefab(), custom.transform).gameObject.AddComponent<CustomCharacterInitializer>();
 		custom.SetActive(true);

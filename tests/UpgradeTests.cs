@@ -60,7 +60,7 @@ public class UpgradeTests : Part1Scene
 		button.onClick.Invoke();
 		Assert.Equal((3, true, false), (u.CurrentLevel, on("maxHolder"), button.gameObject.activeSelf));
 
-		// The next start: the saved level is loaded, and the GUI shows it after its screen tween.
+		// The next start loads the saved level.
 		Host.Reset();
 		NewRun();
 		Upgradable again = Building("base", 3);

@@ -22,7 +22,7 @@ public class WaveCycleTests : Part1Scene
 		foreach (string s in new[] { "hud", "upgrade", "crate", "night" })
 			Set(facade, s + "Transform", (screens[s] = Make(s, typeof(RectTransform))).GetComponent<RectTransform>());
 		ui.SetActive(true);
-		// The scene's UnityEvents: night shows the night screen, the crate panel the crate screen, a wave start the HUD.
+		// The scene's UnityEvents switch the screens.
 		Live<OnNightModeEvent>().onNightMode.AddListener(facade.ShowNightScreen);
 		Live<OnCrateScreenOpenEvent>().OnCratePanelOpened.AddListener(facade.ShowCrateScreen);
 		GameObject waveEvent = Off("WaveEvent", typeof(OnWaveStartEvent));
