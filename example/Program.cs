@@ -4,9 +4,9 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using static Wiring;
 
 public static class Program
 {
@@ -141,19 +141,6 @@ public static class Program
 		go.layer = layer;
 		if (parent != null) go.transform.SetParent(parent.transform);
 		return go;
-	}
-
-	/// <summary>Sets a serialized field as the scene file does (declared on the type or a base type).</summary>
-	static T Set<T>(T target, string field, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f == null) continue;
-			f.SetValue(target, value);
-			return target;
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
 	/// <summary>Where a world point shows on the screen (the camera maps screen to world linearly).</summary>

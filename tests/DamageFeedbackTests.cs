@@ -12,10 +12,10 @@ public class DamageFeedbackTests : Part1Scene
 	{
 		GameObject arrowPrefab = Prefab("Arrow", 0, typeof(Image), typeof(TrackArrowState));
 		Sprite green = new Sprite(), orange = new Sprite(), red = new Sprite(), dead = new Sprite();
-		W(arrowPrefab.GetComponent<TrackArrowState>(), "arrow", arrowPrefab.GetComponent<Image>(), "greenPanel", green, "orangePanel", orange, "redPanel", red, "deathSprite", dead);
+		With(arrowPrefab.GetComponent<TrackArrowState>(), "arrow", arrowPrefab.GetComponent<Image>(), "greenPanel", green, "orangePanel", orange, "redPanel", red, "deathSprite", dead);
 		Tracker tracker = Live<Tracker>("arrowPrefab", arrowPrefab.GetComponent<TrackArrowState>());
 		GameObject zombieGo = Off("Zombie", typeof(CircleCollider2D), typeof(StupidEnemy), typeof(DamageRepresentation), typeof(TrackTarget));
-		W(zombieGo.GetComponent<DamageRepresentation>(), "_pixelExplosion", Prefab("Blood", 0, typeof(PixelExplosion)).GetComponent<PixelExplosion>(), "takeDamageSounds", new[] { Sound(), Sound() });
+		With(zombieGo.GetComponent<DamageRepresentation>(), "_pixelExplosion", Prefab("Blood", 0, typeof(PixelExplosion)).GetComponent<PixelExplosion>(), "takeDamageSounds", new[] { Sound(), Sound() });
 		zombieGo.SetActive(true);
 		var zombie = zombieGo.GetComponent<StupidEnemy>();
 		Host.Frame();

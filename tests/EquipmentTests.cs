@@ -7,7 +7,7 @@ public class EquipmentTests : Part1Scene
 {
 	static ArmorInstance Armor(CharacterBehaviour s, int armorValue, int blockAmount, float speedReduction = 0f)
 	{
-		var armor = new ArmorInstance { ArmorType = W(ScriptableObject.CreateInstance<ArmorItem>(), "armorValue", armorValue, "blockAmount", blockAmount, "speedReduction", speedReduction) };
+		var armor = new ArmorInstance { ArmorType = With(ScriptableObject.CreateInstance<ArmorItem>(), "armorValue", armorValue, "blockAmount", blockAmount, "speedReduction", speedReduction) };
 		armor.Equip(s);
 		return armor;
 	}

@@ -6,7 +6,7 @@ using Xunit;
 // Job 14: game events and the slot machine.
 public class GameEventTests : Part1Scene
 {
-	static GameEventProgression Progression(float probability, AbstractGameEvent e) => W(ScriptableObject.CreateInstance<GameEventProgression>(),
+	static GameEventProgression Progression(float probability, AbstractGameEvent e) => With(ScriptableObject.CreateInstance<GameEventProgression>(),
 		"eventProbability", probability, "events", new[] { new GameEventProgression.EventFromWave { gameEvent = e, fromWave = 1 } });
 
 	// After a won wave (not wave 1, and more than minWavesBetweenEvents after the last) an event is drawn; it
@@ -41,7 +41,7 @@ public class GameEventTests : Part1Scene
 		var ui = machine.GetComponent<SlotmachineUi>();
 		foreach (string f in "logo screenContent warningScreen".Split()) Set(ui, f, Make(f));
 		foreach (string f in "failSound winSound spinSound".Split()) Set(ui, f, Sound());
-		W(ui, "currentModifierText", Live<Text>(), "screen", Live<Image>(), "screenHighlight", Live<Image>(), "slotmachineButton", Live<Button>(), "pricesTexts", new[] { Live<Text>() });
+		With(ui, "currentModifierText", Live<Text>(), "screen", Live<Image>(), "screenHighlight", Live<Image>(), "slotmachineButton", Live<Button>(), "pricesTexts", new[] { Live<Text>() });
 		machine.SetActive(true);
 		var slot = machine.GetComponent<ModifierSlotMachine>();
 		GameObject warning = Get<GameObject>(ui, "warningScreen");

@@ -23,7 +23,7 @@ public class LootCrateTests : Part1Scene
 		var bundle = ScriptableObject.CreateInstance<RewardBundleDefinition>();
 		Set(bundle, "rewards", new[] { new RewardDefinition { RewardType = ScriptableObject.CreateInstance<PartsRewardType>(), Arguments = { Amount = 5 } },
 			new RewardDefinition { RewardType = ScriptableObject.CreateInstance<ScrapRewardType>(), Arguments = { Amount = 7 } } });
-		W(type, "unlockDuration", Set(ScriptableObject.CreateInstance<ScriptableDuration>(), "durationInSeconds", 60L), "rewards", bundle);
+		With(type, "unlockDuration", Set(ScriptableObject.CreateInstance<ScriptableDuration>(), "durationInSeconds", 60L), "rewards", bundle);
 		Manager().AddCrate(type);
 		Manager().AddCrate(type);
 		Host.Reset();
@@ -34,18 +34,18 @@ public class LootCrateTests : Part1Scene
 		Live<RewardDisplayManager>("panel", Make("Panel"), "rewardIcon", Live<Image>(), "rewardAmountText", Live<Text>());
 		GameObject window = Off("Window", typeof(CrateOpenWindow), typeof(CanvasGroup));
 		Button open = Live<Button>();
-		W(window.GetComponent<CrateOpenWindow>(), "button", open, "targetTransform", Make("Target").transform, "crateManager", manager);
+		With(window.GetComponent<CrateOpenWindow>(), "button", open, "targetTransform", Make("Target").transform, "crateManager", manager);
 		window.SetActive(true);
 		GameObject look = Prefab("Look", 0, typeof(Animator), typeof(LootCrateInstanceRepresentation));
 		GameObject row = Prefab("Row", 0, typeof(CrateOverviewUIInstance));
 		var r = row.GetComponent<CrateOverviewUIInstance>();
 		foreach (string b in new[] { "crowbarUnlockButton", "lootButton", "openButton", "timeBoostButton" }) Set(r, b, Under<Button>(row));
-		W(r, "remainingTimeText", Under<Text>(row), "boostButtonText", Under<Text>(row), "crateRepresetationPrefab", look, "crateRepresentationTarget", row.transform);
+		With(r, "remainingTimeText", Under<Text>(row), "boostButtonText", Under<Text>(row), "crateRepresetationPrefab", look, "crateRepresentationTarget", row.transform);
 		var list = Live<CrateOverviewUIList>("crateManager", manager, "crateUIInstancePrefab", r);
 		GameObject menu = Off("Menu", typeof(CrateMenuButton));
 		Object.Instantiate(look, menu.transform);
 		GameObject indicator = Make("Indicator");
-		W(menu.GetComponent<CrateMenuButton>(), "indicator", indicator, "lootCrateManager", manager);
+		With(menu.GetComponent<CrateMenuButton>(), "indicator", indicator, "lootCrateManager", manager);
 		menu.SetActive(true);
 		Host.Frame();
 		Button[] buttons(int i) => list.GetComponentsInChildren<CrateOverviewUIInstance>()[i].GetComponentsInChildren<Button>(true);

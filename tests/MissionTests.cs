@@ -7,7 +7,7 @@ using Xunit;
 public class MissionTests : Part1Scene
 {
 	static T Mission<T>(string id, int difficulty, string field, object value) where T : ScriptableObject =>
-		W(ScriptableObject.CreateInstance<T>(), "id", id, "difficulty", difficulty, "description", id, field, value, "scope", new GameObjectiveScope { scopeType = ScopeType.Always });
+		With(ScriptableObject.CreateInstance<T>(), "id", id, "difficulty", difficulty, "description", id, field, value, "scope", new GameObjectiveScope { scopeType = ScopeType.Always });
 
 	static ObjectiveSystem Missions(params AbstractObjectiveDefinition[] missions)
 	{

@@ -2,33 +2,17 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
-using ZENRIVAN.SaveX;
 
 // Scene builders of the part-1 tests (jobs 1-15). Each test starts as a fresh install.
-public abstract class Part1Scene : SceneTest, IDisposable
+public abstract class Part1Scene : SceneTest
 {
 	protected const int ZombieLayer = 8, SurvivorLayer = 9, LootLayer = 10, ZombieMask = 1 << 8, SurvivorMask = 1 << 9;
 
 	protected Part1Scene()
 	{
-		NewRun();
 		DailyPartBoost.BoostActivated = false;
 		GameAnalyticsSDK.GameAnalytics.ResourceEvents.Clear();
 		Live<Camera>();
-	}
-
-	// Leaves no saved state behind for the next test.
-	public new void Dispose()
-	{
-		base.Dispose();
-		NewRun();
-	}
-
-	// A new start of the game: the save files and balances, cached for the process, are read again.
-	protected static void NewRun()
-	{
-		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
-			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
 	protected static T Get<T>(object o, string field) =>
@@ -37,25 +21,11 @@ public abstract class Part1Scene : SceneTest, IDisposable
 	protected static IBalance Parts => GameBalance.Instance.PartsBalance;
 	protected static IBalance Scrap => GameBalance.Instance.ScrapBalance;
 
-	protected static GameObject Off(string name, params Type[] components)
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		foreach (Type c in components) go.AddComponent(c);
-		return go;
-	}
-
-	protected static T W<T>(T target, params object[] pairs)
-	{
-		for (int i = 0; i < pairs.Length; i += 2) Set(target, (string)pairs[i], pairs[i + 1]);
-		return target;
-	}
-
 	// A live T on its own object, fields wired (name/value pairs) before its Awake.
 	protected static T Live<T>(params object[] pairs) where T : Component
 	{
 		GameObject go = Off(typeof(T).Name, typeof(T));
-		W(go.GetComponent<T>(), pairs);
+		With(go.GetComponent<T>(), pairs);
 		go.SetActive(true);
 		return go.GetComponent<T>();
 	}
@@ -115,7 +85,7 @@ public abstract class Part1Scene : SceneTest, IDisposable
 		go.layer = ZombieLayer;
 		go.transform.position = at;
 		go.GetComponent<CircleCollider2D>().radius = 0.3f;
-		W(go.GetComponent<StupidEnemy>(), "speed", speed, "priority", priority);
+		With(go.GetComponent<StupidEnemy>(), "speed", speed, "priority", priority);
 		go.SetActive(true);
 		return go.GetComponent<StupidEnemy>();
 	}

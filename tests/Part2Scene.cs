@@ -12,31 +12,14 @@ using Xunit;
 /// <summary>
 /// Scene builders of the tests for jobs 16-29.
 /// </summary>
-public abstract class Part2Scene : SceneTest, IDisposable
+public abstract class Part2Scene : SceneTest
 {
-	/// <summary>Puts back the process-wide settings some tests change: prestige level, language, tween time scale.</summary>
-	public new void Dispose()
+	/// <summary>Puts back the process-wide settings some tests change: language, tween time scale.</summary>
+	public override void Dispose()
 	{
-		ZENRIVAN.SaveX.SaveFactory.SaveFile.SetInt("prestige_level", 1);
 		I2.Loc.LocalizationManager.CurrentLanguage = "English";
 		DG.Tweening.DOTween.defaultTimeScaleIndependent = false;
 		base.Dispose();
-	}
-
-	/// <summary>An inactive object with the components, so fields can be wired before its Awake/OnEnable.</summary>
-	protected static GameObject Off(string name, params Type[] components)
-	{
-		var go = new GameObject(name);
-		go.SetActive(false);
-		foreach (Type c in components) go.AddComponent(c);
-		return go;
-	}
-
-	/// <summary>Sets the fields given as name, value pairs.</summary>
-	protected static T With<T>(T target, params object[] fields)
-	{
-		for (int i = 0; i < fields.Length; i += 2) Set(target, (string)fields[i], fields[i + 1]);
-		return target;
 	}
 
 	protected static T New<T>(string name) where T : Component => Make(name, typeof(T)).GetComponent<T>();

@@ -3,13 +3,14 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using ZENRIVAN.SaveX;
 
 // The engine stand-in keeps its scene in static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: each starts on an empty scene with its own persistent data folder, and wires
-/// serialized fields the way the scene file would.
+/// Base of the tests: each starts as a fresh install on an empty scene with its own persistent data
+/// folder, and wires serialized fields the way the scene file would.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
@@ -17,27 +18,36 @@ public abstract class SceneTest : IDisposable
 	{
 		Host.Reset();
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
+		NewRun();
 	}
 
-	public void Dispose() => Host.Reset();
-
-	/// <summary>Sets a (serialized) field, declared on the object's type or a base type.</summary>
-	protected static T Set<T>(T target, string field, object value)
+	public virtual void Dispose()
 	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f == null) continue;
-			f.SetValue(target, value);
-			return target;
-		}
-		throw new MissingFieldException(target.GetType().Name, field);
+		Host.Reset();
+		NewRun();
 	}
+
+	/// <summary>A new start of the game: the save files and balances, cached for the process, are read again.</summary>
+	protected static void NewRun()
+	{
+		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
+			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+	}
+
+	protected static T Set<T>(T target, string field, object value) => Wiring.Set(target, field, value);
+
+	protected static T With<T>(T target, params object[] fields) => Wiring.With(target, fields);
 
 	/// <summary>A live object with the given components, added in order.</summary>
-	protected static GameObject Make(string name, params Type[] components)
+	protected static GameObject Make(string name, params Type[] components) => Build(name, true, components);
+
+	/// <summary>An inactive object with the components, so fields can be wired before its Awake/OnEnable.</summary>
+	protected static GameObject Off(string name, params Type[] components) => Build(name, false, components);
+
+	private static GameObject Build(string name, bool active, Type[] components)
 	{
 		var go = new GameObject(name);
+		go.SetActive(active);
 		foreach (Type c in components) go.AddComponent(c);
 		return go;
 	}

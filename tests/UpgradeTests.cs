@@ -11,7 +11,7 @@ public class UpgradeTests : Part1Scene
 	{
 		GameObject go = Off(id, typeof(CircleCollider2D), typeof(Upgradable));
 		foreach (System.Type t in more) go.AddComponent(t);
-		return W(go.GetComponent<Upgradable>(), "id", id, "maxLevel", maxLevel, "baseCategoryUnlockCost", unlockCost);
+		return With(go.GetComponent<Upgradable>(), "id", id, "maxLevel", maxLevel, "baseCategoryUnlockCost", unlockCost);
 	}
 
 	static UpgradePanel Panel()
@@ -20,7 +20,7 @@ public class UpgradeTests : Part1Scene
 		var p = go.GetComponent<UpgradePanel>();
 		foreach (string f in "costText currentLevelText nextlevelText nameText description".Split()) Set(p, f, Live<Text>());
 		foreach (string f in "levelHolder maxHolder unlockHolder nameHolder descriptionHolder priceHolder defaultPanel".Split()) Set(p, f, Make(f));
-		W(p, "upgradeButton", Live<Button>(), "animator", Live<Animator>(), "lockImage", Live<Image>());
+		With(p, "upgradeButton", Live<Button>(), "animator", Live<Animator>(), "lockImage", Live<Image>());
 		go.SetActive(true);
 		return p;
 	}
@@ -34,7 +34,7 @@ public class UpgradeTests : Part1Scene
 		var reached = new List<int>();
 		var atTwo = new UnityEvent();
 		atTwo.AddListener(() => reached.Add(u.CurrentLevel));
-		W(u.GetComponent<GenericUpgrader>(), "upgradable", u, "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
+		With(u.GetComponent<GenericUpgrader>(), "upgradable", u, "usableProgression", new[] { new GenericUpgrader.UsableProgression { upgradeLevel = 2, upgradeEvent = atTwo } });
 		u.gameObject.SetActive(true);
 		Live<UpgradePersistency>();
 		UpgradePanel p = Panel();

@@ -32,7 +32,7 @@ public class WeaponTests : Part1Scene
 		GameObject bullet = Prefab("Bullet", 11, typeof(CircleCollider2D), typeof(Bullet));
 		CharacterBehaviour s = Survivor(Vector3.zero);
 		Image fill = Live<Image>(), icon = Live<Image>();
-		W(s.gameObject.AddComponent<AmmoRepresentation>(), "ammoFill", fill, "ammoImage", icon);
+		With(s.gameObject.AddComponent<AmmoRepresentation>(), "ammoFill", fill, "ammoImage", icon);
 		StupidEnemy zombie = Zombie(new Vector3(4, 0), 0f);
 		WeaponInstance weapon = Ready(s, Weapon(6f, 25, bullet));
 		void shoot() => weapon.ExecuteRangedAttack(s.Character, zombie.Position);
@@ -122,7 +122,7 @@ public class WeaponTests : Part1Scene
 		GameObject shotgun = Prefab("Shotgun", 11, typeof(CircleCollider2D), typeof(ShotgunBullet));
 		GameObject pellet = Prefab("Pellet", 11, typeof(CircleCollider2D), typeof(Bullet));
 		pellet.GetComponent<CircleCollider2D>().radius = 0.1f;
-		W(shotgun.GetComponent<ShotgunBullet>(), "shotgunPelletPrefab", pellet, "numberOfBullets", 4, "sprayVariation", 10);
+		With(shotgun.GetComponent<ShotgunBullet>(), "shotgunPelletPrefab", pellet, "numberOfBullets", 4, "sprayVariation", 10);
 		Assert.Equal(new[] { 2, 2, 2, 2, 2 }, Shoot(shotgun, 10, new Vector3(2, 0))[0]);
 		Assert.Null(Object.FindObjectOfType<ShotgunBullet>());
 	}
@@ -131,7 +131,7 @@ public class WeaponTests : Part1Scene
 	public void RocketExplodesOnTheFirstHitDamagingAllAround()
 	{
 		GameObject rocket = Prefab("Rocket", 11, typeof(Rocket));
-		W(rocket.GetComponent<Rocket>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)ZombieMask, "variableSound", Sound());
+		With(rocket.GetComponent<Rocket>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)ZombieMask, "variableSound", Sound());
 		var hits = Shoot(rocket, 25, new Vector3(3, 0), new Vector3(4.5f, 0), new Vector3(5.5f, 0));
 		Assert.Equal((25, 25, 0), (hits[0].Single(), hits[1].Single(), hits[2].Count));
 		Assert.Null(Object.FindObjectOfType<Rocket>());
@@ -141,7 +141,7 @@ public class WeaponTests : Part1Scene
 	public void LightningJumpsToAnotherEnemy()
 	{
 		GameObject lightning = Prefab("Lightning", 11, typeof(LightningBullet));
-		W(lightning.GetComponent<LightningBullet>(), "JumpRange", 3f, "numberOfJumps", 1);
+		With(lightning.GetComponent<LightningBullet>(), "JumpRange", 3f, "numberOfJumps", 1);
 		Assert.All(Shoot(lightning, 25, new Vector3(3, 0), new Vector3(3, 2.5f)), h => Assert.Equal(25, h.First()));
 	}
 }

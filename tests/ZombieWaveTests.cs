@@ -10,7 +10,7 @@ public class ZombieWaveTests : Part1Scene
 		GameObject go = Off("Spawner", typeof(WaveBasedZombieSpawner));
 		if (more != null) go.AddComponent(more);
 		go.transform.position = new Vector3(4, 0);
-		return W(go.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(CircleCollider2D), typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
+		return With(go.GetComponent<WaveBasedZombieSpawner>(), "zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(CircleCollider2D), typeof(StupidEnemy)).GetComponent<StupidEnemy>() });
 	}
 
 	[Fact]
@@ -73,7 +73,7 @@ public class ZombieWaveTests : Part1Scene
 	public void ExplodingZombieHurtsSurvivorsAroundItOnce()
 	{
 		GameObject bomb = Prefab("Bomb", 0, typeof(Explodable));
-		W(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)SurvivorMask, "variableSound", Sound());
+		With(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)SurvivorMask, "variableSound", Sound());
 		CharacterBehaviour near = Survivor(new Vector3(1, 0)), far = Survivor(new Vector3(5, 0));
 		StupidEnemy zombie = Zombie(Vector3.zero, 0f);
 		zombie.gameObject.AddComponent<ExplodeOnDeath>().ExplosionPrefab = bomb.GetComponent<Explodable>();
