@@ -24,13 +24,13 @@ public sealed class SurvivorSpawner : MonoBehaviour {
         var characters = GameSettingsFactory.Instance.Characters;
         var currentlyAliveCharacters = FindObjectsOfType<CharacterBehaviour>();
         
-        // Survivors still alive are kept and only characters without a living behaviour get a new
-        // instance.
+        // Survivors still alive are kept and only living characters without a living behaviour get
+        // a new instance.
         var spawnedSurvivors = new List<CharacterBehaviour>(currentlyAliveCharacters);
         foreach (var character in characters) {
             var character1 = character;
             // Copied to a local so the lambda captures this iteration's character.
-            if (currentlyAliveCharacters.Any(c => c.Character == character1)) continue;
+            if (character.Stats.IsDead || currentlyAliveCharacters.Any(c => c.Character == character1)) continue;
             
             GameObject survivor = Instantiate(characterPrefab);
             positionCharacter(survivor);

@@ -47,5 +47,7 @@ public class SurvivorTests : Part1Scene
 		Assert.Equal(survivors.Where(s => s != dying).ToHashSet(), now.ToHashSet());
 		Assert.All(now, s => Assert.Contains(s.transform.position, points.Select(p => p.position)));
 		Assert.Equal(2, finished.Count);
+		// A dead character gets no new survivor.
+		Assert.DoesNotContain(finished[1], s => s.Character == characters[0]);
 	}
 }
