@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Loot on the map that a click or a survivor takes. Loot runs lootImpl once and takes the object
-/// out of the scene at once, so no other survivor or click of the same frame takes it again.
+/// Loot on the map that a click or a survivor takes. Loot runs lootImpl once and removes the
+/// object at the end of the frame, so a click in the same frame still finds it under the cursor.
 /// </summary>
 public abstract class AbstractCurrencyLoot : MonoBehaviour, ICharacterTarget
 {
@@ -27,7 +27,6 @@ public abstract class AbstractCurrencyLoot : MonoBehaviour, ICharacterTarget
         if (looted) return;
         looted = true;
         lootImpl();
-        gameObject.SetActive(false);
         Destroy(gameObject);
     }
 

@@ -33,7 +33,9 @@ public class LootingTests : Part1Scene
 		float scrap = Scrap.Amount;
 		long points = GameSessionStatsFactory.Instance.Points;
 
-		Click(new Vector3(2, 2));
+		// A lone item: the click that loots it must not reach the tool either.
+		ScrapAt(new Vector3(5, 3));
+		Click(new Vector3(5, 3));
 		Assert.Equal(("1 / 8", scrap + 1, points + 1, 1, 0), (found.text, Scrap.Amount, GameSessionStatsFactory.Instance.Points, starts, clicks.Count));
 		Click(new Vector3(-3, -1));
 		Click(new Vector3(3, -1));
