@@ -30,7 +30,8 @@ public static class Program
 		pistol.ReloadDuration = 1.5f; pistol.BulletPrefab = bullet; pistol.BulletSpeed = 12; pistol.BulletLifeTime = 1;
 
 		var survivor = Prefab("Survivor", SurvivorLayer);
-		survivor.AddComponent<CircleCollider2D>().radius = 0.4f;
+		survivor.AddComponent<CircleCollider2D>().radius = 0.3f;
+		survivor.AddComponent<Rigidbody2D>();
 		Set(survivor.AddComponent<CharacterBehaviour>(), "targetLayers", (LayerMask)(1 << ZombieLayer | 1 << LootLayer | 1 << BaseLayer));
 		survivor.AddComponent<AIPathDD>();
 		survivor.AddComponent<AudioSource>();
@@ -42,7 +43,8 @@ public static class Program
 		swing.AddComponent<MeleeAttackRepresentation>();
 
 		var zombie = Prefab("Zombie", ZombieLayer);
-		zombie.AddComponent<CircleCollider2D>().radius = 0.4f;
+		zombie.AddComponent<CircleCollider2D>().radius = 0.3f;
+		zombie.AddComponent<Rigidbody2D>();
 		zombie.AddComponent<StupidEnemy>();
 
 		var scrap = Prefab("Scrap", LootLayer);

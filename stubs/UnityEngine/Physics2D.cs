@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine (Unity engine): 2D physics as circles on layers - the queries the scripts make
-// and OnCollisionEnter2D when two solid colliders start to overlap in a fixed step. No forces or bodies.
+// and OnCollisionEnter2D when two solid colliders start to overlap in a fixed step. No forces: a Rigidbody2D
+// only marks a dynamic body, which the step pushes out of the solid colliders it overlaps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,11 @@ namespace UnityEngine
 		{
 			get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); }
 		}
+	}
+
+	/// <summary>A dynamic body: each fixed step moves its object out of the solid colliders it overlaps.</summary>
+	public class Rigidbody2D : Component
+	{
 	}
 
 	public class Collision2D
@@ -121,12 +127,26 @@ namespace UnityEngine
 						now.Add(Pair(solid[i], solid[j]));
 				}
 			foreach (var (a, b) in now)
+				Separate(a, b);
+			foreach (var (a, b) in now)
 			{
 				if (touching.Contains((a, b))) continue;
 				Collide(a, b);
 				Collide(b, a);
 			}
 			touching = now;
+		}
+
+		/// <summary>Pushes the dynamic bodies of an overlapping pair apart, half each when both move.</summary>
+		private static void Separate(Collider2D a, Collider2D b)
+		{
+			bool moveA = a.GetComponent<Rigidbody2D>() != null, moveB = b.GetComponent<Rigidbody2D>() != null;
+			Vector2 between = (Vector2)b.transform.position - (Vector2)a.transform.position;
+			float distance = between.magnitude, overlap = a.WorldRadius + b.WorldRadius - distance;
+			if (!(moveA || moveB) || overlap <= 0f) return;
+			Vector2 push = (distance > 0f ? between / distance : new Vector2(1f, 0f)) * (moveA && moveB ? overlap / 2f : overlap);
+			if (moveA) a.transform.position -= (Vector3)push;
+			if (moveB) b.transform.position += (Vector3)push;
 		}
 
 		private static bool LayersIgnored(int a, int b) => ignoredLayers.Contains((Math.Min(a, b), Math.Max(a, b)));
