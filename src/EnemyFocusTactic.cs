@@ -36,6 +36,7 @@ public class EnemyFocusTactic : MonoBehaviour {
             // Tapping the focused enemy again only clears it, without re-marking.
             if (enemy == lastEnemy) {
                 lastEnemy = null;
+                TacticHelpers.ForceTargetReEvaluationOfCharacters();
                 return;
             }
         }

@@ -12,6 +12,7 @@ public class RegroupTactic : MonoBehaviour {
         
         if(hitResult.Length == 0) {
             regroupToken.Activate(pos);
+            TacticHelpers.ForceTargetReEvaluationOfCharacters();
         } else {
             RegroupToken foundToken = null;
             foreach (var hit in hitResult) {

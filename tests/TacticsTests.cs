@@ -83,6 +83,11 @@ public class TacticsTests : Part2Scene
 		focus.TryMarkImportant(far.Position);
 		Assert.Equal(2, far.Priority);
 		Assert.Null(far.GetComponent<EnemyFocusToken>());
+		Near(near.Position, Destination(survivor));
+
+		// A tap on open ground sets the rally point and the busy survivor turns to it at once.
+		regroup.RegroupForPos(new Vector3(6, 6, 0));
+		Near(token.Position, Destination(survivor));
 	}
 
 	[Fact]
