@@ -26,12 +26,14 @@ public class BadgePartRepresentation : SerializedMonoBehaviour
     [SerializeField]
     private Image colorablePart;
 
-    private void OnEnable()
+    // Listens from Awake to OnDestroy, since a hidden badge part must still hear the level change
+    // that shows it again.
+    private void Awake()
     {
         badgeLevel.BadgeLevelChanged += adjustRepresentation;
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         if (badgeLevel != null)
         {

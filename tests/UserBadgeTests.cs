@@ -33,6 +33,15 @@ public class UserBadgeTests : Part2Scene
 		Host.RunFor(0.6f);
 		Near(Color.red, badge.GetComponent<Image>().color);
 		Assert.True(badge.activeSelf);
+
+		// Hidden below every state, then shown again when the level rises.
+		UserLevelFactory.Instance.Level = 0;
+		Host.Frame();
+		Assert.False(badge.activeSelf);
+		UserLevelFactory.Instance.Level = 3;
+		Host.RunFor(0.6f);
+		Assert.True(badge.activeSelf);
+		Near(Blue, badge.GetComponent<Image>().color);
 	}
 
 	[Theory]
