@@ -14,11 +14,10 @@ using Xunit;
 /// </summary>
 public abstract class Part2Scene : SceneTest
 {
-	/// <summary>Puts back the process-wide settings some tests change: language, tween time scale.</summary>
+	/// <summary>Puts back the language, which some tests change for the whole process.</summary>
 	public override void Dispose()
 	{
 		I2.Loc.LocalizationManager.CurrentLanguage = "English";
-		DG.Tweening.DOTween.defaultTimeScaleIndependent = false;
 		base.Dispose();
 	}
 

@@ -23,20 +23,23 @@ namespace DG.Tweening
 	{
 		public static bool defaultTimeScaleIndependent;
 		public static bool useSafeMode = true;
-		public static LogBehaviour logBehaviour;
 
 		internal static readonly List<Tween> tweens = new List<Tween>();
 		static DOTweenComponent updater;
 
 		static DOTween()
 		{
-			Host.Resetting += () => { foreach (var t in tweens.ToArray()) t.Kill(); };
+			Host.Resetting += () =>
+			{
+				foreach (var t in tweens.ToArray()) t.Kill();
+				defaultTimeScaleIndependent = false;
+				updater = null;
+			};
 		}
 
 		public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
 		{
 			DOTween.useSafeMode = useSafeMode ?? DOTween.useSafeMode;
-			DOTween.logBehaviour = logBehaviour ?? DOTween.logBehaviour;
 		}
 
 		internal static void Add(Tween t)

@@ -22,11 +22,8 @@ namespace UnityEngine.Advertisements
 
 		public static bool isInitialized { get; private set; }
 
-		public static bool testMode { get; private set; }
-
 		public static void Initialize(string gameId, bool testMode)
 		{
-			Advertisement.testMode = testMode;
 			isInitialized = true;
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine (Unity engine): Animator as a parameter store. There are no controllers or clips:
 // parameters keep what they are set to (a trigger reads as a set bool, as GetBool does in Unity) until
-// ResetTrigger or Rebind, or until the animator is enabled again (Unity resets them on disable).
+// Rebind, or until the animator is enabled again (Unity resets them on disable).
 using System;
 using System.Collections.Generic;
 
@@ -31,13 +31,10 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { parameters[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { return parameters.TryGetValue(id, out float value) ? value : 0f; }
 
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { SetBool(id, true); }
-		public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-		public void ResetTrigger(int id) { SetBool(id, false); }
 
 		public void Rebind() { parameters = new Dictionary<int, float>(); }
 

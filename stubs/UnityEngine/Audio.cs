@@ -24,7 +24,6 @@ namespace UnityEngine
 	{
 		public int samples { get; private set; }
 
-		public int channels { get; private set; }
 
 		public int frequency { get; private set; }
 
@@ -32,7 +31,7 @@ namespace UnityEngine
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 		}
 	}
 
@@ -68,6 +67,10 @@ namespace UnityEngine
 				startedAt = Time.realtimeSinceStartup;
 			}
 		}
+
+		void OnEnable() { if (playOnAwake && clip != null) Play(); }
+
+		void OnDisable() { playing = false; }
 
 		// Plays from the set time; a replay or a play after the end starts over.
 		public void Play()

@@ -1,27 +1,18 @@
 // Stand-in for UnityEngine (Unity engine): Camera and Screen. Nothing is rendered; the camera maps screen
-// pixels to the world with an orthographic projection. The host sets the screen size with
-// Screen.SetResolution (default 1920 x 1080).
+// pixels to the world with an orthographic projection on a 1920 x 1080 screen.
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1920;
+		public static int width => 1920;
 
-		public static int height { get; private set; } = 1080;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
+		public static int height => 1080;
 	}
 
 	public sealed class Camera : Behaviour
 	{
 		// The first live, active and enabled camera.
 		public static Camera main => FindObjectOfType<Camera>();
-
-		public bool orthographic { get; set; } = true;
 
 		public float orthographicSize { get; set; } = 5f;
 

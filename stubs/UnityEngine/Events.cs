@@ -16,7 +16,7 @@ namespace UnityEngine.Events
 
 		protected void AddCall(Delegate call) { calls.Add(call); }
 
-		protected void RemoveCall(Delegate call) { calls.Remove(call); }
+		protected void RemoveCall(Delegate call) { calls.RemoveAll(c => c.Equals(call)); }
 
 		// A copy, so listeners added or removed while invoking take effect from the next Invoke.
 		protected Delegate[] Calls => calls.ToArray();

@@ -23,7 +23,8 @@ namespace UnityEngine
 
 		private static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.isDestroyed;
 		public static implicit operator bool(Object o) => Alive(o);
-		public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!Alive(a) && !Alive(b));
+		public static bool operator ==(Object a, Object b) =>
+			ReferenceEquals(a, b) || (ReferenceEquals(a, null) && !Alive(b)) || (ReferenceEquals(b, null) && !Alive(a));
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && isDestroyed;
 		public override int GetHashCode() => instanceId;
@@ -240,6 +241,11 @@ namespace UnityEngine
 		/// <summary>Runs the routine up to its first yield now; the frame loop resumes it.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
+			if (isDestroyed || !gameObject.activeInHierarchy)
+			{
+				Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive!");
+				return null;
+			}
 			var co = new Coroutine(this, routine);
 			Host.routines.Add(co);
 			co.Step();

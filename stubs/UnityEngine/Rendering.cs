@@ -17,7 +17,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				Vector3 scale = transform.localScale;
+				Vector3 scale = transform.lossyScale;
 				return new Bounds(transform.position, new Vector3(drawnSize.x * scale.x, drawnSize.y * scale.y, 0f));
 			}
 		}

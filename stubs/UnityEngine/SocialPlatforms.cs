@@ -18,7 +18,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface IScore
 	{
 		string leaderboardID { get; }
-		string userID { get; }
 		long value { get; }
 		int rank { get; }
 		string formattedValue { get; }
@@ -29,7 +28,6 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void ReportScore(long score, string board, Action<bool> callback);
-		void LoadScores(string leaderboardID, Action<IScore[]> callback);
 		void ShowLeaderboardUI();
 	}
 
@@ -83,13 +81,6 @@ namespace UnityEngine.SocialPlatforms
 		{
 			reportedScores.Add(new Score(board, score, localUser.id, 0));
 			callback?.Invoke(true);
-		}
-
-		// The board's scores, best first, ranked from 1.
-		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
-		{
-			callback(reportedScores.Where(s => s.leaderboardID == leaderboardID).OrderByDescending(s => s.value)
-				.Select((s, i) => (IScore)new Score(s.leaderboardID, s.value, s.userID, i + 1)).ToArray());
 		}
 
 		public void ShowLeaderboardUI() { leaderboardUIShown++; }

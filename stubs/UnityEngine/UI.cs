@@ -153,7 +153,6 @@ namespace UnityEngine.UI
 
 		public bool AnyTogglesOn() { return toggles.Any(t => t.isOn); }
 
-		public IEnumerable<Toggle> ActiveToggles() { return toggles.Where(t => t.isOn); }
 	}
 
 	public class Dropdown : Selectable

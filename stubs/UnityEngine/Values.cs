@@ -170,9 +170,6 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents => size * 0.5f;
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
 	}
 
 	public struct LayerMask
@@ -207,7 +204,6 @@ namespace UnityEngine
 	{
 		private static System.Random rng = new System.Random();
 
-		public static void InitState(int seed) => rng = new System.Random(seed);
 		/// <summary>0 to 1, both included.</summary>
 		public static float value => (float)(rng.Next() / (double)(int.MaxValue - 1));
 		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
