@@ -69,17 +69,28 @@ public class ZombieWaveTests : Part1Scene
 		Assert.Equal((true, null), (frozen.transform.position.x < 0.9f, GameObject.Find("Ice(Clone)")));
 	}
 
+	// The exploding-zombies event (job 14) arms every zombie spawned while it runs: its death hurts the
+	// survivors around it once. After the event, new zombies are plain.
 	[Fact]
-	public void ExplodingZombieHurtsSurvivorsAroundItOnce()
+	public void ExplosiveZombiesEventArmsTheZombiesSpawnedWhileItRuns()
 	{
 		GameObject bomb = Prefab("Bomb", 0, typeof(Explodable));
 		With(bomb.GetComponent<Explodable>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)SurvivorMask, "variableSound", Sound());
-		CharacterBehaviour near = Survivor(new Vector3(1, 0)), far = Survivor(new Vector3(5, 0));
-		StupidEnemy zombie = Zombie(Vector3.zero, 0f);
-		zombie.gameObject.AddComponent<ExplodeOnDeath>().ExplosionPrefab = bomb.GetComponent<Explodable>();
+		var explosive = Set(ScriptableObject.CreateInstance<ExplosiveZombies>(), "bombPrefab", bomb.GetComponent<Explodable>());
+		CharacterBehaviour near = Survivor(new Vector3(5, 0)), far = Survivor(new Vector3(9, 0));
+		WaveBasedZombieSpawner spawner = Spawner();
+		spawner.gameObject.SetActive(true);
+		Host.Frame();
+		explosive.StartEvent();
+		spawner.StartSpawning(1);
+		StupidEnemy zombie = Object.FindObjectOfType<StupidEnemy>();
 		Host.Frame();
 		zombie.DealDamage(new Damage { damage = 100 }, null);
 		zombie.DealDamage(new Damage { damage = 100 }, null);
 		Assert.Equal((100, 150, false), (near.Character.Stats.CurrentHealth, far.Character.Stats.CurrentHealth, (bool)Object.FindObjectOfType<Explodable>()));
+
+		explosive.CleanupEvent();
+		Host.RunFor(1.1f);
+		Assert.Null(Assert.Single(Object.FindObjectsOfType<StupidEnemy>()).GetComponent<ExplodeOnDeath>());
 	}
 }
