@@ -29,7 +29,10 @@ public class CreditsTests : Part2Scene
 			"imageField", New<Image>("Image"), "creditFields", new[] { first, second });
 		GameObject hud = new GameObject("Hud"), panel = new GameObject("Credits panel");
 		var manager = With(New<CreditsManager>("Credits"), "originTarget", new GameObject("Origin").transform,
-			"deadlyDaysCredits", credits, "thingsToHide", new[] { hud }, "thingsToShow", new[] { panel });
+			"thingsToHide", new[] { hud }, "thingsToShow", new[] { panel });
+		// The manager's one list of credits, found by its type.
+		typeof(CreditsManager).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Single(f => f.FieldType == typeof(GameCredit[])).SetValue(manager, credits);
 		Host.Frame();
 		Assert.True(hud.activeSelf && !panel.activeSelf);
 
