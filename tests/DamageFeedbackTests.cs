@@ -18,9 +18,17 @@ public class DamageFeedbackTests : Part1Scene
 		With(zombieGo.GetComponent<DamageRepresentation>(), "_pixelExplosion", Prefab("Blood", 0, typeof(PixelExplosion)).GetComponent<PixelExplosion>(), "takeDamageSounds", new[] { Sound(), Sound() });
 		zombieGo.SetActive(true);
 		var zombie = zombieGo.GetComponent<StupidEnemy>();
+		GameObject tracked = SurvivorPrefab();
+		tracked.AddComponent<TrackTarget>();
+		CharacterBehaviour survivor = Survivor(new Vector3(-20, 0), null, tracked);
 		Host.Frame();
 		Image arrow = tracker.GetComponentInChildren<Image>();
 		Assert.Same(green, arrow.sprite);
+		// A survivor's arrow follows its health fraction: 75 of 150 is orange; the other arrow is the zombie's.
+		survivor.DealDamage(new Damage { damage = 75 }, null);
+		Image[] arrows = tracker.GetComponentsInChildren<Image>();
+		Image survivorArrow = Assert.Single(arrows, a => a.sprite == orange);
+		arrow = Assert.Single(arrows, a => a != survivorArrow);
 
 		zombie.DealDamage(new Damage { damage = 50, direction = Vector3.right }, null);
 		Assert.Equal(2, System.Array.FindAll(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying).Length);
