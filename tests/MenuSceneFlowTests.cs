@@ -47,6 +47,7 @@ public class MenuSceneFlowTests : Part2Scene
 		With(transitions.GetComponent<TransitionManager>(), "loadingScreen", screen);
 		string loaded = null;
 		SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+		Host.SetScene("Main Menu", () => Make("Menu", typeof(HideLoadingScreen)));
 		With(New<DelayedLoadMenu>("Splash"), "delay", 3f);
 		Host.RunFor(1f);
 		Assert.Null(loaded);
@@ -56,8 +57,6 @@ public class MenuSceneFlowTests : Part2Scene
 		Assert.True(screen.activeSelf);
 		Host.Frame();
 		Assert.Equal("Main Menu", loaded);
-
-		Make("Menu", typeof(HideLoadingScreen));
 		Host.RunFor(0.6f);
 		Assert.False(screen.activeSelf);
 	}

@@ -65,7 +65,7 @@ public class MissionTests : Part1Scene
 	}
 
 	// Always: kept in the crypted save as "<id>_<key>"; Games: cleared on the n-th load of the "Game" scene; Days:
-	// at the n-th wave start of that game; Seconds: after that time. A clear reports to the owner.
+	// at the n-th wave start of the loaded game's own manager; Seconds: after that time. A clear reports to the owner.
 	[Fact]
 	public void ScopesDecideHowLongMemoryLives()
 	{
@@ -79,8 +79,8 @@ public class MissionTests : Part1Scene
 			m.Increase("n", 4L);
 			memories.Add(m);
 		}
-		RAGameManager gm = Game(0.1f);
-		Object.DontDestroyOnLoad(gm);
+		RAGameManager gm = null;
+		Host.SetScene("Game", () => gm = Game(0.1f));
 		SceneManager.LoadSceneAsync("Game");
 		Host.RunFor(1.5f);
 		Assert.Empty(cleared);

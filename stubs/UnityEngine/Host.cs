@@ -7,7 +7,9 @@
 //
 // A frame (Frame) runs in Unity's order: Start for behaviours that went live before this frame, fixed steps
 // (FixedUpdate, then physics contacts and OnCollisionEnter2D), Update, coroutines, LateUpdate, then the
-// destroys that are due. The state is static: tests that drive Host must not run in parallel.
+// destroys that are due; a behaviour whose object is already due to go (destroyed in its Awake) gets no Start.
+// Scenes: Host.SetScene(name, build) stands for that scene file; a load of the scene builds its objects with
+// it. The state is static: tests that drive Host must not run in parallel.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,12 +27,16 @@ namespace UnityEngine
 		private static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
 		private static readonly Dictionary<(Type, string), (MethodInfo method, int args)> messages =
 			new Dictionary<(Type, string), (MethodInfo, int)>();
+		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		private static float fixedTime;
 
 		/// <summary>Raised by Reset after every object is gone, so other stand-ins clear their static state.</summary>
 		public static event Action Resetting;
 
 		public static GameObject CreatePrefab(string name) => new GameObject(name, true);
+
+		/// <summary>Stands for the scene file of that name: SceneManager's load of it calls build to make its objects.</summary>
+		public static void SetScene(string sceneName, Action build) => scenes[sceneName] = build;
 
 		public static void Frame(float deltaTime = 1f / 60f)
 		{
@@ -43,7 +49,7 @@ namespace UnityEngine
 
 			foreach (Behaviour b in behaviours.ToArray())
 			{
-				if (!b.isLive || b.hasStarted) continue;
+				if (!b.isLive || b.hasStarted || DestroyDue(b)) continue;
 				b.hasStarted = true;
 				if (Send(b, "Start") is IEnumerator routine) ((MonoBehaviour)b).StartCoroutine(routine);
 			}
@@ -88,6 +94,7 @@ namespace UnityEngine
 			behaviours.Clear();
 			routines.Clear();
 			destroys.Clear();
+			scenes.Clear();
 			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = fixedTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
@@ -113,6 +120,21 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in objects.ToArray())
 				if (!go.isDestroyed && !go.isPrefab && !go.dontDestroy && go.transform.parent == null) DestroyNow(go);
+		}
+
+		/// <summary>For scene loads: builds the scene's objects, if the host gave the scene.</summary>
+		internal static void BuildScene(string sceneName)
+		{
+			if (scenes.TryGetValue(sceneName, out Action build)) build();
+		}
+
+		/// <summary>The behaviour or an object above it is to be destroyed at the end of this frame.</summary>
+		private static bool DestroyDue(Behaviour b)
+		{
+			for (Transform t = b.transform; t != null; t = t.parent)
+				if (destroys.Any(d => float.IsNegativeInfinity(d.time) && (ReferenceEquals(d.obj, b) || ReferenceEquals(d.obj, t.gameObject))))
+					return true;
+			return false;
 		}
 
 		internal static void ScheduleDestroy(Object obj, float t)

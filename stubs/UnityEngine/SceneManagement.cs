@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine (Unity engine): UnityEngine.SceneManagement and AsyncOperation. There are no scene
-// files: a scene is just its name. Loading one destroys every object not kept with DontDestroyOnLoad on the
-// next frame, then raises sceneLoaded; the host builds the new scene's objects itself.
+// files: the host hands over a builder per scene name (Host.SetScene). Loading a scene destroys every object
+// not kept with DontDestroyOnLoad on the next frame, builds the scene's objects (their Awake and OnEnable
+// run; a scene with no builder loads empty), then raises sceneLoaded.
 using System;
 using System.Collections;
 using UnityEngine.Events;
@@ -64,6 +65,7 @@ namespace UnityEngine.SceneManagement
 			StandInRunner.NextFrame(() =>
 			{
 				Host.DestroySceneObjects();
+				Host.BuildScene(sceneName);
 				operation.isDone = true;
 				sceneLoaded?.Invoke(new Scene { name = sceneName }, LoadSceneMode.Single);
 			});
