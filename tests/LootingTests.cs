@@ -7,20 +7,18 @@ using ZENRIVAN.Games.RA.Game.CrateSystem;
 // Job 8: looting by click, hints, the loot kinds and their spawners.
 public class LootingTests : Part1Scene
 {
-	class RightHalfOnly : MonoBehaviour, IPositionValidator
-	{
-		public bool ValidPosition(Vector3 position) => position.x > 0;
-	}
-
 	[Fact]
 	public void ClickLootsOrFiresTheTool()
 	{
 		RAGameManager gm = Game();
 		CurrencyLooter looter = LootScene(new Vector3(2, 2), gm);
 		Text found = Make("Found", typeof(Text), typeof(FoundScrapOverview)).GetComponent<Text>();
-		GameObject tool = Off("Tool", typeof(ClickerUsable), typeof(RightHalfOnly));
+		GameObject building = Make("Building", typeof(CircleCollider2D));
+		building.layer = 11;
+		building.transform.position = new Vector3(-3, -1);
+		GameObject tool = Off("Tool", typeof(ClickerUsable), typeof(LayerPositionValidator));
 		var clicks = new List<Vector3>();
-		Set(tool.GetComponent<ClickerUsable>(), "positionValidatorProvider", tool.GetComponent<RightHalfOnly>());
+		Set(tool.GetComponent<ClickerUsable>(), "positionValidatorProvider", Set(tool.GetComponent<LayerPositionValidator>(), "blockingLayers", (LayerMask)(1 << 11)));
 		Get<Vector3UnityEvent>(tool.GetComponent<ClickerUsable>(), "eventOnMousePosition").AddListener(clicks.Add);
 		tool.SetActive(true);
 		int starts = 0;

@@ -79,6 +79,10 @@ namespace UnityEngine
 			return count;
 		}
 
+		/// <summary>A collider that contains the point, if any.</summary>
+		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) =>
+			Sweep(point, Vector2.zero, 0f, 0f, layerMask).FirstOrDefault().collider;
+
 		/// <summary>With a zero direction this is an overlap query.</summary>
 		public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction,
 			float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
