@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
@@ -34,25 +35,46 @@ public class LeaderboardTests : Part2Scene
 		Assert.Equal(LeaderboardManager.leaderboardId, score.leaderboardID);
 	}
 
-	[Theory]
-	[InlineData(1, "Ann", "<color=silver>1. Ann</color>\n<i>900</i>", 1f)]
-	[InlineData(2, "Bartholomew Longname", "<color=silver>2. Bartholomew Longna</color>\n<i>900</i>", 0.5f)]
-	[InlineData(3, "Cy", "<color=silver>3. Cy</color>\n<i>900</i>", 1 / 3f)]
-	public void RowsShowRankNameCutTo18AndPointsAndHighlightTheTopThree(int rank, string name, string text, float highlight)
+	// Two lost games; the list, when shown, signs in and shows their scores best first, and again in place of
+	// the earlier rows when shown once more.
+	[Fact]
+	public void TheListShowsTheLostGamesScoresBestFirst()
 	{
-		HighscoreUIEntry row = Row(out Text label, out Image background);
-		row.Setup(new Score(LeaderboardManager.leaderboardId, 900, "1", rank), name);
-		Assert.Equal(text, label.text);
-		Assert.Equal(highlight, background.color.a, 4);
+		Host.SetScene("Game", () => { Make("Game", typeof(RAGameManager)); New<LeaderboardManager>("Leaderboard"); });
+		foreach (long parts in new[] { 1L, 3L })
+		{
+			SceneManager.LoadSceneAsync("Game");
+			Host.Frame();
+			Host.Frame();
+			RAGameManager.FindInstance().StartNextWave();
+			GameSessionStatsFactory.Instance.AddLootedParts(parts);
+			foreach (Character c in GameSettingsFactory.Instance.Characters) c.Stats.CurrentHealth = 0;
+			Host.Frame();
+		}
+		GameObject prefab = Host.CreatePrefab("Row");
+		Host.CreatePrefab("Text").AddComponent<Text>().transform.SetParent(prefab.transform);
+		Host.CreatePrefab("Highlight").AddComponent<Image>().transform.SetParent(prefab.transform);
+		With(prefab.AddComponent<HighscoreUIEntry>(), "text", prefab.GetComponentInChildren<Text>(), "highlightBackground", prefab.GetComponentInChildren<Image>());
+		Transform content = new GameObject("Content").transform;
+		GameObject list = Off("Highscores", typeof(HighscoreUIList));
+		With(list.GetComponent<HighscoreUIList>(), "entryPrefab", prefab.GetComponent<HighscoreUIEntry>(), "content", content);
+		list.SetActive(true);
+		list.SetActive(false);
+		list.SetActive(true);
+		Host.Frame();
+		HighscoreUIEntry[] rows = content.GetComponentsInChildren<HighscoreUIEntry>();
+		Assert.Equal(new[] { "<color=silver>1. Local User</color>\n<i>30</i>", "<color=silver>2. Local User</color>\n<i>10</i>" },
+			System.Array.ConvertAll(rows, r => r.GetComponentInChildren<Text>().text));
+		Assert.Equal((1f, 0.5f), (rows[0].GetComponentInChildren<Image>().color.a, rows[1].GetComponentInChildren<Image>().color.a));
 	}
 
 	[Fact]
-	public void RowsBelowTheTopThreeLoseTheHighlightAndTheFormatMayBreakLines()
+	public void RowsCutNamesTo18AndBelowTheTopThreeLoseTheHighlightAndTheFormatMayBreakLines()
 	{
 		HighscoreUIEntry row = Row(out Text label, out Image background);
 		With(row, "format", "{{rank}}<br>{{name}} {{points}}");
-		row.Setup(new Score(LeaderboardManager.leaderboardId, 12, "1", 4), "Dee");
-		Assert.Equal("4\nDee 12", label.text);
+		row.Setup(new Score(LeaderboardManager.leaderboardId, 12, "1", 4), "Bartholomew Longname");
+		Assert.Equal("4\nBartholomew Longna 12", label.text);
 		Host.Frame();
 		Assert.True(background == null);
 	}

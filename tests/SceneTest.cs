@@ -27,10 +27,10 @@ public abstract class SceneTest : IDisposable
 		NewRun();
 	}
 
-	/// <summary>A new start of the game: the save files and balances, cached for the process, are read again.</summary>
+	/// <summary>A new start of the game: the save files, balances and session stats, cached for the process, are made again.</summary>
 	protected static void NewRun()
 	{
-		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance") })
+		foreach (var (type, field) in new[] { (typeof(SaveFactory), "_saveFile"), (typeof(SaveFactory), "_cryptedSaveFile"), (typeof(GameBalance), "_instance"), (typeof(GameSessionStatsFactory), "_instance") })
 			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 

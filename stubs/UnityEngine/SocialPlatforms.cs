@@ -1,16 +1,21 @@
 // Stand-in for UnityEngine (Unity engine): UnityEngine.SocialPlatforms, the device's game-center/social
 // service. Social.Active is a Local platform: the user authenticates locally, reported scores and achievement
-// progress are recorded, and every call answers its callback with success.
+// progress are recorded, and every call answers its callback with success. Loaded scores are the board's
+// reported ones ranked by value (rank 1 the highest); the only user it knows is the local one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface ILocalUser
+	public interface IUserProfile
 	{
 		string id { get; }
 		string userName { get; }
+	}
+
+	public interface ILocalUser : IUserProfile
+	{
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
@@ -18,6 +23,7 @@ namespace UnityEngine.SocialPlatforms
 	public interface IScore
 	{
 		string leaderboardID { get; }
+		string userID { get; }
 		long value { get; }
 		int rank { get; }
 		string formattedValue { get; }
@@ -28,6 +34,8 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void ReportScore(long score, string board, Action<bool> callback);
+		void LoadScores(string leaderboardID, Action<IScore[]> callback);
+		void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback);
 		void ShowLeaderboardUI();
 	}
 
@@ -82,6 +90,13 @@ namespace UnityEngine.SocialPlatforms
 			reportedScores.Add(new Score(board, score, localUser.id, 0));
 			callback?.Invoke(true);
 		}
+
+		public void LoadScores(string leaderboardID, Action<IScore[]> callback) =>
+			callback(reportedScores.Where(s => s.leaderboardID == leaderboardID).OrderByDescending(s => s.value)
+				.Select((s, i) => (IScore)new Score(s.leaderboardID, s.value, s.userID, i + 1)).ToArray());
+
+		public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) =>
+			callback(userIDs.Contains(localUser.id) ? new IUserProfile[] { localUser } : new IUserProfile[0]);
 
 		public void ShowLeaderboardUI() { leaderboardUIShown++; }
 	}

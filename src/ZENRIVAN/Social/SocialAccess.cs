@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using UnityEngine.SocialPlatforms;
 
 namespace ZENRIVAN.Social
 {
@@ -38,6 +40,23 @@ namespace ZENRIVAN.Social
                 if (success)
                 {
                     SocialPlatformFactory.Instance.ShowLeaderboardUI();
+                }
+            });
+        }
+
+        /// <summary>
+        /// The callback gets the board's scores and the players they belong to; it is not called
+        /// when sign-in fails.
+        /// </summary>
+        public void LoadScores(string leaderboardId, Action<IScore[], IUserProfile[]> callback)
+        {
+            authenticated(success =>
+            {
+                if (success)
+                {
+                    SocialPlatformFactory.Instance.LoadScores(leaderboardId, scores =>
+                        SocialPlatformFactory.Instance.LoadUsers(scores.Select(s => s.userID).ToArray(),
+                            users => callback(scores, users)));
                 }
             });
         }
