@@ -44,6 +44,13 @@ public class ObjectiveSystem : MonoBehaviour
 
     public State ObjectiveState { get; } = new State();
 
+    private void Awake()
+    {
+        // The scope enforcer must exist before this scene's load is reported, or it never hooks the
+        // first game's manager and that game's days are not counted.
+        _ = GameObjectiveScopeEnforcer.Instance;
+    }
+
     private void Start()
     {
         objectiveSource.Initialize();

@@ -99,6 +99,32 @@ public class MissionTests : Part1Scene
 		Assert.Equal(4L, again.RememberLong("n"));
 	}
 
+	// The first game after start counts its days: "Game" is loaded as the menu loads it, and its kill mission of 2 days
+	// forgets day 1's kills when day 2 starts.
+	[Fact]
+	public void TheFirstGamesKillMissionForgetsItsKillsAfterItsDays()
+	{
+		var kill = Set(Mission<KillObjectiveDefinition>("kill", 1, "quantity", 5), "scope", new GameObjectiveScope { scopeType = ScopeType.Days, duration = 2 });
+		RAGameManager gm = null;
+		Host.SetScene("Game", () =>
+		{
+			gm = Game(1.5f);
+			Live<WaveBasedZombieSpawner>("zombiePrefabs", new[] { Prefab("Zombie", ZombieLayer, typeof(StupidEnemy)).GetComponent<StupidEnemy>() }, "zombiesInFirstWave", 2, "secondsBetweenSpawns", 0.1f);
+			Live<KillObserver>();
+			Missions(kill);
+		});
+		SceneManager.LoadSceneAsync("Game");
+		Host.Frame();
+		Host.Frame();
+		gm.StartNextWave();
+		Host.RunFor(0.3f);
+		foreach (StupidEnemy z in Object.FindObjectsOfType<StupidEnemy>()) z.DealDamage(new Damage { damage = 100 }, null);
+		Assert.Equal(0.4f, kill.Progress);
+		Host.RunFor(1.5f);
+		gm.StartNextWave();
+		Assert.Equal(0f, kill.Progress);
+	}
+
 	// Without user interaction every gain in a wave counts (25 then 5 make 30); losses and gains outside a wave
 	// do not. With it, only gains from a loot the player started count, here as loot actions.
 	[Fact]
