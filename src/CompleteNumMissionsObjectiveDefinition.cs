@@ -49,7 +49,7 @@ public class CompleteNumMissionsObjectiveDefinition : AbstractObjectiveDefinitio
 
     private void OnObjectiveCompleted(IGameObjective obj)
     {
-        if (TrackedProgress == 1f)
+        if (TrackedProgress >= 1f)
         {
             InjectCompleted();
         }

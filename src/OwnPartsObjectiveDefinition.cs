@@ -35,7 +35,7 @@ public class OwnPartsObjectiveDefinition : AbstractObjectiveDefinition
 
     private void OnBalanceChanged(float obj)
     {
-        if (TrackedProgress == 1f)
+        if (TrackedProgress >= 1f)
         {
             InjectCompleted();
         }

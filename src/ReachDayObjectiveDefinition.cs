@@ -50,7 +50,7 @@ public class ReachDayObjectiveDefinition : AbstractObjectiveDefinition
         }
 
         // Checked only when a wave starts, never in between.
-        if (TrackedProgress == 1f)
+        if (TrackedProgress >= 1f)
         {
             InjectCompleted();
         }

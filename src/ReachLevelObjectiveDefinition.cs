@@ -29,7 +29,7 @@ public class ReachLevelObjectiveDefinition : AbstractObjectiveDefinition
 
     private void OnLevelChanged(int obj)
     {
-        if (TrackedProgress == 1f)
+        if (TrackedProgress >= 1f)
         {
             InjectCompleted();
         }

@@ -48,6 +48,26 @@ public class MissionTests : Part1Scene
 		Assert.Equal(completed, again.ObjectiveState.CompletedObjectiveIds);
 	}
 
+	// A goal passed in one step completes: the level jumps past it, the parts overshoot, the day was passed before the
+	// start, more missions were completed than asked.
+	[Fact]
+	public void MissionsPastTheirGoalComplete()
+	{
+		RAGameManager gm = Game(0.1f);
+		Parts.AddAmount(25);
+		Missions(Mission<OwnPartsObjectiveDefinition>("own", 1, "quantity", 10f), Mission<OwnPartsObjectiveDefinition>("more", 2, "quantity", 40f));
+		Host.Frame();
+		gm.StartNextWave();
+		var missions = new AbstractObjectiveDefinition[] { Mission<ReachLevelObjectiveDefinition>("level", 1, "levelToReach", 2),
+			Mission<OwnPartsObjectiveDefinition>("parts", 1, "quantity", 30f), Mission<ReachDayObjectiveDefinition>("day", 1, "dayToReach", 1),
+			Mission<CompleteNumMissionsObjectiveDefinition>("num", 1, "quantity", 1) };
+		foreach (var m in missions) m.StartObjective();
+		Parts.AddAmount(20);
+		Host.RunFor(0.2f);
+		gm.StartNextWave();
+		Assert.Equal(new[] { true, true, true, true }, System.Array.ConvertAll(missions, m => m.Completed));
+	}
+
 	// A missing key counts 0; an unparsable value reads 0, not the default; Delete raises no change.
 	[Fact]
 	public void MemoryCountsAndForgets()
