@@ -78,6 +78,8 @@ public class CrateOpenWindow : Singleton<CrateOpenWindow>
 
 	void startOpenCrate(Animator animator, Action onComplete)
 	{
+		// One tap opens the crate; further taps while it opens do nothing.
+		button.onClick.RemoveAllListeners();
 		crateInstanceRepresentation.PlayOpenAnimation();
 		DOVirtual.DelayedCall(0.5f, () =>
 		{

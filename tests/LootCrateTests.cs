@@ -73,6 +73,7 @@ public class LootCrateTests : Part1Scene
 		buttons(0)[1].onClick.Invoke();
 		Host.RunFor(2.1f);
 		open.onClick.Invoke();
+		open.onClick.Invoke(); // a second tap while it opens redeems nothing more
 		Host.RunFor(1.6f);
 		Assert.Equal((parts + 5, scrap + 7, 1), (Parts.Amount, Scrap.Amount, manager.LootCrates.Count));
 		Host.RunFor(3.1f);
