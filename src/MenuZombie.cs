@@ -30,14 +30,11 @@ public class MenuZombie : MonoBehaviour
 		{
 			walkLeft = value;
 			vector = ((!WalkLeft) ? (-Vector2.left) : Vector2.left);
-			// Each true assignment negates scale.x, so the sign toggles on every such call.
-			if (walkLeft)
-			{
-				// myTransform is set in Awake, so this setter must not run before Awake.
-				Vector3 localScale = myTransform.localScale;
-				localScale.x = 0f - localScale.x;
-				myTransform.localScale = localScale;
-			}
+			// A zombie walking left has a negative scale.x, whatever a reused one faced before.
+			// myTransform is set in Awake, so this setter must not run before Awake.
+			Vector3 localScale = myTransform.localScale;
+			localScale.x = walkLeft ? -Mathf.Abs(localScale.x) : Mathf.Abs(localScale.x);
+			myTransform.localScale = localScale;
 		}
 	}
 

@@ -21,18 +21,19 @@ public class MenuSceneFlowTests : Part2Scene
 		prefab.AddComponent<MenuZombie>();
 		Type pointType = typeof(MenuZombieSpawner).GetNestedType("SpawnPoint", BindingFlags.NonPublic);
 		Array points = Array.CreateInstance(pointType, 1);
-		points.SetValue(With(Activator.CreateInstance(pointType), "distanceToWalk", 2f, "SpawnTransform", new GameObject("Edge").transform), 0);
+		points.SetValue(With(Activator.CreateInstance(pointType), "distanceToWalk", 2f, "walkLeft", true, "SpawnTransform", new GameObject("Edge").transform), 0);
 		With(New<MenuZombieSpawner>("Spawner"), "possibleZombies", new[] { prefab.GetComponent<MenuZombie>() },
 			"spawnPoints", points, "spawnRate", 1f, "parentTransform", new GameObject("Zombies").transform);
 		Host.Frame();
 		var zombie = UnityEngine.Object.FindObjectOfType<MenuZombie>();
 		Host.RunFor(0.3f);
-		Assert.InRange(zombie.transform.position.x, 0.5f, 1.5f);
+		Assert.InRange(zombie.transform.position.x, -1.5f, -0.5f);
 		Host.RunFor(0.5f);
 		Assert.False(zombie.gameObject.activeSelf);
 		Host.RunFor(0.3f);
 		Assert.True(zombie.gameObject.activeSelf);
-		Assert.InRange(zombie.transform.position.x, 0f, 1.5f);
+		Assert.InRange(zombie.transform.position.x, -1.5f, 0f);
+		Assert.True(zombie.transform.localScale.x < 0); // a reused zombie still faces left
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<MenuZombie>());
 	}
 
