@@ -9,22 +9,30 @@ public class HighlightButtonAnimation : MonoBehaviour {
     [SerializeField] Color endColor;
 
     Vector3 initialScale;
+    Color initialColor;
 
     private void Awake()
     {
         initialScale = transform.localScale;
+        var image = GetComponent<Image>();
+        if (image)
+            initialColor = image.color;
     }
 
     private void OnEnable()
     {
-        // Tweens left from the previous enable are killed and the scale reset, so pulses don't
-        // stack or drift.
+        // Tweens left from the previous enable are killed and the scale and colour reset, so pulses
+        // don't stack or drift.
         DOTween.Kill(transform);
         transform.localScale = initialScale;
         transform.DOScale(initialScale * scaleFactor, duration).SetLoops(-1, LoopType.Yoyo);
 
         var image = GetComponent<Image>();
         if (image)
+        {
+            DOTween.Kill(image);
+            image.color = initialColor;
             image.DOBlendableColor(endColor, duration).SetLoops(-1, LoopType.Yoyo);
+        }
     }
 }

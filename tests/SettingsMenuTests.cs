@@ -133,9 +133,15 @@ public class SettingsMenuTests : Part2Scene
 		Assert.Equal(90f, hand.transform.eulerAngles.z, 2);
 		Assert.Null(hand.transform.parent);
 
-		GameObject pulse = Make("Highlight", typeof(HighlightButtonAnimation));
+		GameObject pulse = Off("Highlight", typeof(Image), typeof(HighlightButtonAnimation));
+		Set(pulse.GetComponent<HighlightButtonAnimation>(), "endColor", Color.red).gameObject.SetActive(true);
+		Host.RunFor(0.25f);
+		pulse.SetActive(false);
+		pulse.SetActive(true); // enabled again mid-pulse: the pulse starts over from the button's own colour
 		Host.RunFor(1f);
 		Near(Vector3.one * 1.1f, pulse.transform.localScale);
+		Color red = pulse.GetComponent<Image>().color;
+		Near(new Vector3(1, 0, 0), new Vector3(red.r, red.g, red.b));
 
 		Type requirement = typeof(PlatformDepentantDestroy).GetNestedType("DestroyRequirement", BindingFlags.NonPublic);
 		GameObject MobileOnly(int value) => With(Off("Platform " + value, typeof(PlatformDepentantDestroy)).GetComponent<PlatformDepentantDestroy>(),

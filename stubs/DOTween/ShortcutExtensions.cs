@@ -51,9 +51,14 @@ namespace DG.Tweening
 		public static TweenerCore<Color> DOColor(this Graphic target, Color endValue, float duration)
 			=> new TweenerCore<Color>(target, () => target.color, x => target.color = x, endValue, duration, Color.Lerp);
 
-		// Played as a plain colour tween: blending only matters for two colour tweens on one graphic at once.
+		// Blendable: the tween adds its own change (from the colour at its start to endValue) to the colour, so
+		// blendable tweens on one graphic add up.
 		public static TweenerCore<Color> DOBlendableColor(this Graphic target, Color endValue, float duration)
-			=> target.DOColor(endValue, duration);
+		{
+			Color change = default, applied = default;
+			return new TweenerCore<Color>(target, () => { change = endValue - target.color; return applied = default; },
+				x => { target.color += x - applied; applied = x; }, endValue, duration, (from, to, t) => Color.Lerp(default, change, t));
+		}
 
 		public static TweenerCore<float> DOFade(this SpriteRenderer target, float endValue, float duration)
 			=> new TweenerCore<float>(target, () => target.color.a, x => target.color = new Color(target.color.r, target.color.g, target.color.b, x), endValue, duration, F);
