@@ -37,7 +37,8 @@ public sealed class RemainingTimeDisplay : MonoBehaviour
 
     void OnEnable()
     {
-        text.DOColor(Color.white, .5f);
+        // OnEnable runs before Start, so the text is looked up here too.
+        GetComponent<Text>().DOColor(Color.white, .5f);
     }
 
     private void InstanceOnWaveStarted(int i)

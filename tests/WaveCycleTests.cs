@@ -14,6 +14,7 @@ public class WaveCycleTests : Part1Scene
 		var night = Live<NightMode>();
 		GameObject timerGo = Off("Timer", typeof(Text), typeof(RemainingTimeDisplay));
 		Set(timerGo.GetComponent<RemainingTimeDisplay>(), "Color3", Color.red);
+		timerGo.GetComponent<Text>().color = Color.red; // turns white when enabled
 		timerGo.SetActive(true);
 		Text timer = timerGo.GetComponent<Text>();
 		var screens = new Dictionary<string, GameObject>();
