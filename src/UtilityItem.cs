@@ -16,6 +16,7 @@ public class UtilityItem : ScriptableObject
 	[SerializeField]
 	private int itemRank;
 
+	[SerializeField]
 	[Range(1, 100)]
 	private int dropChance;
 
