@@ -15,6 +15,8 @@ public class PrestigePrice : MonoBehaviour
     {
 		prestigeManager = FindObjectOfType<PrestigeManager>();
 		prestigeManager.PrestigeLevelChanged += PrestigeChanged;
+		// Shows the current cost at once, not only after the next change.
+		PrestigeChanged(prestigeManager.CurrentPrestigeLevel);
     }
 
 	/// <summary>

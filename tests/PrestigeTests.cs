@@ -26,7 +26,7 @@ public class PrestigeTests : Part1Scene
 		var badge = Live<PrestigeBadgeLevel>();
 		Host.Frame();
 		panel.ShowPrestigePanel(true);
-		Assert.Equal((true, "1K", "Year 1", "Year 2", 1), (Get<Animator>(panel, "animator").GetBool("YearPanelState"), cost.text, year.text, next.text, badge.BadgeLvl));
+		Assert.Equal((true, "1K", "1000", "Year 1", "Year 2", 1), (Get<Animator>(panel, "animator").GetBool("YearPanelState"), cost.text, price.text, year.text, next.text, badge.BadgeLvl));
 
 		Parts.AddAmount(600);
 		button.onClick.Invoke();
