@@ -21,6 +21,8 @@ public class Rocket : AbstractBullet, IShootable
 
 	private IDamageDealer damageOrigin;
 
+	private bool exploded;
+
 	public void ShootBullet(Collider2D[] ignoreColliders, Vector3 dir, float tspeed, Damage dam,float lifeT, IDamageDealer damageDealer)
 	{
         // Unlike the other projectiles, a null ignore list is accepted.
@@ -66,6 +68,11 @@ public class Rocket : AbstractBullet, IShootable
 	}
 	public void Explode()
 	{
+		// Destroy waits for the frame's end, so a second collision or the lifetime's end in the same
+		// frame must not explode it again.
+		if (exploded)
+			return;
+		exploded = true;
 		Instantiate(explosion, transform.position, transform.rotation);
 		// Every IDamagable on layermask in range takes the same full damage; the rocket's own hit
 		// target gets no extra.

@@ -132,8 +132,9 @@ public class WeaponTests : Part1Scene
 	{
 		GameObject rocket = Prefab("Rocket", 11, typeof(Rocket));
 		With(rocket.GetComponent<Rocket>(), "explosion", Host.CreatePrefab("Boom"), "layermask", (LayerMask)ZombieMask, "variableSound", Sound());
-		var hits = Shoot(rocket, 25, new Vector3(3, 0), new Vector3(4.5f, 0), new Vector3(5.5f, 0));
-		Assert.Equal((25, 25, 0), (hits[0].Single(), hits[1].Single(), hits[2].Count));
+		// It touches the first two at once: one explosion.
+		var hits = Shoot(rocket, 25, new Vector3(3, 0.2f), new Vector3(3, -0.2f), new Vector3(4.5f, 0), new Vector3(5.5f, 0));
+		Assert.Equal((25, 25, 25, 0), (hits[0].Single(), hits[1].Single(), hits[2].Single(), hits[3].Count));
 		Assert.Null(Object.FindObjectOfType<Rocket>());
 	}
 
