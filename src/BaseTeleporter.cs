@@ -33,9 +33,8 @@ public class BaseTeleporter : MonoBehaviour
             DOTween.To(() => teleportEffect._Fade, x => teleportEffect._Fade = x, 1f, wait);
         }
 
-        // The final true makes the delay ignore Time.timeScale, while the fade tweens run on
-        // scaled time.
-        DOVirtual.DelayedCall(wait, teleportToBase, true);
+        // The final false keeps the delay on scaled time, as the fade tweens are.
+        DOVirtual.DelayedCall(wait, teleportToBase, false);
     }
 
 
@@ -53,7 +52,7 @@ public class BaseTeleporter : MonoBehaviour
             DOTween.To(() => teleportEffect._Fade, x => teleportEffect._Fade = x, 0f, wait);
         }
 
-        DOVirtual.DelayedCall(wait, cleanUP, true);
+        DOVirtual.DelayedCall(wait, cleanUP, false);
     }
 
 
