@@ -70,7 +70,7 @@ public class HintGenerator : MonoBehaviour
     private void setupTransform(Transform tf, GameObject prefab, Transform parent)
     {
         tf.localScale = prefab.transform.localScale;
-        tf.SetParent(parent);
+        tf.SetParent(parent, false);
         tf.localPosition = Vector3.zero;
     }
 }
