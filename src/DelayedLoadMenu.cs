@@ -15,6 +15,7 @@ public sealed class DelayedLoadMenu : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         StartLoading();
+        enabled = false;
     }
 
     static void StartLoading()
@@ -27,9 +28,10 @@ public sealed class DelayedLoadMenu : MonoBehaviour
         if (Input.anyKeyDown)
         {
             // A key press skips the wait; stopping the coroutine keeps the timer from starting a
-            // second load.
+            // second load, and disabling keeps later keys from it.
             StopAllCoroutines();
             StartLoading();
+            enabled = false;
         }
     }
 }
