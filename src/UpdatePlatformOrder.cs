@@ -51,6 +51,8 @@ public class UpdatePlatformOrderingClient : MonoBehaviour
             // On failure the priorities already on the assets stay as they are.
             Debug.LogWarning("Couldn't pull platform order: " + request.error);
         }
+
+        request.Dispose();
     }
 
     private void overridePlatformOrder(PlatformOrderDTO order)

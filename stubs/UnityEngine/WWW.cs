@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction
+	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
 
@@ -40,5 +40,8 @@ namespace UnityEngine
 		public string error { get; private set; }
 
 		public override bool keepWaiting => !isDone;
+
+		// The request holds nothing to release here.
+		public void Dispose() { }
 	}
 }
