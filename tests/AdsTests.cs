@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using GoogleMobileAds.Api;
@@ -66,6 +67,19 @@ public class AdsTests : Part2Scene
 		Assert.Equal(5, chartboost.Priority);
 	}
 
+	// On an iPhone the platforms load with their iOS ids.
+	[Fact]
+	public void OnAnIPhoneThePlatformsUseTheirIosIds()
+	{
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		var admob = Asset<AdMobAdPlatform>("androidInterestialUnitId", "android", "iosInterestialUnitId", "ios");
+		var unity = Asset<UnityAdPlatform>("gameIdIOS", "ios");
+		Ads(admob, unity);
+		admob.PreloadInterestial();
+		var ad = (InterstitialAd)typeof(AdMobAdPlatform).GetField("interstitalAd", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(admob);
+		Assert.Equal(("ios", true), (ad.AdUnitId, unity.IsInterestialLoaded));
+	}
+
 	[Theory]
 	[InlineData(0, 11, 12)]  // new players wait 12 games
 	[InlineData(10, 6, 1)]   // half way the gap is 6
@@ -73,7 +87,7 @@ public class AdsTests : Part2Scene
 	[InlineData(30, 2, 1)]
 	public void InterstitialsWaitFewerGamesTheMoreGamesWerePlayed(int played, int since, int sinceAfter)
 	{
-		Ads(Platform<UnityAdPlatform>(1));
+		Ads(Set(Platform<UnityAdPlatform>(1), "gameIdAndroid", "1"));
 		SaveFactory.SaveFile.SetInt("played_games", played);
 		SaveFactory.SaveFile.SetInt("games_since_last_int_ad", since);
 		var pacing = New<ManagedInterstitialAdController>("Interstitials");
@@ -87,7 +101,7 @@ public class AdsTests : Part2Scene
 	[InlineData(2, 1, false)]
 	public void RewardedAdComesFromTheHighestPriorityPlatformWithOneLoaded(int unity, int admob, bool admobShows)
 	{
-		AdController ads = Ads(Platform<UnityAdPlatform>(unity), Platform<AdMobAdPlatform>(admob));
+		AdController ads = Ads(Set(Platform<UnityAdPlatform>(unity), "gameIdAndroid", "1"), Platform<AdMobAdPlatform>(admob));
 		ads.PreloadRewardedVideo();
 		bool? rewarded = null;
 		ads.ShowRewardedAd(r => rewarded = r);

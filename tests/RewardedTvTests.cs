@@ -16,7 +16,7 @@ public class RewardedTvTests : Part2Scene
 	static void Tv(int level)
 	{
 		GameObject ads = Off("Ads", typeof(AdController));
-		With(ads.GetComponent<AdController>(), "availablePlatforms", new List<AbstractAdPlatform> { ScriptableObject.CreateInstance<UnityAdPlatform>() });
+		With(ads.GetComponent<AdController>(), "availablePlatforms", new List<AbstractAdPlatform> { Asset<UnityAdPlatform>("gameIdAndroid", "1") });
 		ads.SetActive(true);
 		GameObject display = Off("Reward display", typeof(RewardDisplayManager));
 		With(display.GetComponent<RewardDisplayManager>(), "panel", new GameObject("Panel"),

@@ -65,6 +65,9 @@ namespace GoogleMobileAds.Api
 		public bool IsLoaded() => loaded;
 
 		public void Show() => loaded = false;
+
+		/// <summary>Releases the ad: it is no longer loaded.</summary>
+		public void Destroy() => loaded = false;
 	}
 
 	public class RewardBasedVideoAd

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Advertisements (Unity Ads): no ads are fetched or shown. After Initialize every
-// placement is ready and a shown ad reports ShowResult.Finished; before it, a show reports Failed.
+// Stand-in for UnityEngine.Advertisements (Unity Ads): no ads are fetched or shown. After Initialize with a game id
+// every placement is ready and a shown ad reports ShowResult.Finished; before it, a show reports Failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -22,9 +22,10 @@ namespace UnityEngine.Advertisements
 
 		public static bool isInitialized { get; private set; }
 
+		/// <summary>A game id is needed: an empty one fails the initialization.</summary>
 		public static void Initialize(string gameId, bool testMode)
 		{
-			isInitialized = true;
+			isInitialized = !string.IsNullOrEmpty(gameId);
 		}
 
 		public static bool IsReady() { return isInitialized; }

@@ -99,6 +99,7 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Time.fixedDeltaTime = 0.02f;
+			Application.platform = RuntimePlatform.Android;
 			Input.Clear();
 			Physics2D.Clear();
 			Resetting?.Invoke();
@@ -226,8 +227,14 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The devices the game tells apart.</summary>
+	public enum RuntimePlatform { Android, IPhonePlayer }
+
 	public static class Application
 	{
+		/// <summary>The device the game runs on: Android unless the host says otherwise.</summary>
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+
 		private static string dataPath = Path.Combine(Path.GetTempPath(), "game-persistent-data");
 
 		/// <summary>A folder on this machine (created when asked for); the host may point it elsewhere.</summary>

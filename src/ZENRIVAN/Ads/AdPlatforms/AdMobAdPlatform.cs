@@ -54,12 +54,16 @@ namespace ZENRIVAN.Ads.AdPlatforms
         }
 
         /// <summary>
-        /// Each call builds a new InterstitialAd and replaces the previous reference, so the ad
-        /// object in use is always the latest one loaded.
+        /// Each call destroys the previous InterstitialAd and builds a new one, so the ad object in
+        /// use is always the latest one loaded.
         /// </summary>
         public override void PreloadInterestial()
         {
-            string adUnitId = androidInterestialUnitId;
+            string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iosInterestialUnitId : androidInterestialUnitId;
+            if (interstitalAd != null)
+            {
+                interstitalAd.Destroy();
+            }
             interstitalAd = new InterstitialAd(adUnitId);
 
             var request = createRequest();
@@ -86,7 +90,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
 
         public override void ShowBanner()
         {
-            string adUnitId = androidAdUnitId;
+            string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iosAdUnitId : androidAdUnitId;
 
             // This returns early so repeated calls never stack a second banner on top of the
             // first.
@@ -137,7 +141,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
         /// </summary>
         public override void PreloadRewardedVideo()
         {
-            string adUnitId = androidRewardedAdUnitId;
+            string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iosRewardedAdUnitId : androidRewardedAdUnitId;
 
             var videoAd = RewardBasedVideoAd.Instance;
             var request = createRequest();

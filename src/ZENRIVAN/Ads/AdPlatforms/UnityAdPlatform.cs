@@ -34,7 +34,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
         public override void Initalize()
         {
             string gameID = string.Empty;
-            gameID = gameIdAndroid;
+            gameID = Application.platform == RuntimePlatform.IPhonePlayer ? gameIdIOS : gameIdAndroid;
 
             // testAds is passed straight to the SDK, so test mode is fixed at initialization.
             Advertisement.Initialize(gameID, testAds);
