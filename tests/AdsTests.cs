@@ -67,6 +67,17 @@ public class AdsTests : Part2Scene
 		Assert.Equal(5, chartboost.Priority);
 	}
 
+	// A Chartboost video watched to the end reports once: its reward, not the close and dismiss after it.
+	[Fact]
+	public void AChartboostVideoReportsItsRewardOnce()
+	{
+		AdController ads = Ads(Platform<ChartboostPlatform>(1));
+		ads.PreloadRewardedVideo();
+		var results = new List<bool>();
+		ads.ShowRewardedAd(results.Add);
+		Assert.Equal(new[] { true }, results);
+	}
+
 	// On an iPhone the platforms load with their iOS ids.
 	[Fact]
 	public void OnAnIPhoneThePlatformsUseTheirIosIds()

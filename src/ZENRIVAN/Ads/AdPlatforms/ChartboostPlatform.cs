@@ -67,22 +67,30 @@ namespace ZENRIVAN.Ads.AdPlatforms
                 Chartboost.didCloseRewardedVideo -= lastCloseRewardCallback;
             }
 
-            // Completion and click report true; dismiss and close report false. All four stay
-            // subscribed, so one viewing can invoke onShowedAd more than once, for example true on
-            // completion and then false on close.
-            Action<CBLocation, int> onComplete = (l, r) => onShowedAd(true);
+            // Completion reports true; a dismiss or close before it reports false. A click earns
+            // nothing. Each viewing reports once, so the close after a completion is not reported.
+            bool reported = false;
+            Action<bool> report = (result) =>
+            {
+                if (!reported)
+                {
+                    reported = true;
+                    onShowedAd(result);
+                }
+            };
+            Action<CBLocation, int> onComplete = (l, r) => report(true);
             Chartboost.didCompleteRewardedVideo += onComplete;
             lastCompleteRewardCallback = onComplete;
 
-            Action<CBLocation> onClicked = (l) => onShowedAd(true);
+            Action<CBLocation> onClicked = (l) => { };
             Chartboost.didClickRewardedVideo += onClicked;
             lastClickRewardCallback = onClicked;
 
-            Action<CBLocation> onDismissed = (l) => onShowedAd(false);
+            Action<CBLocation> onDismissed = (l) => report(false);
             Chartboost.didDismissRewardedVideo += onDismissed;
             lastDismissRewardCallback = onDismissed;
 
-            Action<CBLocation> onClosed = (l) => onShowedAd(false);
+            Action<CBLocation> onClosed = (l) => report(false);
             Chartboost.didCloseRewardedVideo += onClosed;
             lastCloseRewardCallback = onClosed;
 
