@@ -109,7 +109,7 @@ namespace ZENRIVAN.Sound
 		{
 			bool foundAll = true;
 			// Order is ignored: the playlist is replaced only when some new clip is missing from
-			// it.
+			// it or the two lists differ in length.
 			foreach (AudioClip currentClip in clips)
 			{
 				if (!currentPlaylist.Contains(currentClip))
@@ -118,7 +118,7 @@ namespace ZENRIVAN.Sound
 					break;
 				}
 			}
-			if (!foundAll)
+			if (!foundAll || clips.Count != currentPlaylist.Count)
 			{
 				currentPlaylist.Clear();
 				if (waitForNextSong != null)
