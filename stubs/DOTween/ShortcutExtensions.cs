@@ -56,8 +56,8 @@ namespace DG.Tweening
 		public static TweenerCore<Color> DOBlendableColor(this Graphic target, Color endValue, float duration)
 		{
 			Color change = default, applied = default;
-			return new TweenerCore<Color>(target, () => { change = endValue - target.color; return applied = default; },
-				x => { target.color += x - applied; applied = x; }, endValue, duration, (from, to, t) => Color.Lerp(default, change, t));
+			return new TweenerCore<Color>(target, () => { change = endValue - target.color; return default; },
+				x => { target.color += x - applied; applied = x; }, endValue, duration, (from, to, t) => Color.Lerp(from, change, t));
 		}
 
 		public static TweenerCore<float> DOFade(this SpriteRenderer target, float endValue, float duration)
