@@ -66,8 +66,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
             }
             interstitalAd = new InterstitialAd(adUnitId);
 
-            var request = createRequest();
-            interstitalAd.LoadAd(request);
+            interstitalAd.LoadAd(createRequest());
         }
 
         /// <summary>
@@ -98,8 +97,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
 
             bannerView = new BannerView(adUnitId, adSize, bannerAdLocation);
 
-            var request = createRequest();
-            bannerView.LoadAd(request);
+            bannerView.LoadAd(createRequest());
             bannerView.Show();
         }
 
@@ -143,9 +141,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
         {
             string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? iosRewardedAdUnitId : androidRewardedAdUnitId;
 
-            var videoAd = RewardBasedVideoAd.Instance;
-            var request = createRequest();
-            videoAd.LoadAd(request, adUnitId);
+            RewardBasedVideoAd.Instance.LoadAd(createRequest(), adUnitId);
         }
     }
 }

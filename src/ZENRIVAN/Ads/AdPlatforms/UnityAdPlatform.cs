@@ -33,8 +33,7 @@ namespace ZENRIVAN.Ads.AdPlatforms
 
         public override void Initalize()
         {
-            string gameID = string.Empty;
-            gameID = Application.platform == RuntimePlatform.IPhonePlayer ? gameIdIOS : gameIdAndroid;
+            string gameID = Application.platform == RuntimePlatform.IPhonePlayer ? gameIdIOS : gameIdAndroid;
 
             // testAds is passed straight to the SDK, so test mode is fixed at initialization.
             Advertisement.Initialize(gameID, testAds);
