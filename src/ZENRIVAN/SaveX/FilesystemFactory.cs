@@ -28,9 +28,9 @@ namespace ZENRIVAN.SaveX
             File.Delete(path);
         }
 
-        public void CopyFile(string path, string backupPath, bool p2)
+        public void CopyFile(string path, string backupPath, bool overwrite)
         {
-            File.Copy(path, backupPath, p2);
+            File.Copy(path, backupPath, overwrite);
         }
 
         public bool FileExists(string path)

@@ -6,7 +6,7 @@ namespace ZENRIVAN.SaveX
     public interface IFileSystem
     {
         void DeleteFile(string path);
-        void CopyFile(string path, string backupPath, bool p2);
+        void CopyFile(string path, string backupPath, bool overwrite);
         bool FileExists(string path);
         void CreateDirectory(string directoryName);
         bool DirectoryExists(string directoryName);

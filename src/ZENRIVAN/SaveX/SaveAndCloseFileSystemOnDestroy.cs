@@ -41,8 +41,7 @@ namespace ZENRIVAN.SaveX
         {
             if (Instance != this) return;
 
-            IPlayerPrefs savePlayPrefs = SaveFactory.SaveFile;
-            savePlayPrefs.Save();
+            SaveFactory.SaveFile.Save();
         }
     }
 }
