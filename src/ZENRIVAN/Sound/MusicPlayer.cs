@@ -55,17 +55,17 @@ namespace ZENRIVAN.Sound
 
 		private void CreateAudioSources()
 		{
-			GameObject audioSource1 = new GameObject("Audio Source 1");
-			audioSource1.transform.parent = base.transform;
-			AudioSource s1 = audioSource1.AddComponent<AudioSource>();
+			GameObject sourceObject1 = new GameObject("Audio Source 1");
+			sourceObject1.transform.parent = base.transform;
+			AudioSource source1 = sourceObject1.AddComponent<AudioSource>();
 			// Looping sources repeat the clip until another is queued.
-			s1.loop = true;
-			s1.outputAudioMixerGroup = musicGroup;
-			GameObject audioSource2 = new GameObject("Audio Source 2");
-			audioSource2.transform.parent = base.transform;
-			AudioSource s2 = audioSource2.AddComponent<AudioSource>();
-			s2.outputAudioMixerGroup = musicGroup;
-			s2.loop = true;
+			source1.loop = true;
+			source1.outputAudioMixerGroup = musicGroup;
+			GameObject sourceObject2 = new GameObject("Audio Source 2");
+			sourceObject2.transform.parent = base.transform;
+			AudioSource source2 = sourceObject2.AddComponent<AudioSource>();
+			source2.outputAudioMixerGroup = musicGroup;
+			source2.loop = true;
 			// Collects every AudioSource under this object; the code relies on indices 0 and 1
 			// being the two created above.
 			sources = GetComponentsInChildren<AudioSource>();
@@ -155,14 +155,13 @@ namespace ZENRIVAN.Sound
 			{
 				yield return null;
 			}
-			float randomStartingTime = 0f;
 			sourceToPlayOn.clip = currentPlaylist[currentPlaylistIndex];
-			sourceToPlayOn.time = randomStartingTime;
+			sourceToPlayOn.time = 0f;
 			sourceToPlayOn.Play();
-			StartCoroutine(FadeLoopVolume(volumeToIncrease, 0f, 1f, 0.5f));
+			StartCoroutine(FadeLoopVolume(volumeToIncrease, 0f, 1f, fadeTime));
 			// Fades from wherever the outgoing volume currently is, so an interrupted crossfade
 			// does not jump.
-			StartCoroutine(FadeLoopVolume(volumeToDecrease, volumeToDecrease.volume, 0f, 0.5f));
+			StartCoroutine(FadeLoopVolume(volumeToDecrease, volumeToDecrease.volume, 0f, fadeTime));
 			isFirst = !isFirst;
 		}
 
