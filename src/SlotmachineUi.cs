@@ -88,7 +88,7 @@ public class SlotmachineUi : MonoBehaviour
         transform.DOScale(0, .5f);
     }
 
-    private void resetSlotmachine(int obj)
+    private void resetSlotmachine(int waveNumber)
     {
         logo.SetActive(true);
         screenContent.SetActive(false);
@@ -100,10 +100,10 @@ public class SlotmachineUi : MonoBehaviour
         currentScreen = logo;
     }
 
-    private void DisplayRandomDrawing(AbstractGameEvent obj)
+    private void DisplayRandomDrawing(AbstractGameEvent drawnEvent)
     {
         // The coroutine sets currentScreen to the content screen before the logo is hidden below.
-        StartCoroutine(showRandomDrawingForTime(obj));
+        StartCoroutine(showRandomDrawingForTime(drawnEvent));
         logo.SetActive(false);
         screenContent.SetActive(true);
     }
@@ -146,7 +146,7 @@ public class SlotmachineUi : MonoBehaviour
         slotmachineButton.interactable = true;
     }
 
-    private IEnumerator showRandomDrawingForTime(AbstractGameEvent obj)
+    private IEnumerator showRandomDrawingForTime(AbstractGameEvent drawnEvent)
     {
         currentScreen = screenContent;
         // Spin time is picked anew each draw, between 5 and 8 seconds, overriding the serialized
@@ -174,7 +174,7 @@ public class SlotmachineUi : MonoBehaviour
         }
         // A blank result flashes red with the fail sound; any other result flashes the finish
         // colours with the win sound.
-        if (obj is BlankEvent)
+        if (drawnEvent is BlankEvent)
         {
             screen.DOColor(Color.red, .5f).SetLoops(5).SetEase(Ease.InOutExpo);
             // The machine becomes playable only after the five result flashes finish.
@@ -188,7 +188,7 @@ public class SlotmachineUi : MonoBehaviour
             GameObjectSingleton<SoundSpawner>.Instance.PlaySound(winSound);
         }
         // The final text shows the actual drawn event, replacing the last random name shown.
-        currentModifierText.text = nameForRandEvent(obj);
+        currentModifierText.text = nameForRandEvent(drawnEvent);
         slotmachineAnimator.SetBool("SpeedMarker", false);
         slotmachineAnimator.speed = 1f;
         slotmachineAnimator.SetFloat("SpinSpeed", 0f);
