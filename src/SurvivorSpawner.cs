@@ -16,7 +16,7 @@ public sealed class SurvivorSpawner : MonoBehaviour {
         RAGameManager.FindInstance().WaveStarted += InstanceOnWaveStarted;
     }
 
-    private void InstanceOnWaveStarted(int i) {
+    private void InstanceOnWaveStarted(int waveNumber) {
         SpawnSurvivors();
     }
 
@@ -53,11 +53,11 @@ public sealed class SurvivorSpawner : MonoBehaviour {
         FinishedSpawning?.Invoke(SpawnedSurvivors);
     }
 
-    private void positionCharacter(GameObject tempCharacter) {
+    private void positionCharacter(GameObject survivor) {
         // Points are picked independently, so several survivors can share one spawn point; an
         // empty array throws.
         var spawnpoint = spawnpoints[UnityEngine.Random.Range(0, spawnpoints.Length)];
-        tempCharacter.transform.SetPositionAndRotation(spawnpoint.position, spawnpoint.rotation);
+        survivor.transform.SetPositionAndRotation(spawnpoint.position, spawnpoint.rotation);
     }
 
     public event Action<IEnumerable<CharacterBehaviour>> FinishedSpawning;
