@@ -8,9 +8,9 @@ public class TacticHelpers {
     /// </summary>
     public static void ForceTargetReEvaluationOfCharacters() {
         SurvivorSpawner spawner = GameObject.FindObjectOfType<SurvivorSpawner>();
-        foreach (var s in spawner.SpawnedSurvivors) {
-            if(s != null && !s.Character.Stats.IsDead) {
-                s.ReEvaluateTarget();
+        foreach (var survivor in spawner.SpawnedSurvivors) {
+            if(survivor != null && !survivor.Character.Stats.IsDead) {
+                survivor.ReEvaluateTarget();
             }
         }
     }
