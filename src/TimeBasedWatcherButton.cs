@@ -44,8 +44,7 @@ public class TimeBasedWatcherButton : AbstractTvWatcherButton {
             var ts = TimeSpan.FromSeconds(remainingTime);
             // Only minutes and seconds are shown, so a remainder of an hour or more drops the
             // hours.
-            string time = string.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
-            coolDownTime.text = time;
+            coolDownTime.text = string.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
         } else {
             coolDownTime.gameObject.SetActive(false);
             button.enabled = true;
