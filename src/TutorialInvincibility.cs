@@ -50,13 +50,13 @@ public class TutorialInvincibility : MonoBehaviour
         }
     }
 
-    private void disableInvincibility(int obj)
+    private void disableInvincibility(int waveNumber)
     {
         foreach (var item in this.characters)
         {
-            var ichar = item as CharacterBehaviour;
+            var character = item as CharacterBehaviour;
             // This clears the flag on every character, including any set invincible elsewhere.
-            ichar.Invincible = false;
+            character.Invincible = false;
         }
         // Unsubscribing after a win makes this a one-shot; EnableInvincibility must be called
         // again to rearm it.
