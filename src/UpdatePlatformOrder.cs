@@ -42,8 +42,7 @@ public class UpdatePlatformOrderingClient : MonoBehaviour
 
         if (string.IsNullOrEmpty(request.error))
         {
-            string newPlatformOrderString = request.text;
-            var newPlatformOrder = JsonUtility.FromJson<PlatformOrderDTO>(newPlatformOrderString);
+            var newPlatformOrder = JsonUtility.FromJson<PlatformOrderDTO>(request.text);
             overridePlatformOrder(newPlatformOrder);
         }
         else
@@ -60,10 +59,10 @@ public class UpdatePlatformOrderingClient : MonoBehaviour
         var platforms = adController.AvailablePlatforms;
         // Ids with no matching platform are skipped. Platforms absent from the response keep their
         // current priority.
-        var platformIds = order.platforms;
+        var platformPriorities = order.platforms;
 
         // Find adplatform that matches platformId and override priority
-        foreach (var platformPriority in platformIds)
+        foreach (var platformPriority in platformPriorities)
         {
             AbstractAdPlatform platform = platforms.FirstOrDefault(o => o.PlatformId == platformPriority.platformId);
             if (platform != null) platform.Priority = platformPriority.priority;
