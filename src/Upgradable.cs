@@ -95,8 +95,7 @@ public class Upgradable : MonoBehaviour {
     }
     int StartLevel {
         get {
-            var upgradeLevel = RequiresInitialUnlock ? 0 : 1;
-            return upgradeLevel;
+            return RequiresInitialUnlock ? 0 : 1;
         }
     }
 
