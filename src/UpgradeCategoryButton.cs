@@ -34,28 +34,28 @@ public class UpgradeCategoryButton : MonoBehaviour
         GameBalance.Instance.PartsBalance.BalanceChanged -= this.PartsBalanceOnBalanceChanged;
     }
 
-    private void PartsBalanceOnBalanceChanged(float f)
+    private void PartsBalanceOnBalanceChanged(float partsAmount)
     {
-        setBackgroundAccordingToOwnedParts(f);
+        setBackgroundAccordingToOwnedParts(partsAmount);
         // Repeats the check a frame later, so a level change made in the same frame as the
         // purchase is reflected.
-        this.StartCoroutine(this.deferedCheck(f));
+        this.StartCoroutine(this.deferedCheck(partsAmount));
     }
 
-    private void setBackgroundAccordingToOwnedParts(float f)
+    private void setBackgroundAccordingToOwnedParts(float partsAmount)
     {
         background.color = Color.white;
         // Both conditions are needed; a maxed upgradable stays white even with enough parts.
-        if (f >= this.myUpgradable.NextLevelCost && myUpgradable.CurrentLevel < myUpgradable.MaxLevel)
+        if (partsAmount >= this.myUpgradable.NextLevelCost && myUpgradable.CurrentLevel < myUpgradable.MaxLevel)
         {
             background.color = this.upgradePossibleColor;
         }
     }
 
-    private IEnumerator deferedCheck(float f)
+    private IEnumerator deferedCheck(float partsAmount)
     {
         yield return null;
-        this.setBackgroundAccordingToOwnedParts(f);
+        this.setBackgroundAccordingToOwnedParts(partsAmount);
     }
 
     public void Setup(Upgradable upgradable)
