@@ -136,10 +136,10 @@ public sealed class UpgradePanel : MonoBehaviour
             descriptionHolder.SetActive(false);
         }
 
-        var a = u.GetComponent<UpgradeDescriptions>();
-        if (a != null)
+        var upgradeDescriptions = u.GetComponent<UpgradeDescriptions>();
+        if (upgradeDescriptions != null)
         {
-            var descr = a.FindDescriptionForLevel(u.CurrentLevel);
+            var descr = upgradeDescriptions.FindDescriptionForLevel(u.CurrentLevel);
             if (descr != null)
             {
                 description.text = descr;
