@@ -26,7 +26,7 @@ public class UpgradePersistency : MonoBehaviour
         upgradables = FindObjectsOfType<Upgradable>();
         foreach (var u in upgradables) {
             var uTmp = u;
-            Action<int> action = (l) => U_WasUpgraded(uTmp, l);
+            Action<int> action = (level) => U_WasUpgraded(uTmp, level);
             u.WasUpgraded += action;
             // Add throws on a duplicate key if OnEnable runs again without OnDisable clearing the
             // map.
