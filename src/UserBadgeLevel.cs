@@ -32,9 +32,9 @@ public class UserBadgeLevel : MonoBehaviour, IBadgeLevel
         adjustBadgeLevel(userLevel.Level);
     }
 
-    private void adjustBadgeLevel(int obj)
+    private void adjustBadgeLevel(int level)
     {
-        BadgeLvl = obj;
+        BadgeLvl = level;
         if (BadgeLevelChanged != null)
         {
             BadgeLevelChanged();
