@@ -95,7 +95,6 @@ public class VariableSound : ScriptableObject
         // The float Random.Range includes both ends; a minimum above the maximum is not rejected.
         float volume = Random.Range(this.minimumVolume, this.maximumVolume);
         float pitch = Random.Range(this.minimumPitch, this.maximumPitch);
-        var randomizedSound = new RandomizedSound(clip, pitch, volume);
-        return randomizedSound;
+        return new RandomizedSound(clip, pitch, volume);
     }
 }
