@@ -28,7 +28,7 @@ public class WaveBasedTVWatcherButton : AbstractTvWatcherButton {
         return watchedThisWave;
     }
 
-    void OnWaveStarted(int i) {
+    void OnWaveStarted(int waveNumber) {
         watchedThisWave = false;
     }
 }
