@@ -50,9 +50,7 @@ public class UpgradeRepresentation : MonoBehaviour
             return;
         }
 
-        var representation = rep.RepresentationPrefab;
-
-        currentRepresentation = Instantiate(representation, transform);
+        currentRepresentation = Instantiate(rep.RepresentationPrefab, transform);
 
         // Shrinks the new instance to zero and then grows it back, so bounds are sent only once it
         // is at full size.
