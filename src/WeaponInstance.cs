@@ -67,10 +67,8 @@ public class WeaponInstance : IEquipable {
 		if (CurrentAmmoInClip <= 0)
 			return;
 
-        int damage = WeaponType.RangedDamage;
-		
 		// Attacker Perception describes Accurancy
-		attackExecuter.ExecuteRangedAttack(target, WeaponType.Range,damage,attacker.Stats.Perception);
+		attackExecuter.ExecuteRangedAttack(target, WeaponType.Range,WeaponType.RangedDamage,attacker.Stats.Perception);
 		CurrentAmmoInClip -= 1;
 		lastAttackTime = Time.time;
 
