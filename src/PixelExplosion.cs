@@ -44,22 +44,21 @@ public class PixelExplosion : MonoBehaviour
     /// </summary>
     public void Explode(float percentage = 1f)
     {
-        SpriteRenderer[] array = generatePixels(percentage);
-        float num = (float)array.Length;
+        SpriteRenderer[] pixels = generatePixels(percentage);
+        float pixelCount = pixels.Length;
         Vector3 position = base.transform.position;
-        float num2 = 0f;
-        foreach (SpriteRenderer spriteRenderer in array)
+        float pixelIndex = 0f;
+        foreach (SpriteRenderer spriteRenderer in pixels)
         {
             Transform transform = spriteRenderer.transform;
             transform.position = position;
             // The pixel's index fraction is passed in, so later pixels get a smaller push through
             // the eased falloff.
-            Vector3 a = position + this.calculateDisplacementAfterMovement(num2 / num);
-            Tweener tweener = transform.DOMove(a, this.calculateTime(), false);
-            tweener.SetEase(Ease.InOutExpo);
+            Vector3 destination = position + this.calculateDisplacementAfterMovement(pixelIndex / pixelCount);
+            transform.DOMove(destination, this.calculateTime(), false).SetEase(Ease.InOutExpo);
 
             killAfterLifetime(spriteRenderer.gameObject);
-            num2 += 1f;
+            pixelIndex += 1f;
         }
         // The explosion itself goes back to its pool only when useLifeTime is set, after
         // maxLifeTime.
@@ -78,27 +77,26 @@ public class PixelExplosion : MonoBehaviour
 
     private SpriteRenderer[] generatePixels(float percentage)
     {
-        int num = (int)(this.amountInPixels * UnityEngine.Random.Range(this.minPercentage, this.maxPercentage) * percentage);
-        SpriteRenderer[] array = new SpriteRenderer[num];
-        for (int i = 0; i < num; i++)
+        int pixelCount = (int)(this.amountInPixels * UnityEngine.Random.Range(this.minPercentage, this.maxPercentage) * percentage);
+        SpriteRenderer[] pixels = new SpriteRenderer[pixelCount];
+        for (int i = 0; i < pixelCount; i++)
         {
-            array[i] = PixelBloodRecycling.bloodPool.RequestInstance(this.pixelPrefab.transform).GetComponent<SpriteRenderer>();
-            array[i].color = possibleColors[UnityEngine.Random.Range(0, possibleColors.Length)];
-            Transform transform = array[i].transform;
+            pixels[i] = PixelBloodRecycling.bloodPool.RequestInstance(this.pixelPrefab.transform).GetComponent<SpriteRenderer>();
+            pixels[i].color = possibleColors[UnityEngine.Random.Range(0, possibleColors.Length)];
             // The scale is multiplied onto whatever the pooled pixel already had.
-            transform.localScale *= UnityEngine.Random.Range(this.minPixelScale, this.maxPixelScale);
+            pixels[i].transform.localScale *= UnityEngine.Random.Range(this.minPixelScale, this.maxPixelScale);
         }
-        return array;
+        return pixels;
     }
 
     private Vector3 calculateDisplacementAfterMovement(float percentage)
     {
-        float f = UnityEngine.Random.Range(this.minAngle, this.maxAngle);
+        float angle = UnityEngine.Random.Range(this.minAngle, this.maxAngle);
         // Force factor falls from 1 at fraction 0 toward 0 at fraction 1.
-        float num = 1f - GoEaseExponential.EaseOut(percentage, 0f, 1f, 1f);
-        float num2 = UnityEngine.Random.Range(num * this.minForceRandom, num * this.maxForceRandom) * UnityEngine.Random.Range(this.minRadius, this.maxRadius);
+        float forceFactor = 1f - GoEaseExponential.EaseOut(percentage, 0f, 1f, 1f);
+        float distance = UnityEngine.Random.Range(forceFactor * this.minForceRandom, forceFactor * this.maxForceRandom) * UnityEngine.Random.Range(this.minRadius, this.maxRadius);
         // Converts the angle from degrees to radians; the result is flat in the XY plane.
-        return new Vector3(Mathf.Cos(f * 0.017453292f), Mathf.Sin(f * 0.017453292f)) * num2;
+        return new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad)) * distance;
     }
 
     private float calculateTime()
@@ -106,19 +104,19 @@ public class PixelExplosion : MonoBehaviour
         return UnityEngine.Random.Range(this.minTimeForSpread, this.maxTimeForSpread);
     }
 
-    private void killAfterLifetime(GameObject obj, bool takeMaxValue = false)
+    private void killAfterLifetime(GameObject pixel, bool takeMaxValue = false)
     {
         if (this.useLifeTime)
         {
             // Always passes false, so the lifetime is random between minLifeTime and maxLifeTime.
-            base.StartCoroutine(this.killAfterLifetime_routine(obj, false));
+            base.StartCoroutine(this.killAfterLifetime_routine(pixel, false));
         }
     }
 
-    private IEnumerator killAfterLifetime_routine(GameObject obj, bool takeMaxValue = false)
+    private IEnumerator killAfterLifetime_routine(GameObject pixel, bool takeMaxValue = false)
     {
         yield return new WaitForSeconds((!takeMaxValue) ? UnityEngine.Random.Range(this.minLifeTime, this.maxLifeTime) : UnityEngine.Random.Range(this.maxLifeTime, this.maxLifeTime));
-        PixelBloodRecycling.bloodPool.ReturnInstance(obj.transform);
+        PixelBloodRecycling.bloodPool.ReturnInstance(pixel.transform);
         yield break;
     }
 }
