@@ -33,7 +33,7 @@ public class OwnPartsObjectiveDefinition : AbstractObjectiveDefinition
         GameBalance.Instance.PartsBalance.BalanceChanged += OnBalanceChanged;
     }
 
-    private void OnBalanceChanged(float obj)
+    private void OnBalanceChanged(float amount)
     {
         if (TrackedProgress >= 1f)
         {

@@ -54,7 +54,7 @@ public class PointsObjectiveDefinition : AbstractObjectiveDefinition
         lastKnownPoints = sessionStats.Points;
     }
 
-    private void OnPointsChanged(long obj)
+    private void OnPointsChanged(long points)
     {
         if (!Active)
         {
@@ -68,8 +68,8 @@ public class PointsObjectiveDefinition : AbstractObjectiveDefinition
 
         // Example: last 1200 and new 1500 add 300. A drop gives a negative increase, which lowers
         // the remembered total.
-        var increase = obj - lastKnownPoints;
-        lastKnownPoints = obj;
+        var increase = points - lastKnownPoints;
+        lastKnownPoints = points;
 
         // The first change after a reset registers the scope again, so its lifetime restarts here.
         if (Progress == 0f)

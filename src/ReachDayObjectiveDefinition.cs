@@ -41,7 +41,7 @@ public class ReachDayObjectiveDefinition : AbstractObjectiveDefinition
         }
     }
 
-    private void OnWaveStarted(int obj)
+    private void OnWaveStarted(int wave)
     {
         // Once completed, later waves report nothing.
         if (Completed)

@@ -27,7 +27,7 @@ public class ReachLevelObjectiveDefinition : AbstractObjectiveDefinition
         UserLevelFactory.Instance.LevelChanged -= OnLevelChanged;
     }
 
-    private void OnLevelChanged(int obj)
+    private void OnLevelChanged(int level)
     {
         if (TrackedProgress >= 1f)
         {
