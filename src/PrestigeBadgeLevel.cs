@@ -32,9 +32,9 @@ public class PrestigeBadgeLevel : MonoBehaviour, IBadgeLevel
         adjustBadgeLevel(prestigeManager.CurrentPrestigeLevel);
     }
 
-    private void adjustBadgeLevel(int obj)
+    private void adjustBadgeLevel(int level)
     {
-        BadgeLvl = obj;
+        BadgeLvl = level;
         if(BadgeLevelChanged != null)
         {
             BadgeLevelChanged();

@@ -32,14 +32,14 @@ public class PrestigeLevelTextUI : MonoBehaviour
         PrestigeChanged(prestigeLevel.CurrentPrestigeLevel);
     }
 
-    private void PrestigeChanged(int i)
+    private void PrestigeChanged(int level)
     {
         // With showNextYear the label shows the level after the current one, e.g. level 3 displays
         // as 4.
         if (showNextYear)
         {
-            i++;
+            level++;
         }
-        text.text = string.Format(Loca.Get(textTemplate), i);
+        text.text = string.Format(Loca.Get(textTemplate), level);
     }
 }

@@ -22,7 +22,7 @@ public class PrestigePrice : MonoBehaviour
 	/// <summary>
 	/// Cost is read from the manager after the level changes, so the argument is not needed.
 	/// </summary>
-	private void PrestigeChanged(int obj)
+	private void PrestigeChanged(int level)
 	{
 		prestigePrice.text = prestigeManager.Cost.Parts.ToString();
 	}
