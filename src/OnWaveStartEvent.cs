@@ -31,7 +31,7 @@ public class OnWaveStartEvent : MonoBehaviour
     /// Each wave start gets its own coroutine, so overlapping waves each fire. Disabling the object
     /// stops pending ones.
     /// </summary>
-    private void InvokeEvent(int i)
+    private void InvokeEvent(int wave)
     {
         this.StartCoroutine(this.delayedEvent());
     }

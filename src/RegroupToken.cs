@@ -42,7 +42,7 @@ public class RegroupToken : MonoBehaviour, ICharacterTarget {
         Deactivate();
     }
 
-    private void resetOnNewWave(int obj) {
+    private void resetOnNewWave(int wave) {
         Deactivate();
     }
 

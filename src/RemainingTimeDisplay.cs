@@ -41,9 +41,9 @@ public sealed class RemainingTimeDisplay : MonoBehaviour
         GetComponent<Text>().DOColor(Color.white, .5f);
     }
 
-    private void InstanceOnWaveStarted(int i)
+    private void InstanceOnWaveStarted(int wave)
     {
-        text.text = i.ToString();
+        text.text = wave.ToString();
         // Each wave start begins another timer coroutine; earlier ones are never stopped and keep
         // writing to the same text.
         StartCoroutine(timerUpdate());
