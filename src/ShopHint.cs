@@ -20,9 +20,9 @@ public class ShopHint : MonoBehaviour
         upgradePanel.TriedUpgrade += CheckForHint;
     }
 
-    private void CheckForHint(bool obj)
+    private void CheckForHint(bool upgraded)
     {
-        if (!obj)
+        if (!upgraded)
         {
             ShowHint();
         }
