@@ -49,9 +49,9 @@ public class ShotgunBullet : AbstractBullet, IShootable
 
         foreach (var pelletDir in pelletDirs)
         {
-            GameObject _tempBullet = Instantiate(shotgunPelletPrefab, transform.position, transform.rotation) as GameObject;
+            GameObject pellet = Instantiate(shotgunPelletPrefab, transform.position, transform.rotation);
             // The pellet prefab must carry an IShootable.
-            _tempBullet.GetComponent<IShootable>().ShootBullet(ignoreColliders, pelletDir, tspeed, dam, lifeT,damageDealer);
+            pellet.GetComponent<IShootable>().ShootBullet(ignoreColliders, pelletDir, tspeed, dam, lifeT,damageDealer);
         }
         Destroy(gameObject);
 
