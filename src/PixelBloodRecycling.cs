@@ -13,8 +13,7 @@ public class PixelBloodRecycling : MonoBehaviour
 			// a scene unload, and builds a new one.
 			if (PixelBloodRecycling._bloodPool == null || ((PixelBloodRecycling._bloodPool.Equals(null))))
 			{
-				GameObject gameObject = new GameObject("(System) Blood Recycling Pool");
-				gameObjectPool = gameObject.AddComponent<GameObjectPool>();
+				gameObjectPool = new GameObject("(System) Blood Recycling Pool").AddComponent<GameObjectPool>();
 				PixelBloodRecycling._bloodPool = gameObjectPool;
 			}
 			else

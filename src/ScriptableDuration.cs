@@ -26,8 +26,7 @@ public class ScriptableDuration : ScriptableObject {
     }
 
     public bool DurationFinished(long start) {
-        var remainingSeconds = RemainingSeconds(start);
         // A zero or negative remainder counts as finished.
-        return remainingSeconds <= 0;
+        return RemainingSeconds(start) <= 0;
     }
 }
