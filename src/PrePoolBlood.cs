@@ -14,8 +14,8 @@ public class PrePoolBlood : MonoBehaviour
         // Fills the pool ahead of time so explosions do not create objects during play.
         for (int i = 0; i < count; i++)
         {
-            GameObject o = Instantiate(pixelPrefab).gameObject;
-            PixelBloodRecycling.bloodPool.ReturnInstance(o.transform);
+            GameObject pixel = Instantiate(pixelPrefab).gameObject;
+            PixelBloodRecycling.bloodPool.ReturnInstance(pixel.transform);
         }
     }
 
