@@ -23,7 +23,7 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 	private float targetAquiringRange
 	{
 		// Works out to 1 + Perception, e.g. Perception 5 gives a radius of 6.
-		get { return 1f + (float)Character.Stats.Perception * 0.1f * 10f; }
+		get { return 1f + Character.Stats.Perception * 0.1f * 10f; }
 	}
 
 	public Character Character { get; private set; }
@@ -48,8 +48,8 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 			ArmorInstance armorSlot = Character.Stats.ArmorSlot;
 			// With armor, strength reduces the armor's speed factor; e.g. SpeedReduction 0.8 at
 			// Strength 50 gives 0.4. Without armor the factor is 1.
-			float num = (armorSlot != null) ? armorSlot.ArmorType.SpeedReduction * (1.0f - Character.Stats.Strength / 100.0f) : 1;
-			return (1.0f * num + Character.Stats.Agility / 100.0f) * this.SpeedFactor;
+			float armorSpeedFactor = (armorSlot != null) ? armorSlot.ArmorType.SpeedReduction * (1.0f - Character.Stats.Strength / 100.0f) : 1;
+			return (1.0f * armorSpeedFactor + Character.Stats.Agility / 100.0f) * this.SpeedFactor;
 		}
 	}
 
@@ -193,10 +193,10 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 		    }
 
             bool validHandler = false;
-			foreach (ITargetHandler t in this.targetHandlers)
+			foreach (ITargetHandler handler in this.targetHandlers)
 			{
 				// A target is kept if at least one handler both owns it and accepts it.
-				if(!t.IsResponsibleFor(target) || !t.IsValidTarget(target)){
+				if(!handler.IsResponsibleFor(target) || !handler.IsValidTarget(target)){
 					continue;
 				}
 				validHandler = true;
@@ -213,16 +213,16 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 		return possibleTargets.ToArray();
 	}
 
-	private float targetPriority(ICharacterTarget t)
+	private float targetPriority(ICharacterTarget target)
 	{
 		float priority = float.MinValue;
-		foreach (ITargetHandler th in this.targetHandlers)
+		foreach (ITargetHandler handler in this.targetHandlers)
 		{
-			if (!th.IsResponsibleFor(t))
+			if (!handler.IsResponsibleFor(target))
 			{
 				continue;
 			}
-			float handlerPriority = th.GetPriority(t);
+			float handlerPriority = handler.GetPriority(target);
 			// Unlike HandlerForTarget, this returns the highest priority of any handler
 			// responsible for the target.
 			if (handlerPriority < priority)
@@ -234,22 +234,22 @@ public class CharacterBehaviour : MonoBehaviour, IDamageDealer, IPlayerUnit, IDa
 		return priority;
 	}
 
-	private ITargetHandler HandlerForTarget(ICharacterTarget t)
+	private ITargetHandler HandlerForTarget(ICharacterTarget target)
 	{
 		ITargetHandler bestHandler = null;
 		float priority = float.MinValue;
-		foreach (ITargetHandler th in this.targetHandlers)
+		foreach (ITargetHandler handler in this.targetHandlers)
 		{
-			if (!th.IsResponsibleFor(t))
+			if (!handler.IsResponsibleFor(target))
 			{
 				continue;
 			}
-			float handlerPriority = th.GetPriority(t);
+			float handlerPriority = handler.GetPriority(target);
 			if (handlerPriority <= priority)
 			{
 				continue;
 			}
-			bestHandler = th;
+			bestHandler = handler;
 			priority = handlerPriority;
 		}
 		return bestHandler;
