@@ -56,10 +56,10 @@ public class AttackExecuter : MonoBehaviour
         // Trigger colliders are excluded from the overlap; the global setting is restored right
         // after so other queries keep their behaviour.
         Physics2D.queriesHitTriggers = false;
-        var roundEnemies = Physics2D.OverlapCircleAll(myPosition, range);
+        var collidersInRange = Physics2D.OverlapCircleAll(myPosition, range);
         Physics2D.queriesHitTriggers = queries_hittriggers;
 
-        var mEnemyArray = roundEnemies.Select(c => c.GetComponent<IEnemy>()).Where(c => c != null).Select(c => c).ToArray();
+        var mEnemyArray = collidersInRange.Select(c => c.GetComponent<IEnemy>()).Where(c => c != null).Select(c => c).ToArray();
 
         if (mEnemyArray.Length == 0)
         {
@@ -106,9 +106,9 @@ public class AttackExecuter : MonoBehaviour
     int calculateCritDamage(int damage, out bool didCrit)
     {
         int luck = myCharacter.Stats.Luck;
-        int crit = Random.Range(0, 100);
+        int critRoll = Random.Range(0, 100);
         didCrit = false;
-        if (crit <= (luck / 10))
+        if (critRoll <= (luck / 10))
         {
 
             damage *= myCharacter.Stats.CritMultiplier;
@@ -138,7 +138,7 @@ public class AttackExecuter : MonoBehaviour
         direction.y = targetPosition.y - myPosition.y;
 
         var _weaponItem = myCharacter.Stats.WeaponItemSlot.WeaponType;
-        GameObject bullet = Instantiate(_weaponItem.BulletPrefab, myPosition, myTransform.rotation) as GameObject;
+        GameObject bullet = Instantiate(_weaponItem.BulletPrefab, myPosition, myTransform.rotation);
 
         Damage rangedDamage = calculatedDamage(baseDamage);
         rangedDamage.direction = new Vector3(direction.x, direction.y);
@@ -148,11 +148,9 @@ public class AttackExecuter : MonoBehaviour
 
         if (_weaponItem.BulletShell != null)
         {
-            var bulletShell = _weaponItem.BulletShell;
-
-            Transform shell = GameObjectSingleton<DDPoolFactory>.Instance.Pool.RequestInstance(bulletShell.transform);
+            Transform shell = GameObjectSingleton<DDPoolFactory>.Instance.Pool.RequestInstance(_weaponItem.BulletShell.transform);
             shell.SetPositionAndRotation(myPosition, Quaternion.identity);
-            PixelExplosion pex = shell.GetComponent<PixelExplosion>();
+            PixelExplosion shellExplosion = shell.GetComponent<PixelExplosion>();
 
 
             // Vector2.Angle is unsigned, 0 to 180, so the shell cone covers the 20 degrees below
@@ -160,10 +158,10 @@ public class AttackExecuter : MonoBehaviour
             float angleRight = Vector2.Angle(direction, Vector2.left);
             float angleLeft = angleRight - 20;
 
-            pex.maxAngle = Mathf.Max(angleRight, angleLeft);
-            pex.minAngle = Mathf.Min(angleRight, angleLeft);
+            shellExplosion.maxAngle = Mathf.Max(angleRight, angleLeft);
+            shellExplosion.minAngle = Mathf.Min(angleRight, angleLeft);
 
-            pex.Explode(1f);
+            shellExplosion.Explode(1f);
         }
 
         VariableSound shootSound = myCharacter.Stats.WeaponItemSlot.WeaponType.ShootSound;
