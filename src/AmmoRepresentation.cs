@@ -34,7 +34,7 @@ public class AmmoRepresentation : MonoBehaviour
         ammoImage.gameObject.SetActive(false);
     }
 
-    private void listenToWeapon(WeaponInstance obj)
+    private void listenToWeapon(WeaponInstance equippedWeapon)
     {
         // Unsubscribes from the previous weapon so only the equipped one updates the display.
         if (weapon != null)

@@ -47,7 +47,7 @@ public class CompleteNumMissionsObjectiveDefinition : AbstractObjectiveDefinitio
         objSystem.ObjectiveState.ObjectiveCompleted += OnObjectiveCompleted;
     }
 
-    private void OnObjectiveCompleted(IGameObjective obj)
+    private void OnObjectiveCompleted(IGameObjective completedObjective)
     {
         if (TrackedProgress >= 1f)
         {

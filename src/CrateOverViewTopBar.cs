@@ -40,9 +40,9 @@ public class CrateOverViewTopBar : MonoBehaviour
 		capacityText.text = maxCratesOnIsland.ToString();
 	}
 
-	void CrowbarBalanceChanged(float f)
+	void CrowbarBalanceChanged(float crowbarAmount)
 	{
 		// Balance is a float; the cast drops any fraction.
-		remainingCrowbarText.text = ((int)f).ToString();
+		remainingCrowbarText.text = ((int)crowbarAmount).ToString();
 	}
 }
