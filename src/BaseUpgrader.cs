@@ -16,11 +16,11 @@ public sealed class BaseUpgrader : MonoBehaviour {
         if(hitResult.collider == null)
             return;
         
-        Upgradable u = hitResult.collider.GetComponent<Upgradable>();
-        if(u == null)
+        Upgradable upgradable = hitResult.collider.GetComponent<Upgradable>();
+        if(upgradable == null)
             return;
 
-        upgradePanel.ShowUpgradable(u);
+        upgradePanel.ShowUpgradable(upgradable);
     }
 
 }

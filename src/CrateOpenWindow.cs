@@ -111,9 +111,9 @@ public class CrateOpenWindow : Singleton<CrateOpenWindow>
 
 	void clear()
 	{
-		foreach (Transform transform in targetTransform)
+		foreach (Transform child in targetTransform)
 		{
-			Destroy(transform.gameObject);
+			Destroy(child.gameObject);
 		}
 	}
 }

@@ -124,14 +124,14 @@ public class CrateOverviewUIInstance : MonoBehaviour
 
 	void updateRemainingTime()
 	{
-		TimeSpan t = TimeSpan.FromSeconds(instance.RemainingSeconds);
+		TimeSpan timeLeft = TimeSpan.FromSeconds(instance.RemainingSeconds);
 		string remainingTime;
 		// Under a day shows hh:mm:ss; from a day on adds a three-digit day field, e.g.
 		// 001:02:03:04.
-		if (t.Days == 0)
-			 remainingTime = string.Format("{0:d2}:{1:d2}:{2:d2}", t.Hours, t.Minutes, t.Seconds);
+		if (timeLeft.Days == 0)
+			 remainingTime = string.Format("{0:d2}:{1:d2}:{2:d2}", timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 		else
-		     remainingTime = string.Format("{0:d3}:{1:d2}:{2:d2}:{3:d2}", t.Days, t.Hours, t.Minutes, t.Seconds);
+		     remainingTime = string.Format("{0:d3}:{1:d2}:{2:d2}:{3:d2}", timeLeft.Days, timeLeft.Hours, timeLeft.Minutes, timeLeft.Seconds);
 		remainingTimeText.text = remainingTime;
 	}
 

@@ -49,9 +49,9 @@ public class CrateOverviewUIList : MonoBehaviour
 	void Clear()
 	{
 		// Destroy runs at frame end, so old rows stay present until then.
-		foreach (Transform myTransform in transform)
+		foreach (Transform child in transform)
 		{
-			Destroy(myTransform.gameObject);
+			Destroy(child.gameObject);
 		}
 	}
 }
