@@ -85,8 +85,8 @@ public class CrateOpenWindow : Singleton<CrateOpenWindow>
 		{
 			// Number of clips on layer 0 plus one, used as seconds; one clip gives a 2 second
 			// wait.
-			int length = animator.GetCurrentAnimatorClipInfo(0).Length + 1;
-			DOVirtual.DelayedCall(length, () =>
+			int openWaitSeconds = animator.GetCurrentAnimatorClipInfo(0).Length + 1;
+			DOVirtual.DelayedCall(openWaitSeconds, () =>
 			{
 				LootCrateInstance crateInstance = crateInstanceRepresentation.InstanceToRepresent;
 				RewardBundle rewardBundle = crateInstance.Open();
@@ -95,7 +95,7 @@ public class CrateOpenWindow : Singleton<CrateOpenWindow>
 
 				var rewardRedeemer = RewardRedeemerController.Instance;
 				GameAnalyticsHelper.ItemType = "crate_reward";
-				rewardRedeemer.RedeemBundle(rewardBundle, (b) =>
+				rewardRedeemer.RedeemBundle(rewardBundle, (redeemedBundle) =>
 				{
 					// The window closes and onComplete runs only once the redeemer reports back.
 					Close();
