@@ -19,8 +19,7 @@ public class BaseTeleporter : MonoBehaviour
 
         foreach (var spriteRenderer in spriteRenderers)
         {
-            var add = spriteRenderer.gameObject.AddComponent<_2dxFX_NewTeleportation2>();
-            teleportEffects.Add(add);
+            teleportEffects.Add(spriteRenderer.gameObject.AddComponent<_2dxFX_NewTeleportation2>());
         }
 
         // The same two seconds drive the fade tween and the delayed jump, so the move happens

@@ -18,8 +18,7 @@ public class CurrencyLootBehaviour : AbstractTargetHandler<AbstractCurrencyLoot>
     /// </summary>
     protected override float GetPriorityImpl(AbstractCurrencyLoot target)
     {
-        float score = 1 + (nearnessScore(target) * threatFactor(target));
-        return score;
+        return 1 + (nearnessScore(target) * threatFactor(target));
     }
 
     protected override void HandleImpl(AbstractCurrencyLoot target)
