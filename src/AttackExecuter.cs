@@ -88,13 +88,13 @@ public class AttackExecuter : MonoBehaviour
         if (varSound == null)
             return;
 
-        RandomizedSound meleeSound = varSound.GetNewSound();
-        if (meleeSound.clip == null)
+        RandomizedSound randomizedSound = varSound.GetNewSound();
+        if (randomizedSound.clip == null)
             return;
-        audioSource.clip = meleeSound.clip;
-        audioSource.pitch = meleeSound.pitch;
+        audioSource.clip = randomizedSound.clip;
+        audioSource.pitch = randomizedSound.pitch;
         // Clip volume is scaled to 20%.
-        audioSource.volume = (meleeSound.volume) * 0.2f;
+        audioSource.volume = (randomizedSound.volume) * 0.2f;
         audioSource.loop = false;
         audioSource.Play();
 
@@ -132,7 +132,7 @@ public class AttackExecuter : MonoBehaviour
         targetPosition.y += spread * wide;
 
 
-        Vector2 direction = new Vector3(0, 0, 0);
+        Vector2 direction = Vector3.zero;
         Vector3 myPosition = myTransform.position;
         direction.x = targetPosition.x - myPosition.x;
         direction.y = targetPosition.y - myPosition.y;
