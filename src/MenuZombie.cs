@@ -14,7 +14,7 @@ public class MenuZombie : MonoBehaviour
 	[SerializeField]
 	private float minSpeed = 3.5f;
 
-	private Vector2 vector;
+	private Vector2 walkDirection;
 
 	private float walkingSpeed;
 
@@ -29,7 +29,7 @@ public class MenuZombie : MonoBehaviour
 		set
 		{
 			walkLeft = value;
-			vector = ((!WalkLeft) ? (-Vector2.left) : Vector2.left);
+			walkDirection = ((!WalkLeft) ? (-Vector2.left) : Vector2.left);
 			// A zombie walking left has a negative scale.x, whatever a reused one faced before.
 			// myTransform is set in Awake, so this setter must not run before Awake.
 			Vector3 localScale = myTransform.localScale;
@@ -63,7 +63,7 @@ public class MenuZombie : MonoBehaviour
 
 	private void Update()
 	{
-		myTransform.Translate(vector * walkingSpeed * Time.deltaTime);
+		myTransform.Translate(walkDirection * walkingSpeed * Time.deltaTime);
 		// Despawns once past the destination in the walking direction; without DestinationX it
 		// walks forever.
 		if (destinationSet && ((walkLeft && myTransform.position.x < destinationX) || (!walkLeft && myTransform.position.x > destinationX)))
