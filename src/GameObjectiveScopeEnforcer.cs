@@ -55,8 +55,7 @@ public class GameObjectiveScopeEnforcer : GameObjectSingleton<GameObjectiveScope
     {
         // Game counters tick before the new manager is hooked. A slot with duration 1 is therefore
         // already cleared when the new game begins.
-        var handlesToCheck = gameLifetimeHandles;
-        checkHandles(handlesToCheck);
+        checkHandles(gameLifetimeHandles);
 
         if (currentGameManager != null)
         {
@@ -71,7 +70,7 @@ public class GameObjectiveScopeEnforcer : GameObjectSingleton<GameObjectiveScope
         }
     }
 
-    private void OnWaveStarted(int obj)
+    private void OnWaveStarted(int waveNumber)
     {
         // Each wave start counts as one day.
         checkHandles(daysLifetimeHandles);
