@@ -37,16 +37,14 @@ public class GameObjectiveMemory
 
     public void Memorize(string key, long value)
     {
-        var val = value.ToString();
-        memorize(key, val);
+        memorize(key, value.ToString());
     }
 
     public void Memorize(string key, float value)
     {
         // ToString uses the current culture, so a float written under one locale may not parse
         // back under another.
-        var val = value.ToString();
-        memorize(key, val);
+        memorize(key, value.ToString());
     }
 
     /// <summary>
