@@ -83,8 +83,7 @@ public class CurrencyLooter : MonoBehaviour, IScrapLootStats
 		// A zero-direction raycast picks the collider under the point.
 		var hit = Physics2D.Raycast(pos, Vector2.zero);
 		if(hit.collider == null) return null;
-        var loot = hit.collider.GetComponent<AbstractCurrencyLoot>();
-		return loot;
+        return hit.collider.GetComponent<AbstractCurrencyLoot>();
 		
 	}
 }
