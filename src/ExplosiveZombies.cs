@@ -34,10 +34,10 @@ public class ExplosiveZombies : AbstractGameEvent
         }
     }
 
-    void onSpawn(IDamagable obj)
+    void onSpawn(IDamagable damagable)
     {
         // Assumes each spawned damagable is a StupidEnemy.
-        StupidEnemy zombie = obj as StupidEnemy;
+        StupidEnemy zombie = damagable as StupidEnemy;
         ExplodeOnDeath bombsAway = zombie.gameObject.AddComponent<ExplodeOnDeath>();
         bombsAway.ExplosionPrefab = bombPrefab;
     }
