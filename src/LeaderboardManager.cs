@@ -44,6 +44,6 @@ public class LeaderboardManager : MonoBehaviour
 		}
 		long score = GameSessionStatsFactory.Instance.Points;
 		// The event's delegate is read now, so handlers added after this call are not notified.
-		SocialAccess.Instance.ReportScore(score, "games.zaltavik.deadlydays.lead", this.FinishedSubmittingHighscore);
+		SocialAccess.Instance.ReportScore(score, leaderboardId, this.FinishedSubmittingHighscore);
 	}
 }
