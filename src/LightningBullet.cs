@@ -49,11 +49,11 @@ public class LightningBullet : AbstractBullet, IShootable
 
 		// Candidates exclude shooter colliders and the enemy just hit, so it never jumps back to
 		// the same target at once.
-		var EnemyArray = roundEnemies.Where(c => shooterCollider.Contains(c)==false).Select(c => c.GetComponent<IEnemy>()).Where(c=>c!=null && c!=takingDamage).Select(c=>c).ToArray();
+		var jumpTargets = roundEnemies.Where(c => shooterCollider.Contains(c)==false).Select(c => c.GetComponent<IEnemy>()).Where(c=>c!=null && c!=takingDamage).Select(c=>c).ToArray();
 
-		if (EnemyArray.Length > 0)
+		if (jumpTargets.Length > 0)
 		{
-			Vector3 target = EnemyArray[Random.Range(0, EnemyArray.Length)].Position;
+			Vector3 target = jumpTargets[Random.Range(0, jumpTargets.Length)].Position;
 			direction = target - transform.position;
 			currentJumps++;
            
