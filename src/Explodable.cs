@@ -40,8 +40,8 @@ public class Explodable : MonoBehaviour
                 continue;
 
             // Knockback direction points from the blast center to each target.
-            Vector3 src = enemy.transform.position - position;
-            damagable.DealDamage(new Damage { damage = damage, isCrit = false, direction = src }, damageDealer);
+            Vector3 knockbackDirection = enemy.transform.position - position;
+            damagable.DealDamage(new Damage { damage = damage, isCrit = false, direction = knockbackDirection }, damageDealer);
 
         }
         GameObjectSingleton<SoundSpawner>.Instance.PlaySound(variableSound, position);
