@@ -38,19 +38,18 @@ public class GameEventChooser:MonoBehaviour {
 
         if (Random.value < gameEventProgression.EventProbability)
         {
-            var newEvent = activateRandomEvent(waveNum);
+            var newEvent = chooseRandomEvent(waveNum);
             // Only waves that actually start an event reset the gap.
             lastEventWave = waveNum;
             eventManager.AddEvent(newEvent);
         }
     }
 
-    AbstractGameEvent activateRandomEvent(int forWave)
+    AbstractGameEvent chooseRandomEvent(int forWave)
     {
         var availableEvents = gameEventProgression.AvailableEvents(forWave);
         // The integer upper bound is exclusive, so every index is valid; an empty array would
         // throw.
-        var chosenEvent = availableEvents[Random.Range(0, availableEvents.Length)];
-        return chosenEvent;
+        return availableEvents[Random.Range(0, availableEvents.Length)];
     }
 }
