@@ -67,10 +67,10 @@ public class HintGenerator : MonoBehaviour
     /// The prefab's scale is applied before parenting, so the arrow keeps that local scale under
     /// the loot and is not compensated for the parent's scale. It is then centred on the loot.
     /// </summary>
-    private void setupTransform(Transform tf, GameObject prefab, Transform parent)
+    private void setupTransform(Transform arrow, GameObject prefab, Transform parent)
     {
-        tf.localScale = prefab.transform.localScale;
-        tf.SetParent(parent, false);
-        tf.localPosition = Vector3.zero;
+        arrow.localScale = prefab.transform.localScale;
+        arrow.SetParent(parent, false);
+        arrow.localPosition = Vector3.zero;
     }
 }
