@@ -35,8 +35,7 @@ public class HoldButton : MonoBehaviour
         while (timeleft > 0f)
         {
             // Fill shrinks from 1 toward 0; with 1 s needed, holding 0.25 s gives 0.75.
-            float percent = Mathf.Clamp01(timeleft / holdTimeNeeded);
-            progressImage.fillAmount = percent;
+            progressImage.fillAmount = Mathf.Clamp01(timeleft / holdTimeNeeded);
             timeleft -= Time.deltaTime;
             yield return null;
         }
