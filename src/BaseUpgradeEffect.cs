@@ -29,7 +29,7 @@ public class BaseUpgradeEffect : MonoBehaviour {
             gameManager.WaveStarted -= GameManager_WaveStarted;
     }
 
-    private void GameManager_WaveStarted(int waveNumber)
+    private void GameManager_WaveStarted(int wave)
     {
         if (bonusProvided)
             return;

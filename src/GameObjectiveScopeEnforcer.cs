@@ -70,7 +70,7 @@ public class GameObjectiveScopeEnforcer : GameObjectSingleton<GameObjectiveScope
         }
     }
 
-    private void OnWaveStarted(int waveNumber)
+    private void OnWaveStarted(int wave)
     {
         // Each wave start counts as one day.
         checkHandles(daysLifetimeHandles);

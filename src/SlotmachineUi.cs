@@ -88,7 +88,7 @@ public class SlotmachineUi : MonoBehaviour
         transform.DOScale(0, .5f);
     }
 
-    private void resetSlotmachine(int waveNumber)
+    private void resetSlotmachine(int wave)
     {
         logo.SetActive(true);
         screenContent.SetActive(false);

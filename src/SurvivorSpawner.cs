@@ -16,7 +16,7 @@ public sealed class SurvivorSpawner : MonoBehaviour {
         RAGameManager.FindInstance().WaveStarted += InstanceOnWaveStarted;
     }
 
-    private void InstanceOnWaveStarted(int waveNumber) {
+    private void InstanceOnWaveStarted(int wave) {
         SpawnSurvivors();
     }
 

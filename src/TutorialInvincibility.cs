@@ -50,7 +50,7 @@ public class TutorialInvincibility : MonoBehaviour
         }
     }
 
-    private void disableInvincibility(int waveNumber)
+    private void disableInvincibility(int wave)
     {
         foreach (var item in this.characters)
         {

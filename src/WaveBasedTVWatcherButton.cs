@@ -28,7 +28,7 @@ public class WaveBasedTVWatcherButton : AbstractTvWatcherButton {
         return watchedThisWave;
     }
 
-    void OnWaveStarted(int waveNumber) {
+    void OnWaveStarted(int wave) {
         watchedThisWave = false;
     }
 }
