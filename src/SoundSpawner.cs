@@ -68,11 +68,11 @@ public class SoundSpawner : GameObjectSingleton<SoundSpawner>
 
     private AudioSource getFreeAudioSource()
     {
-        foreach (var t in this.audioSources)
+        foreach (var audioSource in this.audioSources)
         {
-            if (!t.isPlaying)
+            if (!audioSource.isPlaying)
             {
-                return t;
+                return audioSource;
             }
         }
 

@@ -38,8 +38,8 @@ public class UpgradePersistency : MonoBehaviour
         if (upgradables == null)
             return;
 
-        foreach (var u in upgradeCallbackActions)
-            u.Key.WasUpgraded -= u.Value;
+        foreach (var callbackAction in upgradeCallbackActions)
+            callbackAction.Key.WasUpgraded -= callbackAction.Value;
         upgradeCallbackActions.Clear();
     }
 
